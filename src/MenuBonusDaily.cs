@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Daily bonus timed by Player.bonus3.
+/// </summary>
+public class MenuBonusDaily : MenuBonus{
+		UILabel title;
+		UILabel countdown;
+
+		void Start ()
+		{
+				mDate = Player.Instance.bonus3;
+				title = MenuPublicObjects.Instance.DailyTitle;
+				countdown = MenuPublicObjects.Instance.DailyCountdown;
+				
+				StartCoroutine (startCountdown (title, countdown, "Daily Bonus Ready"));
+		}
+		
+		public override IEnumerator nextStep ()
+		{
+				bonusAvaible = false;
+				BonusInProgress = true;
+				// Pays 250 coins per level, e.g. level 4 gives 1000; the 100 floor applies only at
+				// level 0.
+				float win = 250f;
+				float modifier = Player.Instance.Level * 1f;
+				win *= modifier;
+				if (win < 100) {
+						win = 100;
+				}
+
+				Player.Instance.Balance += win;
+				MenuPublicObjects.Instance.SetBonusWinLabel (win);
+
+				// Waits for the server commit so bonus3 holds the next due time before the
+				// countdown restarts.
+				bool waitforcommit = true;
+				ConnectionManager.Instance.CommitBonus3 (() => {
+						waitforcommit = false;
+				});
+
+				while (waitforcommit) {
+						yield return new WaitForSeconds (Time.deltaTime);
+				}
+
+				yield return new WaitForSeconds (1);
+				mDate = Player.Instance.bonus3;
+				StartCoroutine (startCountdown (title, countdown, "Daily Bonus Ready"));
+
+				yield return new WaitForSeconds (1);
+				BonusInProgress = false;
+		}
+}

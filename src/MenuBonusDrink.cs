@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Spends diamonds for lucky bonus; available any time, without countdown.
+/// </summary>
+public class MenuBonusDrink : MenuBonus {
+	
+	public float mPrice;
+	
+	public override void StartLoading ()
+	{
+		StartCoroutine ("LoadItem");
+	}
+	
+	public override IEnumerator nextStep ()
+	{
+		// Non-positive price does nothing, so a misconfigured item gives nothing free.
+		if (mPrice <= 0) {
+			yield break;
+		}
+		if (Player.Instance.Diamond < mPrice) {
+			if (Player.Instance.Is3Dmode) {
+				TopPanel.Instance.ShowNoFoundsDialog ();
+				
+			} else {
+				string txxt = string.Format ("No founds");
+				MenuPublicObjects.Instance.SetBonusWinLabel (txxt);
+			}
+			yield break;
+		}
+		
+		Player.Instance.Diamond -= mPrice;
+		
+		float winPercent = 0;
+		// Prices 30 and 20 give 15% and 10%; any other positive price gives 5%.
+		if (mPrice == 30) {
+			winPercent = 15;
+		} else if (mPrice == 20) {
+			winPercent = 10;
+		} else {
+			winPercent = 5;
+		}
+		
+		Player.Instance.LuckyCount += winPercent;
+		
+		string txt = string.Format ("You get {0}% lucky bonus", winPercent);
+		MenuPublicObjects.Instance.SetBonusWinLabel (txt);
+		
+		Player.Instance.CommitToCloud (false);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Store;
+using UnityEngine.Purchasing;
+
+public static class ShopProducts 
+{
+}

@@ -1,0 +1,112 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TelebimSwitch : MonoBehaviour {
+
+    /// <summary>
+    /// Materials are read in Start but the coroutine starts in OnEnable, which runs first; the
+    /// first step only touches them after the first wait.
+    /// </summary>
+    private MeshRenderer mRenderer;
+    private Material[] materials;
+    private Vector2 o1, o2, o3, o4;
+
+    // Use this for initialization
+    void Start () {
+        o1 = new Vector2(1f, 0.5f);
+        o2 = new Vector2(1.5f, 0.5f);
+        o3 = new Vector2(1.5f, 0f);
+        o4 = new Vector2(1f, 0f);
+
+        mRenderer = GetComponent<MeshRenderer>();
+        materials = mRenderer.materials;
+    }
+
+    private void OnEnable()
+    {
+        StartCoroutine("animate");
+    }
+
+    private void OnDisable()
+    {
+        StopCoroutine("animate");
+    }
+
+    /// <summary>
+    /// Moves the main texture offset around a 0.5 by 0.5 square: right, down, left, up, pausing 3
+    /// seconds at each corner, forever.
+    /// </summary>
+    IEnumerator animate()
+    {
+        Vector2 tempOff = o1;
+        float moveOffset = 0.01f;
+        float waitTimeBetween = 3f;
+        while (true)
+        {
+            // A quarter of the fixed timestep, e.g. 0.02 s gives 0.005 s per 0.01 step, so about
+            // 50 steps per side.
+            float waitTime = Time.fixedDeltaTime * 0.25f;
+
+
+            // Float steps of 0.01 may overshoot the corner slightly; the next side starts from
+            // wherever this one stopped.
+            while (tempOff.x < o2.x)
+            {
+                tempOff.x += moveOffset;
+                foreach (var mat in materials)
+                {
+                    mat.SetTextureOffset("_MainTex", tempOff);
+                }
+
+                yield return new WaitForSeconds(waitTime);
+            }
+
+            yield return new WaitForSeconds(waitTimeBetween);
+
+            while (tempOff.y > o3.y)
+            {
+                tempOff.y -= moveOffset;
+                foreach (var mat in materials)
+                {
+                    mat.SetTextureOffset("_MainTex", tempOff);
+                }
+
+                yield return new WaitForSeconds(waitTime);
+            }
+
+            yield return new WaitForSeconds(waitTimeBetween);
+
+            while (tempOff.x > o4.x)
+            {
+                tempOff.x -= moveOffset;
+                foreach (var mat in materials)
+                {
+                    mat.SetTextureOffset("_MainTex", tempOff);
+                }
+
+                yield return new WaitForSeconds(waitTime);
+
+            }
+
+            yield return new WaitForSeconds(waitTimeBetween);
+
+            while (tempOff.y < o1.y)
+            {
+                tempOff.y += moveOffset;
+                foreach (var mat in materials)
+                {
+                    mat.SetTextureOffset("_MainTex", tempOff);
+                }
+
+                yield return new WaitForSeconds(waitTime);
+            }
+
+            yield return new WaitForSeconds(waitTimeBetween);
+
+
+        }
+
+
+    }
+}

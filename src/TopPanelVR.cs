@@ -1,0 +1,169 @@
+using UnityEngine;
+
+/// <summary>
+/// VR variant of the top bar, fed from Player instead of Gracz. The bar is set without tweening and
+/// there are no bonus timers.
+/// </summary>
+public class TopPanelVR : MonoBehaviour
+{
+    public UIProgressBar progressBar;
+    public UILabel balanceLabel;
+    public UILabel levelLabel;
+    public UILabel luckyLabel;
+    public UILabel diamondLabel;
+    public GameObject vrButton;
+    public GameObject homeButton;
+
+    void Start()
+    {
+        // The VR toggle exists only on the menu scene.
+        if (!Application.loadedLevelName.Equals(Settings.MENU_SCENE))
+        {
+            vrButton.SetActive(false);
+        }
+    }
+
+    public void HomeButtonClick()
+    {
+        // Loads the menu directly, not through the loader scene.
+        Application.LoadLevel(Settings.MENU_SCENE);
+    }
+
+    public void VRButtonClick()
+    {
+        Debug.Log("VR BUTTON CLICK");
+        // The mode flips before the current scene reloads, so the scene rebuilds in the new mode.
+        Player.Instance.Is3Dmode = !Player.Instance.Is3Dmode;
+        Application.LoadLevel(Application.loadedLevel);
+    }
+
+    #region Gui Properties
+    public string Balance
+    {
+        set
+        {
+            balanceLabel.text = value;
+
+            Transform p = balanceLabel.transform.parent;
+            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            smo.enabled = true;
+            smo.ResetToBeginning();
+        }
+    }
+
+    public string Diamond
+    {
+        set
+        {
+            diamondLabel.text = value;
+
+            Transform p = diamondLabel.transform.parent;
+            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            smo.enabled = true;
+            smo.ResetToBeginning();
+            smo.Play();
+        }
+    }
+
+    public string Lucky
+    {
+        set
+        {
+            luckyLabel.text = value;
+
+            // Unlike the other setters, Image is looked up under the lucky label itself, not under
+            // its parent.
+            Transform p = luckyLabel.gameObject.transform;
+            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>();
+            smo.enabled = true;
+            smo.ResetToBeginning();
+        }
+    }
+
+    public string Level
+    {
+        set
+        {
+            levelLabel.text = value;
+
+            Transform p = levelLabel.transform.parent;
+            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            smo.enabled = true;
+            smo.ResetToBeginning();
+        }
+    }
+
+    public float Progress
+    {
+        set
+        {
+            // Clamped and applied at once, with no tween, so 1.3 shows as full.
+            float from = Mathf.Clamp(value, 0.0f, 1.0f);
+            progressBar.value = from;
+        }
+    }
+    #endregion
+
+    #region MonoBehaviour Functions
+    /// <summary>
+    /// Handlers added here are removed in OnDisable; keep both lists in step.
+    /// </summary>
+    void OnEnable()
+    {
+        Balance = Player.Instance.Balance.ToString();
+        Diamond = Player.Instance.Diamond.ToString();
+        Level = Player.Instance.Level.ToString();
+        // A zero PointCap gives infinity, which shows as full, or NaN when there are zero points.
+        Progress = Player.Instance.Points * 1.0f / Player.Instance.PointCap;
+        Lucky = formatLuckyCount(Player.Instance.LuckyCount); ;
+
+        Player.Instance.OnBalanceChange += playerBalanceChange;
+        Player.Instance.OnDiamondChange += playerDiamondChange;
+        Player.Instance.OnLevelChange += playerLevelChange;
+        Player.Instance.OnPointsChange += playerPointsChange;
+        Player.Instance.OnLuckyChange += LuckyChange;
+    }
+
+    void OnDisable()
+    {
+        // Not unsubscribed while the game is quitting.
+        if (!Game.Quitting)
+        {
+            Player.Instance.OnBalanceChange -= playerBalanceChange;
+            Player.Instance.OnDiamondChange -= playerDiamondChange;
+            Player.Instance.OnLevelChange -= playerLevelChange;
+            Player.Instance.OnPointsChange -= playerPointsChange;
+            Player.Instance.OnLuckyChange -= LuckyChange; 
+        }
+    }
+    #endregion
+
+    void LuckyChange(object sender, System.EventArgs e)
+    {
+        Lucky = formatLuckyCount(Player.Instance.LuckyCount);
+    }
+
+    void playerDiamondChange(object sender, System.EventArgs e)
+    {
+        Diamond = Player.Instance.Diamond.ToString();
+    }
+
+    void playerBalanceChange(object sender, ValueEventArgs e)
+    {
+        Balance = Player.Instance.Balance.ToString();
+    }
+
+    void playerLevelChange(object sender, System.EventArgs e)
+    {
+        Level = Player.Instance.Level.ToString();
+    }
+
+    void playerPointsChange(object sender, System.EventArgs e)
+    {
+        Progress = Player.Instance.Points * 1.0f / Player.Instance.PointCap;
+    }
+    string formatLuckyCount(float percent)
+    {
+        return string.Format("+{0}%", percent);
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog buying a slot machine with diamonds; closes itself on purchase or cancel.
+/// </summary>
+public class UnlockSlotsDialog : MonoBehaviour {
+	public UILabel title;
+	public UILabel price;
+	private float diamondPrice;
+	private string name;
+
+	public void setValues(string name) {
+		this.name = name;
+		diamondPrice = Settings.GetSlotsRequierdDiamonds(name);
+		title.text = formatTitle (Settings.GetSlotsRequierdLevel (name));
+		price.text = "" + diamondPrice;
+	}
+
+	public void BuyClick()
+	{
+		// Diamonds are checked before unlocking; the cloud commit follows both changes.
+		if(Player.Instance.Diamond >= diamondPrice){
+			Player.Instance.AddUnlockedSlots(name);
+			Player.Instance.Diamond -= diamondPrice;
+			Player.Instance.CommitToCloud(true);
+			Destroy(this.gameObject);
+		}else {
+			TopPanel.Instance.ShowNoFoundsDialog();
+		}
+	}
+
+	public void CancelClick()
+	{
+		Destroy (this.gameObject);
+	}
+
+	private string formatTitle(int val) {
+		string temp = string.Format("You Need level: {0}", val);
+		return temp;
+	}
+}
