@@ -134,15 +134,15 @@ public abstract class Auth {
     {
         Debug.Log("Loading player");
         messageQueue.Enqueue(() => {
-            Player.Instance.Balance = ParseUser.CurrentUser.Get<float>("balance");
-            Player.Instance.Diamond = ParseUser.CurrentUser.Get<float>("diamond");
-            Player.Instance.Level = ParseUser.CurrentUser.Get<int>("level");
-            Player.Instance.Points = ParseUser.CurrentUser.Get<int>("points");
-            Player.Instance.PointCap = ParseUser.CurrentUser.Get<int>("levelCap");
-            Player.Instance.bonus1 = ParseUser.CurrentUser.Get<DateTime>("bonus1");
-            Player.Instance.bonus2 = ParseUser.CurrentUser.Get<DateTime>("bonus2");
-            Player.Instance.bonus3 = ParseUser.CurrentUser.Get<DateTime>("bonus3");
-            Player.Instance.unlocked_slots = ParseUser.CurrentUser.Get<string>("unlocked_slots");
+            Gracz.Instance.Balance = ParseUser.CurrentUser.Get<float>("balance");
+            Gracz.Instance.Diamond = ParseUser.CurrentUser.Get<float>("diamond");
+            Gracz.Instance.Level = ParseUser.CurrentUser.Get<int>("level");
+            Gracz.Instance.Points = ParseUser.CurrentUser.Get<int>("points");
+            Gracz.Instance.PointCap = ParseUser.CurrentUser.Get<int>("levelCap");
+            Gracz.Instance.dateFortuneBonus = ParseUser.CurrentUser.Get<DateTime>("bonus1");
+            Gracz.Instance.dateSafeBonus = ParseUser.CurrentUser.Get<DateTime>("bonus2");
+            Gracz.Instance.dateChestBonus = ParseUser.CurrentUser.Get<DateTime>("bonus3");
+            Gracz.Instance.unlocked_slots = ParseUser.CurrentUser.Get<string>("unlocked_slots");
             Toast.Instance.Hide();
             loadPlayerClb(ParseUser.CurrentUser);
         });

@@ -62,8 +62,8 @@ public class DailyBonus : MonoBehaviour
 
     private void setWin(int win)
     {
-        Player.Instance.Balance += win;
-        Player.Instance.AddPoints(win);
+        Gracz.Instance.Balance += win;
+        Gracz.Instance.AddPoints(win);
         // The balance is credited locally first, then sent with an empty callback, so a failed
         // send is never acted on here.
         ConnectionManager.Instance.CommitBonus3(delegate () { });

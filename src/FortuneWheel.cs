@@ -50,8 +50,8 @@ public class FortuneWheel : MonoBehaviour
             yield return new WaitForSeconds(Time.deltaTime);
         }
         // Payment comes only after the spin animation has finished.
-        Player.Instance.Balance += win;
-        Player.Instance.AddPoints(win);
+        Gracz.Instance.Balance += win;
+        Gracz.Instance.AddPoints(win);
         ConnectionManager.Instance.CommitBonus1(delegate(){ });
         closeButton.gameObject.SetActive(true);
         tween.onFinished.Clear();

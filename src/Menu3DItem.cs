@@ -11,7 +11,7 @@ public class Menu3DItem : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,IP
 	
 	public void OnPointerDown (PointerEventData eventData)
 	{
-		if(Player.Instance.Is3Dmode)
+		if(Gracz.Instance.Is3Dmode)
 		{
 			// Press position is in screen pixels and places the progress bar under the finger.
 			MenuController.instance.PreloadGame(this.gameObject.tag,eventData.pressPosition,myEventName);
@@ -31,11 +31,11 @@ public class Menu3DItem : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,IP
 	
 	public void OnPointerEnter (PointerEventData eventData)
 	{
-		if(!Player.Instance.Is3Dmode)
+		if(!Gracz.Instance.Is3Dmode)
 		{
 			MenuController.instance.PreloadGameVR(this.gameObject.tag,myEventName,this.gameObject.transform.position);
 		}
-		if(!Player.Instance.Is3Dmode)
+		if(!Gracz.Instance.Is3Dmode)
 		{
 			Debug.Log(this.gameObject.name);
 		}

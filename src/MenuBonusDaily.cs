@@ -11,7 +11,7 @@ public class MenuBonusDaily : MenuBonus{
 
 		void Start ()
 		{
-				mDate = Player.Instance.bonus3;
+				mDate = Gracz.Instance.dateChestBonus;
 				title = MenuPublicObjects.Instance.DailyTitle;
 				countdown = MenuPublicObjects.Instance.DailyCountdown;
 				
@@ -25,13 +25,13 @@ public class MenuBonusDaily : MenuBonus{
 				// Pays 250 coins per level, e.g. level 4 gives 1000; the 100 floor applies only at
 				// level 0.
 				float win = 250f;
-				float modifier = Player.Instance.Level * 1f;
+				float modifier = Gracz.Instance.Level * 1f;
 				win *= modifier;
 				if (win < 100) {
 						win = 100;
 				}
 
-				Player.Instance.Balance += win;
+				Gracz.Instance.Balance += win;
 				MenuPublicObjects.Instance.SetBonusWinLabel (win);
 
 				// Waits for the server commit so bonus3 holds the next due time before the
@@ -46,7 +46,7 @@ public class MenuBonusDaily : MenuBonus{
 				}
 
 				yield return new WaitForSeconds (1);
-				mDate = Player.Instance.bonus3;
+				mDate = Gracz.Instance.dateChestBonus;
 				StartCoroutine (startCountdown (title, countdown, "Daily Bonus Ready"));
 
 				yield return new WaitForSeconds (1);

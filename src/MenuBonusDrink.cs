@@ -19,8 +19,8 @@ public class MenuBonusDrink : MenuBonus {
 		if (mPrice <= 0) {
 			yield break;
 		}
-		if (Player.Instance.Diamond < mPrice) {
-			if (Player.Instance.Is3Dmode) {
+		if (Gracz.Instance.Diamond < mPrice) {
+			if (Gracz.Instance.Is3Dmode) {
 				TopPanel.Instance.ShowNoFoundsDialog ();
 				
 			} else {
@@ -30,7 +30,7 @@ public class MenuBonusDrink : MenuBonus {
 			yield break;
 		}
 		
-		Player.Instance.Diamond -= mPrice;
+		Gracz.Instance.Diamond -= mPrice;
 		
 		float winPercent = 0;
 		// Prices 30 and 20 give 15% and 10%; any other positive price gives 5%.
@@ -42,11 +42,11 @@ public class MenuBonusDrink : MenuBonus {
 			winPercent = 5;
 		}
 		
-		Player.Instance.LuckyCount += winPercent;
+		Gracz.Instance.LuckyCount += winPercent;
 		
 		string txt = string.Format ("You get {0}% lucky bonus", winPercent);
 		MenuPublicObjects.Instance.SetBonusWinLabel (txt);
 		
-		Player.Instance.CommitToCloud (false);
+		Gracz.Instance.CommitToCloud (false);
 	}
 }

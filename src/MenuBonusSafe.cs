@@ -14,7 +14,7 @@ public class MenuBonusSafe : MenuBonus {
 		// Use this for initialization
 		void Start ()
 		{
-				mDate = Player.Instance.bonus2;
+				mDate = Gracz.Instance.dateSafeBonus;
 				title = MenuPublicObjects.Instance.SafeTitle;
 				countdown = MenuPublicObjects.Instance.SafeCountdown;
 				
@@ -60,13 +60,13 @@ public class MenuBonusSafe : MenuBonus {
 				// 500 to 1000 scaled by a tenth of the level, e.g. 800 at level 3 gives 240; under
 				// 100 is raised to 100.
 				float win = new RandomGenerator().GetInt(500,1000);
-				float modifier = Player.Instance.Level * 0.1f;
+				float modifier = Gracz.Instance.Level * 0.1f;
 				win *= modifier;
 				if (win < 100) {
 						win = 100;
 				}
 				
-				Player.Instance.Balance += win;
+				Gracz.Instance.Balance += win;
 				MenuPublicObjects.Instance.SetBonusWinLabel (win);
 
 				
@@ -84,7 +84,7 @@ public class MenuBonusSafe : MenuBonus {
 				}
 
 				yield return new WaitForSeconds (1);
-				mDate = Player.Instance.bonus2;
+				mDate = Gracz.Instance.dateSafeBonus;
 				StartCoroutine (startCountdown (title, countdown, "Safe Bonus Ready"));
 				
 				yield return new WaitForSeconds (4);

@@ -23,7 +23,7 @@ public class MenuBonusWheel : MenuBonus {
 
 	void Start ()
 	{
-		mDate = Player.Instance.bonus1;
+		mDate = Gracz.Instance.dateFortuneBonus;
 		title = MenuPublicObjects.Instance.WheelTitle;
 		countdown = MenuPublicObjects.Instance.WheelCountdown;
 		animator = wheelOfFortune.GetComponent<Animator> ();
@@ -78,7 +78,7 @@ public class MenuBonusWheel : MenuBonus {
 
 		Debug.Log ("idx " + wheelRewardIdx);
 		Debug.Log ("win " + wheelReward [wheelRewardIdx]);
-		Player.Instance.Balance += wheelReward [wheelRewardIdx];
+		Gracz.Instance.Balance += wheelReward [wheelRewardIdx];
 		MenuPublicObjects.Instance.SetBonusWinLabel (wheelReward [wheelRewardIdx]);
 		
 		// Waits for the commit so bonus1 holds the next due time before restarting the countdown.
@@ -92,7 +92,7 @@ public class MenuBonusWheel : MenuBonus {
 		}
 
 		yield return new WaitForSeconds (1);
-		mDate = Player.Instance.bonus1;
+		mDate = Gracz.Instance.dateFortuneBonus;
 		StartCoroutine (startCountdown (title, countdown, "Wheel Of Fortune Bonus Ready"));
 		
 		foreach (MenuBonusWheel mbs in myScript) {

@@ -14,7 +14,7 @@ public class MenuCashier : MenuBonus  {
 	
 	public override IEnumerator nextStep ()
 	{
-		if (Player.Instance.Is3Dmode) {
+		if (Gracz.Instance.Is3Dmode) {
 			TopPanel.Instance.BuyButtonClick ();
 		} else {
 			// VR mode has no shop, so only a notice is shown.

@@ -86,7 +86,7 @@ public class MenuController : MonoBehaviour
 
         }
 		// Reloads the current scene so it rebuilds in 3D mode.
-		Player.Instance.Is3Dmode = true;
+		Gracz.Instance.Is3Dmode = true;
 		Application.LoadLevel (Application.loadedLevel);
 
 	}

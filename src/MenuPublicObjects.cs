@@ -39,7 +39,7 @@ public class MenuPublicObjects : MonoBehaviour
 		/// </summary>
 		public void SetBonusWinLabel (string val)
 		{
-			if (Player.Instance.Is3Dmode) {
+			if (Gracz.Instance.Is3Dmode) {
 				BonusWinLabel3D.GetComponent<BonusWinLabel> ().showWinLabel (val);
 			} else {
 				BonusWinLabelVR.GetComponent<BonusWinLabel> ().showWinLabel (val);
@@ -49,7 +49,7 @@ public class MenuPublicObjects : MonoBehaviour
 		public void SetBonusWinLabel (float val)
 		{
 
-				if (Player.Instance.Is3Dmode) {
+				if (Gracz.Instance.Is3Dmode) {
 						BonusWinLabel3D.GetComponent<BonusWinLabel> ().showWinLabel (val);
 				} else {
 						BonusWinLabelVR.GetComponent<BonusWinLabel> ().showWinLabel (val);
@@ -63,7 +63,7 @@ public class MenuPublicObjects : MonoBehaviour
 		/// </summary>
 		public void ToggleProgress (bool val)
 		{
-				if (Player.Instance.Is3Dmode) {
+				if (Gracz.Instance.Is3Dmode) {
 						progressBar3D.SetActive (val);
 				} else {
 						progressBarVR.SetActive (val);
@@ -72,7 +72,7 @@ public class MenuPublicObjects : MonoBehaviour
 
 		public void ToggleBonusLabel (bool val)
 		{
-				if (Player.Instance.Is3Dmode) {
+				if (Gracz.Instance.Is3Dmode) {
 						BonusWinLabel3D.SetActive (val);
 				} else {
 						BonusWinLabelVR.SetActive (val);

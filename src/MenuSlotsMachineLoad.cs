@@ -50,14 +50,14 @@ public class MenuSlotsMachineLoad : MenuBonus  {
 	 void OnEnable ()
 	{
 		// Rechecks on unlock changes so a purchase updates the machine at once.
-		Player.Instance.OnSlotsUnlockedChange += OnSlotsUnlockedChange;
+		Gracz.Instance.OnSlotsUnlockedChange += OnSlotsUnlockedChange;
 	}
 
 	void OnDisable ()
 	{
 		// Skipped while quitting because Player may already be gone.
 		if (!Game.Quitting) {
-			Player.Instance.OnSlotsUnlockedChange -= OnSlotsUnlockedChange;
+			Gracz.Instance.OnSlotsUnlockedChange -= OnSlotsUnlockedChange;
 		}
 	}
 
@@ -79,7 +79,7 @@ public class MenuSlotsMachineLoad : MenuBonus  {
 					Application.LoadLevel (MenuEvents.SceneToLoad(this.SceneToLoad));
 					yield break;
 			}
-			if (Player.Instance.Is3Dmode) {
+			if (Gracz.Instance.Is3Dmode) {
 					TopPanel.Instance.ShowUnlockSlotsDialog (MenuEvents.SceneToLoad (SceneToLoad));
 			} else {
 					MenuPublicObjects.Instance.SetBonusWinLabel (Strings.NOT_AVAIBLE_NOW);

@@ -4,7 +4,7 @@ public class NoFoundsDialog : MonoBehaviour {
 
 	public void Yes_press() {
 		// Start shop purchasing process
-		if (Player.Instance.Is3Dmode) {
+		if (Gracz.Instance.Is3Dmode) {
 			TopPanel.Instance.BuyButtonClick ();
 		}
 

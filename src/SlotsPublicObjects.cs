@@ -23,7 +23,7 @@ public class SlotsPublicObjects : MonoBehaviour {
 
 	public GameObject getLoadingBar()
 	{
-		if(Player.Instance.Is3Dmode)
+		if(Gracz.Instance.Is3Dmode)
 		{
 			return loadingBar;
 		}else

@@ -33,7 +33,7 @@ public class TopPanelVR : MonoBehaviour
     {
         Debug.Log("VR BUTTON CLICK");
         // The mode flips before the current scene reloads, so the scene rebuilds in the new mode.
-        Player.Instance.Is3Dmode = !Player.Instance.Is3Dmode;
+        Gracz.Instance.Is3Dmode = !Gracz.Instance.Is3Dmode;
         Application.LoadLevel(Application.loadedLevel);
     }
 
@@ -110,18 +110,18 @@ public class TopPanelVR : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        Balance = Player.Instance.Balance.ToString();
-        Diamond = Player.Instance.Diamond.ToString();
-        Level = Player.Instance.Level.ToString();
+        Balance = Gracz.Instance.Balance.ToString();
+        Diamond = Gracz.Instance.Diamond.ToString();
+        Level = Gracz.Instance.Level.ToString();
         // A zero PointCap gives infinity, which shows as full, or NaN when there are zero points.
-        Progress = Player.Instance.Points * 1.0f / Player.Instance.PointCap;
-        Lucky = formatLuckyCount(Player.Instance.LuckyCount); ;
+        Progress = Gracz.Instance.Points * 1.0f / Gracz.Instance.PointCap;
+        Lucky = formatLuckyCount(Gracz.Instance.LuckyCount); ;
 
-        Player.Instance.OnBalanceChange += playerBalanceChange;
-        Player.Instance.OnDiamondChange += playerDiamondChange;
-        Player.Instance.OnLevelChange += playerLevelChange;
-        Player.Instance.OnPointsChange += playerPointsChange;
-        Player.Instance.OnLuckyChange += LuckyChange;
+        Gracz.Instance.OnBalanceChange += playerBalanceChange;
+        Gracz.Instance.OnDiamondChange += playerDiamondChange;
+        Gracz.Instance.OnLevelChange += playerLevelChange;
+        Gracz.Instance.OnPointsChange += playerPointsChange;
+        Gracz.Instance.OnLuckyChange += LuckyChange;
     }
 
     void OnDisable()
@@ -129,38 +129,38 @@ public class TopPanelVR : MonoBehaviour
         // Not unsubscribed while the game is quitting.
         if (!Game.Quitting)
         {
-            Player.Instance.OnBalanceChange -= playerBalanceChange;
-            Player.Instance.OnDiamondChange -= playerDiamondChange;
-            Player.Instance.OnLevelChange -= playerLevelChange;
-            Player.Instance.OnPointsChange -= playerPointsChange;
-            Player.Instance.OnLuckyChange -= LuckyChange; 
+            Gracz.Instance.OnBalanceChange -= playerBalanceChange;
+            Gracz.Instance.OnDiamondChange -= playerDiamondChange;
+            Gracz.Instance.OnLevelChange -= playerLevelChange;
+            Gracz.Instance.OnPointsChange -= playerPointsChange;
+            Gracz.Instance.OnLuckyChange -= LuckyChange; 
         }
     }
     #endregion
 
     void LuckyChange(object sender, System.EventArgs e)
     {
-        Lucky = formatLuckyCount(Player.Instance.LuckyCount);
+        Lucky = formatLuckyCount(Gracz.Instance.LuckyCount);
     }
 
     void playerDiamondChange(object sender, System.EventArgs e)
     {
-        Diamond = Player.Instance.Diamond.ToString();
+        Diamond = Gracz.Instance.Diamond.ToString();
     }
 
     void playerBalanceChange(object sender, ValueEventArgs e)
     {
-        Balance = Player.Instance.Balance.ToString();
+        Balance = Gracz.Instance.Balance.ToString();
     }
 
     void playerLevelChange(object sender, System.EventArgs e)
     {
-        Level = Player.Instance.Level.ToString();
+        Level = Gracz.Instance.Level.ToString();
     }
 
     void playerPointsChange(object sender, System.EventArgs e)
     {
-        Progress = Player.Instance.Points * 1.0f / Player.Instance.PointCap;
+        Progress = Gracz.Instance.Points * 1.0f / Gracz.Instance.PointCap;
     }
     string formatLuckyCount(float percent)
     {

@@ -19,10 +19,10 @@ public class UnlockSlotsDialog : MonoBehaviour {
 	public void BuyClick()
 	{
 		// Diamonds are checked before unlocking; the cloud commit follows both changes.
-		if(Player.Instance.Diamond >= diamondPrice){
-			Player.Instance.AddUnlockedSlots(name);
-			Player.Instance.Diamond -= diamondPrice;
-			Player.Instance.CommitToCloud(true);
+		if(Gracz.Instance.Diamond >= diamondPrice){
+			Gracz.Instance.AddUnlockedSlots(name);
+			Gracz.Instance.Diamond -= diamondPrice;
+			Gracz.Instance.CommitToCloud(true);
 			Destroy(this.gameObject);
 		}else {
 			TopPanel.Instance.ShowNoFoundsDialog();

@@ -1,0 +1,108 @@
+// The start: does Unity's part. It registers the scenes in build order, loads the first one,
+// runs frames of 1/30 s and routes the typed commands to the scene's objects. No game rule lives here.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public class GameHost
+    {
+        public const float FrameTime = 1f / 30f;
+
+        public bool Quit { get { return Engine.QuitRequested; } }
+
+        public void Start()
+        {
+            Engine.Reset();
+            Scenes.Register();
+            Engine.LoadNow(0);
+            Engine.Step(FrameTime);
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count && !Quit; i++) Engine.Step(FrameTime);
+        }
+
+        /// <summary>Runs one typed command, then at least one frame.</summary>
+        public void Run(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return;
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            int frames = 1;
+            switch (parts[0])
+            {
+                case "click": Click(arg); break;
+                case "press": Pointer<IPointerDownHandler>(arg, (h, e) => h.OnPointerDown(e)); break;
+                case "release": Pointer<IPointerUpHandler>(arg, (h, e) => h.OnPointerUp(e)); break;
+                case "enter": Pointer<IPointerEnterHandler>(arg, (h, e) => h.OnPointerEnter(e)); break;
+                case "exit": Pointer<IPointerExitHandler>(arg, (h, e) => h.OnPointerExit(e)); break;
+                case "key":
+                    KeyCode key;
+                    if (Enum.TryParse(arg, out key)) Input.Press(key); else Engine.Log("error: unknown key " + arg);
+                    break;
+                case "wait":
+                    float seconds;
+                    if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 0.001));
+                    else Engine.Log("error: wait takes seconds");
+                    break;
+                case "show": Show(); break;
+                case "pause": Engine.Pause(true); break;
+                case "resume": Engine.Pause(false); break;
+                case "quit": Engine.Quit(); return;
+                default: Engine.Log("error: unknown command " + parts[0]); break;
+            }
+            Frames(frames);
+        }
+
+        static GameObject Target(string name)
+        {
+            var g = GameObject.Find(name);
+            if (g == null) Engine.Log("error: no active object " + name);
+            return g;
+        }
+
+        static void Click(string name)
+        {
+            var g = Target(name);
+            if (g == null) return;
+            var button = g.GetComponent<UnityEngine.UI.Button>();
+            if (button != null)
+            {
+                if (button.interactable) button.onClick.Invoke();
+                return;
+            }
+            g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        static void Pointer<T>(string name, Action<T, PointerEventData> send)
+        {
+            var g = Target(name);
+            if (g == null) return;
+            var data = new PointerEventData(EventSystem.current) { position = Vector2.zero, pressPosition = Vector2.zero };
+            foreach (var h in g.GetComponents<T>()) send(h, data);
+        }
+
+        static void Show()
+        {
+            Engine.Log("scene: " + SceneManager.GetActiveScene().name);
+            foreach (var g in Engine.Roots().Where(r => r.activeInHierarchy).ToList())
+                foreach (var t in g.GetComponentsInChildren<Transform>())
+                {
+                    var o = t.gameObject;
+                    foreach (var label in o.GetComponents<UILabel>().Where(l => l.enabled))
+                        Engine.Log("label " + o.name + ": " + label.text);
+                    foreach (var text in o.GetComponents<UnityEngine.UI.Text>().Where(l => l.enabled))
+                        Engine.Log("label " + o.name + ": " + text.text);
+                    if (o.GetComponents<UIButton>().Any(b => b.enabled) || o.GetComponents<UnityEngine.UI.Button>().Any(b => b.enabled))
+                        Engine.Log("button " + o.name);
+                }
+        }
+    }
+}

@@ -1,0 +1,121 @@
+// Stand-in for the Google Play Games plugin for Unity (outside sign-in and achievements service):
+// PlayGamesPlatform and its configuration. Activate makes it Social's platform; it signs the
+// local player in, keeps reported progress and scores through Social, and its UI calls print.
+using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames.BasicApi
+{
+    public struct PlayGamesClientConfiguration
+    {
+        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
+
+        public class Builder
+        {
+            public PlayGamesClientConfiguration Build()
+            {
+                return new PlayGamesClientConfiguration();
+            }
+        }
+    }
+}
+
+namespace GooglePlayGames
+{
+    using GooglePlayGames.BasicApi;
+
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        private static PlayGamesPlatform instance;
+        private static PlayGamesClientConfiguration? configuration;
+        private readonly LocalUser user = new LocalUser("Google Play player", "g0");
+
+        public static bool DebugLogEnabled { get; set; }
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    if (!configuration.HasValue) configuration = PlayGamesClientConfiguration.DefaultConfiguration;
+                    instance = new PlayGamesPlatform();
+                }
+                return instance;
+            }
+        }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            if (instance != null)
+            {
+                Log("PlayGamesPlatform already initialized. Ignoring this call.");
+                return;
+            }
+            PlayGamesPlatform.configuration = configuration;
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            Log("Activated PlayGamesPlatform.");
+            return Instance;
+        }
+
+        internal static void ResetForTest()
+        {
+            instance = null;
+            configuration = null;
+        }
+
+        private static void Log(string line)
+        {
+            if (DebugLogEnabled) Debug.Log(" *** [Play Games Plugin] " + line);
+        }
+
+        public ILocalUser localUser
+        {
+            get { return user; }
+        }
+
+        public bool IsAuthenticated()
+        {
+            return user.authenticated;
+        }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            user.Authenticate(callback);
+        }
+
+        public void SignOut()
+        {
+            user.SignOut();
+        }
+
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            bool ok = user.authenticated && Social.RecordProgress(achievementID, progress);
+            Log("ReportProgress " + achievementID + " " + progress + (ok ? "" : " (not signed in)"));
+            if (callback != null) callback(ok);
+        }
+
+        public void ReportScore(long score, string board, Action<bool> callback)
+        {
+            bool ok = user.authenticated && Social.RecordScore(board, score);
+            Log("ReportScore " + board + " " + score);
+            if (callback != null) callback(ok);
+        }
+
+        public void ShowAchievementsUI()
+        {
+            Debug.Log("[Google Play Games] Achievements UI");
+        }
+
+        public void ShowLeaderboardUI()
+        {
+            Debug.Log("[Google Play Games] Leaderboard UI");
+        }
+    }
+}

@@ -1,0 +1,197 @@
+// Stand-in for the Parse SDK (outside library): how values travel to and from the stand-in
+// server (dates, pointers, bytes, lists, dictionaries) and how Get<T> converts them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace Parse
+{
+    internal static class ParseCodec
+    {
+        internal const string DateFormat = "yyyy-MM-ddTHH:mm:ss.fffZ";
+
+        internal static DateTime ToUtc(DateTime d)
+        {
+            if (d.Kind == DateTimeKind.Local) return d.ToUniversalTime();
+            if (d.Kind == DateTimeKind.Unspecified) return DateTime.SpecifyKind(d, DateTimeKind.Utc);
+            return d;
+        }
+
+        internal static JObject EncodeDate(DateTime d)
+        {
+            return new JObject
+            {
+                ["__type"] = "Date",
+                ["iso"] = ToUtc(d).ToString(DateFormat, CultureInfo.InvariantCulture)
+            };
+        }
+
+        /// <summary>Encodes a value for the server. Unsaved ParseObjects are saved first.</summary>
+        internal static JToken Encode(object value)
+        {
+            switch (value)
+            {
+                case null: return JValue.CreateNull();
+                case string s: return new JValue(s);
+                case bool b: return new JValue(b);
+                case DateTime d: return EncodeDate(d);
+                case DateTimeOffset dto: return EncodeDate(dto.UtcDateTime);
+                case byte[] bytes: return new JObject { ["__type"] = "Bytes", ["base64"] = Convert.ToBase64String(bytes) };
+                case ParseObject po:
+                    if (po.ObjectId == null) po.SaveNow();
+                    return new JObject { ["__type"] = "Pointer", ["className"] = po.ClassName, ["objectId"] = po.ObjectId };
+                case Enum e: return new JValue(Convert.ToInt64(e, CultureInfo.InvariantCulture));
+                case float f: return new JValue((double)f);
+                case double db: return new JValue(db);
+                case decimal m: return new JValue((double)m);
+                case sbyte or byte or short or ushort or int or uint or long: return new JValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
+                case ulong ul: return new JValue(ul);
+                case char c: return new JValue(c.ToString());
+                case IDictionary dict:
+                    {
+                        var o = new JObject();
+                        foreach (DictionaryEntry entry in dict)
+                            o[Convert.ToString(entry.Key, CultureInfo.InvariantCulture)] = Encode(entry.Value);
+                        return o;
+                    }
+                case IEnumerable list:
+                    {
+                        var a = new JArray();
+                        foreach (object item in list) a.Add(Encode(item));
+                        return a;
+                    }
+            }
+            throw new ArgumentException("Invalid type for value: " + value.GetType());
+        }
+
+        internal static object Decode(JToken token)
+        {
+            if (token == null) return null;
+            switch (token.Type)
+            {
+                case JTokenType.Null:
+                case JTokenType.Undefined:
+                    return null;
+                case JTokenType.String: return (string)token;
+                case JTokenType.Boolean: return (bool)token;
+                case JTokenType.Integer: return (long)token;
+                case JTokenType.Float: return (double)token;
+                case JTokenType.Date: return ToUtc((DateTime)token);
+                case JTokenType.Array:
+                    return ((JArray)token).Select(Decode).ToList();
+                case JTokenType.Object:
+                    {
+                        var o = (JObject)token;
+                        string type = o["__type"] != null ? (string)o["__type"] : null;
+                        if (type == "Date")
+                            return DateTime.ParseExact((string)o["iso"], DateFormat, CultureInfo.InvariantCulture,
+                                DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+                        if (type == "Pointer")
+                            return ParseObject.CreateWithoutData((string)o["className"], (string)o["objectId"]);
+                        if (type == "Bytes")
+                            return Convert.FromBase64String((string)o["base64"]);
+                        var dict = new Dictionary<string, object>();
+                        foreach (var p in o.Properties()) dict[p.Name] = Decode(p.Value);
+                        return dict;
+                    }
+            }
+            return token.ToString();
+        }
+
+        internal static T ConvertTo<T>(object value)
+        {
+            return (T)ConvertTo(value, typeof(T));
+        }
+
+        internal static object ConvertTo(object value, Type target)
+        {
+            if (value == null)
+            {
+                if (!target.IsValueType || Nullable.GetUnderlyingType(target) != null) return null;
+                throw new InvalidCastException("Cannot convert null to " + target);
+            }
+            if (target.IsInstanceOfType(value)) return value;
+            Type underlying = Nullable.GetUnderlyingType(target) ?? target;
+            if (underlying == typeof(DateTime) && value is string s)
+                return DateTime.Parse(s, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+            if (underlying.IsEnum && value is IConvertible)
+                return Enum.ToObject(underlying, Convert.ToInt64(value, CultureInfo.InvariantCulture));
+            if (underlying.IsPrimitive && value is IConvertible && !(value is string) && !(value is DateTime))
+                return Convert.ChangeType(value, underlying, CultureInfo.InvariantCulture);
+            if (underlying == typeof(decimal) && value is IConvertible && !(value is string))
+                return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+            if (target.IsGenericType && value is IList srcList)
+            {
+                Type def = target.GetGenericTypeDefinition();
+                if (def == typeof(IList<>) || def == typeof(List<>) || def == typeof(IEnumerable<>) ||
+                    def == typeof(ICollection<>) || def == typeof(IReadOnlyList<>) || def == typeof(IReadOnlyCollection<>))
+                {
+                    Type elem = target.GetGenericArguments()[0];
+                    var result = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
+                    foreach (object item in srcList) result.Add(ConvertTo(item, elem));
+                    return result;
+                }
+            }
+            if (target.IsArray && value is IList arrSrc)
+            {
+                Type elem = target.GetElementType();
+                Array arr = Array.CreateInstance(elem, arrSrc.Count);
+                for (int i = 0; i < arrSrc.Count; i++) arr.SetValue(ConvertTo(arrSrc[i], elem), i);
+                return arr;
+            }
+            if (target.IsGenericType && value is IDictionary srcDict)
+            {
+                Type def = target.GetGenericTypeDefinition();
+                if ((def == typeof(IDictionary<,>) || def == typeof(Dictionary<,>) || def == typeof(IReadOnlyDictionary<,>))
+                    && target.GetGenericArguments()[0] == typeof(string))
+                {
+                    Type elem = target.GetGenericArguments()[1];
+                    var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(string), elem));
+                    foreach (DictionaryEntry e in srcDict) result[(string)e.Key] = ConvertTo(e.Value, elem);
+                    return result;
+                }
+            }
+            throw new InvalidCastException("Cannot convert " + value.GetType() + " to " + target);
+        }
+
+        internal static bool IsNumber(object v)
+        {
+            return v is sbyte || v is byte || v is short || v is ushort || v is int || v is uint ||
+                   v is long || v is ulong || v is float || v is double || v is decimal;
+        }
+
+        /// <summary>Compares two decoded values as the server does for queries; null when not comparable.</summary>
+        internal static int? Compare(object a, object b)
+        {
+            if (a == null || b == null) return null;
+            if (IsNumber(a) && IsNumber(b))
+                return Convert.ToDouble(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDouble(b, CultureInfo.InvariantCulture));
+            if (a is DateTime da && b is DateTime dbt)
+                return ToUtc(da).CompareTo(ToUtc(dbt));
+            if (a is string sa && b is string sb)
+                return string.CompareOrdinal(sa, sb);
+            if (a is bool ba && b is bool bb)
+                return ba.CompareTo(bb);
+            return null;
+        }
+
+        internal static bool ValueEquals(object a, object b)
+        {
+            if (a == null || b == null) return a == null && b == null;
+            if (a is ParseObject pa && b is ParseObject pb)
+                return pa.ClassName == pb.ClassName && pa.ObjectId != null && pa.ObjectId == pb.ObjectId;
+            int? c = Compare(a, b);
+            if (c.HasValue) return c.Value == 0;
+            if (a is IList la && b is IList lb)
+            {
+                if (la.Count != lb.Count) return false;
+                for (int i = 0; i < la.Count; i++) if (!ValueEquals(la[i], lb[i])) return false;
+                return true;
+            }
+            return Equals(a, b);
+        }
+    }
+}
