@@ -23,9 +23,14 @@ namespace Host
             Engine.Step(FrameTime);
         }
 
+        /// <summary>Runs frames; before each, the server calls running off the main thread get the time they need.</summary>
         public void Frames(int count)
         {
-            for (int i = 0; i < count && !Quit; i++) Engine.Step(FrameTime);
+            for (int i = 0; i < count && !Quit; i++)
+            {
+                Engine.WaitForBackgroundWork(5000);
+                Engine.Step(FrameTime);
+            }
         }
 
         /// <summary>Runs one typed command, then at least one frame.</summary>

@@ -1,17 +1,34 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
+/// <summary>
+/// The Loading scene after the login choice: connects in the chosen mode, then loads the saved
+/// game into the player and the achievements, then the menu.
+/// </summary>
 public class LoadMenuAsync: MonoBehaviour
 {
 
 
     void Start()
     {
-		
+		ConnectionManager.Instance.Connect(connected, noConnection, noConnection);
     }
 
     void Update()
     {
 
     }
+
+	void connected()
+	{
+		Singleton<Gracz>.Instance.SetupGracz(GameData.Load());
+		AchievementsManager.Instance.StartCoroutine(AchievementsManager.Instance.Setup());
+		SceneManager.LoadSceneAsync(Settings.MENU_SCENE);
+	}
+
+	void noConnection()
+	{
+		Toast.Instance.Show(Toast.Type.NO_CONNECTION);
+	}
 }

@@ -9,12 +9,12 @@ public class LoadScene : MonoBehaviour
     public Image progressBar;
 
     /// <summary>
-    /// Loads the menu asynchronously and mirrors progress onto the optional text and fill bar every
-    /// frame.
+    /// Loads the scene that Gracz.SceneToLoad names asynchronously and mirrors progress onto the
+    /// optional text and fill bar every frame.
     /// </summary>
     IEnumerator Start()
     {
-        AsyncOperation loading = SceneManager.LoadSceneAsync("NewMenu");
+        AsyncOperation loading = SceneManager.LoadSceneAsync(Singleton<Gracz>.Instance.SceneToLoad);
         while (!loading.isDone)
         {
             yield return new WaitForEndOfFrame();

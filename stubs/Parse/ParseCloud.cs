@@ -18,7 +18,7 @@ namespace Parse
         {
             // Parameters travel as the SDK sends them (encoded now, on the caller's thread).
             var sent = parameters == null ? null : ParseCodec.Encode(parameters);
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 Func<IDictionary<string, object>, object> function;
                 if (name == null || !functions.TryGetValue(name, out function))

@@ -26,12 +26,12 @@ namespace Parse
 
         public static Task<ParseUser> LogInAsync(string userId, string accessToken, DateTime tokenExpiration)
         {
-            return Task.Run(() => ParseUser.LogInWithAuthData(Service, AuthData(userId, accessToken, tokenExpiration)));
+            return ParseServer.Run(() => ParseUser.LogInWithAuthData(Service, AuthData(userId, accessToken, tokenExpiration)));
         }
 
         public static Task LinkAsync(ParseUser user, string userId, string accessToken, DateTime tokenExpiration)
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 JObject auth = AuthData(userId, accessToken, tokenExpiration);
                 lock (ParseServer.Lock)

@@ -146,14 +146,14 @@ namespace Parse
         public Task SaveAsync()
         {
             Action save = PrepareSave();
-            return Task.Run(save);
+            return ParseServer.Run(save);
         }
 
         public Task DeleteAsync()
         {
             string id = ObjectId;
             string cls = ClassName;
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 if (id == null) return;
                 lock (ParseServer.Lock)
@@ -295,7 +295,7 @@ namespace Parse
     {
         public static Task<T> FetchAsync<T>(this T obj) where T : ParseObject
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 obj.FetchNow();
                 return obj;
@@ -304,7 +304,7 @@ namespace Parse
 
         public static Task<T> FetchIfNeededAsync<T>(this T obj) where T : ParseObject
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 if (obj.Keys.Count == 0 && obj.ObjectId != null) obj.FetchNow();
                 return obj;

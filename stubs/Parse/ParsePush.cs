@@ -32,7 +32,7 @@ namespace Parse
         public static Task SubscribeAsync(IEnumerable<string> channels)
         {
             List<string> add = channels.ToList();
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 ParseInstallation inst = ParseInstallation.CurrentInstallation;
                 List<string> current = (inst.Channels ?? new List<string>()).ToList();
@@ -51,7 +51,7 @@ namespace Parse
         public static Task UnsubscribeAsync(IEnumerable<string> channels)
         {
             List<string> remove = channels.ToList();
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 ParseInstallation inst = ParseInstallation.CurrentInstallation;
                 List<string> current = (inst.Channels ?? new List<string>()).Where(c => !remove.Contains(c)).ToList();
@@ -79,7 +79,7 @@ namespace Parse
         public static Task SendDataAsync(IDictionary<string, object> data, string channel)
         {
             var payload = new Dictionary<string, object>(data);
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 ParseInstallation inst = ParseInstallation.CurrentInstallation;
                 if (inst.ObjectId == null) return;

@@ -122,12 +122,12 @@ namespace Parse
 
         public Task<IEnumerable<T>> FindAsync()
         {
-            return Task.Run(() => (IEnumerable<T>)Run(limit));
+            return ParseServer.Run(() => (IEnumerable<T>)Run(limit));
         }
 
         public Task<T> FirstAsync()
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 List<T> found = Run(1);
                 if (found.Count == 0)
@@ -138,7 +138,7 @@ namespace Parse
 
         public Task<T> FirstOrDefaultAsync()
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 List<T> found = Run(1);
                 return found.Count == 0 ? null : found[0];
@@ -148,7 +148,7 @@ namespace Parse
         public Task<T> GetAsync(string objectId)
         {
             ParseQuery<T> q = WhereEqualTo("objectId", objectId);
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 List<T> found = q.Run(1);
                 if (found.Count == 0)
@@ -159,7 +159,7 @@ namespace Parse
 
         public Task<int> CountAsync()
         {
-            return Task.Run(() => Run(null).Count);
+            return ParseServer.Run(() => Run(null).Count);
         }
 
         private List<T> Run(int? take)

@@ -111,11 +111,11 @@ namespace Parse
             string pass;
             lock (mutex) pass = password;
             if (string.IsNullOrEmpty(name))
-                return Task.Run(() => { throw new ParseException(ParseException.ErrorCode.UsernameMissing, "Cannot sign up user with an empty name."); });
+                return ParseServer.Run(() => { throw new ParseException(ParseException.ErrorCode.UsernameMissing, "Cannot sign up user with an empty name."); });
             if (string.IsNullOrEmpty(pass))
-                return Task.Run(() => { throw new ParseException(ParseException.ErrorCode.PasswordMissing, "Cannot sign up user with an empty password."); });
+                return ParseServer.Run(() => { throw new ParseException(ParseException.ErrorCode.PasswordMissing, "Cannot sign up user with an empty password."); });
             Action save = PrepareSave();
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 lock (ParseServer.Lock)
                 {
@@ -128,7 +128,7 @@ namespace Parse
 
         public static Task<ParseUser> LogInAsync(string username, string password)
         {
-            return Task.Run(() =>
+            return ParseServer.Run(() =>
             {
                 lock (ParseServer.Lock)
                 {
@@ -189,7 +189,7 @@ namespace Parse
 
         public static Task LogOutAsync()
         {
-            return Task.Run(() => LogOut());
+            return ParseServer.Run(() => LogOut());
         }
 
         private static bool UsernameTakenOnServer(string name, string exceptId)

@@ -76,6 +76,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static int deferDepth;
         static int pendingScene = -1;
+        static float fixedTime;
         static AsyncOperation pendingOperation;
 
         public static bool BuildingAsset;
@@ -86,12 +87,31 @@ namespace UnityEngine
 
         public static void Log(string line) { Output(line); }
 
+        // ---- work that outside stand-ins (the Parse server) run off the main thread ----
+        static int backgroundWork;
+        static long lastWorkEnd;
+        public static void WorkBegin() { System.Threading.Interlocked.Increment(ref backgroundWork); }
+        public static void WorkEnd()
+        {
+            System.Threading.Interlocked.Exchange(ref lastWorkEnd, Environment.TickCount64);
+            System.Threading.Interlocked.Decrement(ref backgroundWork);
+        }
+        /// <summary>The host's pacing: waits (at most timeoutMs) until no work runs off the main thread and
+        /// what it handed on has had a moment to run, as a frame's real time would allow.</summary>
+        public static void WaitForBackgroundWork(int timeoutMs)
+        {
+            long until = Environment.TickCount64 + timeoutMs;
+            while (Environment.TickCount64 < until &&
+                   (System.Threading.Volatile.Read(ref backgroundWork) > 0 || Environment.TickCount64 - System.Threading.Interlocked.Read(ref lastWorkEnd) < 10))
+                System.Threading.Thread.Sleep(1);
+        }
+
         // ---- setup by the host ----
         public static void Reset()
         {
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear(); assets.Clear();
-            deferred.Clear(); deferDepth = 0; pendingScene = -1; pendingOperation = null; ActiveSceneIndex = -1;
+            deferred.Clear(); deferDepth = 0; pendingScene = -1; fixedTime = 0f; pendingOperation = null; ActiveSceneIndex = -1;
             QuitRequested = false; Frame = 0; BuildingAsset = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Load();
         }
@@ -374,6 +394,7 @@ namespace UnityEngine
                 m.started = true;
                 Call(m, "Start");
             }
+            FixedSteps();
             foreach (var m in ActiveBehaviours())
                 if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "Update");
             RunInvokes();
@@ -388,6 +409,25 @@ namespace UnityEngine
             }
             if (pendingScene >= 0) DoLoad();
             Input.EndFrame();
+        }
+
+        /// <summary>FixedUpdate as often as fixedDeltaTime fits in the game time passed; Time.deltaTime reads fixedDeltaTime meanwhile.</summary>
+        static void FixedSteps()
+        {
+            fixedTime += Time.deltaTime;
+            if (Time.fixedDeltaTime <= 0f || fixedTime < Time.fixedDeltaTime) return;
+            var fixedOnes = ActiveBehaviours().Where(m => FindMethod(m.GetType(), "FixedUpdate", 1) != null).ToList();
+            while (fixedTime >= Time.fixedDeltaTime)
+            {
+                fixedTime -= Time.fixedDeltaTime;
+                Time.inFixedStep = true;
+                try
+                {
+                    foreach (var m in fixedOnes)
+                        if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "FixedUpdate");
+                }
+                finally { Time.inFixedStep = false; }
+            }
         }
 
         static List<MonoBehaviour> ActiveBehaviours()
