@@ -77,13 +77,9 @@ namespace Host
         {
             var g = Target(name);
             if (g == null) return;
-            var button = g.GetComponent<UnityEngine.UI.Button>();
-            if (button != null)
-            {
-                if (button.interactable) button.onClick.Invoke();
-                return;
-            }
-            g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            var handlers = g.GetComponents<IPointerClickHandler>();
+            if (handlers.Length == 0) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            foreach (var h in handlers) h.OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         static void Pointer<T>(string name, Action<T, PointerEventData> send)
@@ -105,8 +101,10 @@ namespace Host
                         Engine.Log("label " + o.name + ": " + label.text);
                     foreach (var text in o.GetComponents<UnityEngine.UI.Text>().Where(l => l.enabled))
                         Engine.Log("label " + o.name + ": " + text.text);
-                    if (o.GetComponents<UIButton>().Any(b => b.enabled) || o.GetComponents<UnityEngine.UI.Button>().Any(b => b.enabled))
-                        Engine.Log("button " + o.name);
+                    var ngui = o.GetComponents<UIButton>().Where(b => b.enabled).ToList();
+                    var ugui = o.GetComponents<UnityEngine.UI.Button>().Where(b => b.enabled).ToList();
+                    if (ngui.Count + ugui.Count > 0)
+                        Engine.Log("button " + o.name + (ngui.Any(b => b.isEnabled) || ugui.Any(b => b.interactable) ? "" : " (disabled)"));
                 }
         }
     }

@@ -17,6 +17,7 @@ namespace Host
             Engine.RegisterScene("Bingo", BingoScene.Build);
             Engine.RegisterScene("SceneLoader", SceneLoaderScene.Build);
             Engine.RegisterScene("Setup", SetupScene.Build);
+            Engine.RegisterScene(CharacterChoiceScene.Name, CharacterChoiceScene.Build);
 
             TopPanelPart.RegisterAssets();
             MenuScene.RegisterAssets();

@@ -142,7 +142,7 @@ public class AchievementsManager : MonoBehaviour
 
         yield return new WaitForSeconds(Time.deltaTime);
 
-        // Started after GameVariables exists, because its first tick reads it at once.
+        // Started after GameVariables exists, because its ticks read it.
         StartCoroutine(GameTimer());
 
         //Subscribe2Events
@@ -152,6 +152,7 @@ public class AchievementsManager : MonoBehaviour
         Gracz.Instance.OnDiamondChange += DiamondChange;
         Gracz.Instance.OnLuckyChange += LuckyChange;
         Gracz.Instance.OnLevelChange += SlotsUnlockChange;
+        Gracz.Instance.OnSlotsUnlockedChange += SlotsUnlockChange;
         Gracz.Instance.OnBetPlayed += OnBetPlayed;
         Gracz.Instance.OnFortuneWheelSpined += OnWheelOfFortuneSpined;
         Gracz.Instance.OnTreasureChestOpened += OnTreasureChestOpened;
@@ -174,6 +175,7 @@ public class AchievementsManager : MonoBehaviour
         Gracz.Instance.OnDiamondChange -= DiamondChange;
         Gracz.Instance.OnLuckyChange -= LuckyChange;
         Gracz.Instance.OnLevelChange -= SlotsUnlockChange;
+        Gracz.Instance.OnSlotsUnlockedChange -= SlotsUnlockChange;
         Gracz.Instance.OnBetPlayed -= OnBetPlayed;
         Gracz.Instance.OnFortuneWheelSpined -= OnWheelOfFortuneSpined;
         Gracz.Instance.OnTreasureChestOpened -= OnTreasureChestOpened;
@@ -181,12 +183,13 @@ public class AchievementsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once at setup and then every 60 seconds. Each run adds one tick to the current scene's
-    /// time, then checks the time achievements. It chains by starting a new coroutine after the
-    /// wait rather than looping.
+    /// Runs every 60 seconds from setup. Each run waits the minute, then adds one tick to the current
+    /// scene's time and checks the time achievements. It chains by starting a new coroutine after
+    /// the tick rather than looping.
     /// </summary>
     IEnumerator GameTimer()
     {
+        yield return new WaitForSeconds(60f);
 
         // None, before any scene load, adds nothing. Menu adds to the general game time.
         switch (mSceneType)
@@ -211,8 +214,6 @@ public class AchievementsManager : MonoBehaviour
         CallOnGameVariablesChange();
 
         CheckGameTimeAchievements();
-
-        yield return new WaitForSeconds(60f);
 
         StartCoroutine(GameTimer());
 
@@ -408,14 +409,12 @@ public class AchievementsManager : MonoBehaviour
 
         CallOnGameVariablesChange();
 
-        // These early returns mirror the lowest thresholds in CreateAchievementsList: 1000 for a
-        // single win and 10000 for the total. Lowering those needs these changed too. A win of
-        // 5000 on a total of 8000 gives 13000, which reports the 1000 single and the 10000 total
-        // entries.
-        if (Gracz.Instance.CurrentWin < 1000)
-            return;
-
-        CheckWinAchivement(Gracz.Instance.CurrentWin);
+        // These tests mirror the lowest thresholds in CreateAchievementsList: 1000 for a single
+        // win and 10000 for the total. Lowering those needs these changed too. A win of 5000 on a
+        // total of 8000 gives 13000, which reports the 1000 single and the 10000 total entries; a
+        // small win that takes the total past 10000 reports the total entry alone.
+        if (Gracz.Instance.CurrentWin >= 1000)
+            CheckWinAchivement(Gracz.Instance.CurrentWin);
 
         if (GameVariables.WinnedBalanceTotal < 10000)
             return;

@@ -125,6 +125,10 @@ public class BingoGameController : GameBase
 		if (SoundManager.Instance != null) {
 			SoundManager.Instance.PlayClickSound();
 		}
+		// A claim counts only while the round runs, so a won round is paid once.
+		if (!this.generate) {
+			return;
+		}
 		// The claim is judged on the player's own marks, which checkPaths accepts only if every
 		// mark is a drawn number.
 		bool win = checkPaths (this.bingoPlayer.CardNumbers, this.generatedNumbersBitField, this.bingoPlayer.CardNumbersBitField);
@@ -166,12 +170,13 @@ public class BingoGameController : GameBase
 	}
 	
 	private IEnumerator processCPUS(int i, int number){
-		// Loops until any result screen sets generate to false.
+		// Loops until any result screen sets generate to false; a check that wakes after that
+		// leaves the shown result alone.
 		while (this.generate) {
 			this.cpus[i].ToggleNumber(number);			
 			yield return new WaitForSeconds (GENERATION_SPEED);
 			var win = checkPaths(this.cpus[i].CardNumbers, this.generatedNumbersBitField, this.cpus[i].CardNumbersBitField);
-			if(win){
+			if(win && this.generate){
 				StartCoroutine(showLose(i));
 				yield break;
 			}

@@ -111,9 +111,12 @@ public abstract class BlackjackDeckController: MonoBehaviour {
 			where card.Rank == Card.Ranks.ACE
 				select card;
 		foreach (var item in aces) {
-			// Each ace counts 11 while the total is 10 or less, otherwise 1; e.g. 9+A+A gives
-			// 9+11+1 = 21.
-			result += result > 10 ? 1 : 11;
+			// Each ace counts 1; one of them then counts 11 where that keeps the hand at 21 or
+			// under, e.g. 9+A+A gives 9+11+1 = 21 and 10+A+A gives 10+1+1 = 12.
+			result += 1;
+		}
+		if (aces.Any () && result <= 11) {
+			result += 10;
 		}
 		return result;
 	}

@@ -838,6 +838,7 @@ public class Gracz : Singleton<Gracz>
 
 	public void AddPointsFromBonus(float win)
 	{
+		Points += Mathf.RoundToInt(win * Settings.BONUS_MULTIPLER[Level, 1]);
 	}
 
 	// Przy kazdej wygranej dodaje wielkosc punktow

@@ -76,6 +76,7 @@ public class MenuInteractiveItem_WheelOfFortune : MenuInteractiveItem
     private IEnumerator spin()
     {
         isRunning = true;
+        finished = false;
 
         RandomGenerator gen = new RandomGenerator();
         // Random stop angle from 0 to 359, added to five full turns; an angle of 100 gives 1900
@@ -135,7 +136,7 @@ public class MenuInteractiveItem_WheelOfFortune : MenuInteractiveItem
     {
         Vector3 angle = KoloKurwa.transform.localRotation.eulerAngles;
 
-        // Once set, finished is never cleared in this class.
+        // Ends the wait in spin; spin clears it for the next turn.
         finished = true;
 
         int idx = 0;

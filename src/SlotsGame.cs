@@ -76,9 +76,9 @@ public class SlotsGame {
     /// </summary>
     public SpinResult Spin(int freeSpins) {
 
-        int Rnd = new RandomGenerator().GetInt() % 1234;
+        int Rnd = new RandomGenerator().GetInt() % Settings.SLOTS_WALL_PROB;
         List<List<Symbol>> reel = new List<List<Symbol>>();
-        if (Rnd == 1234) {
+        if (Rnd == 0) {
             reel = this.virtualReel.GetWall();
         } else {
             reel = this.virtualReel.GetReel(freeSpins);

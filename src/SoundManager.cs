@@ -49,6 +49,7 @@ public class SoundManager : MonoBehaviour
 	void Start ()
 	{
 		Instance = this;
+		StartBackgroundMusic();
 	}
 
 	void OnEnable()

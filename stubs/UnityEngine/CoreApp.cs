@@ -38,7 +38,10 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float deltaTime { get; private set; }
+        static float mDeltaTime;
+        internal static bool inFixedStep;
+        /// <summary>The frame's game time; inside FixedUpdate, fixedDeltaTime.</summary>
+        public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : mDeltaTime; } private set { mDeltaTime = value; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -141,7 +141,8 @@ namespace UnityEngine
                 {
                     var list = deferred.ToList();
                     deferred.Clear();
-                    foreach (var b in list) Wake(b);
+                    // One woken meanwhile (its object switched off and on by an earlier Awake) had its OnEnable then.
+                    foreach (var b in list) if (!b.awoken) Wake(b);
                 }
             }
         }
@@ -457,7 +458,10 @@ namespace UnityEngine
             int index = pendingScene;
             var op = pendingOperation;
             pendingScene = -1; pendingOperation = null;
-            foreach (var root in Roots().Where(g => !g.kept).ToList()) DestroyNow(root);
+            var unloaded = Roots().Where(g => !g.kept).ToList();
+            // Every object of the old scene hears OnDisable while all of them still exist, then they go.
+            foreach (var root in unloaded) if (!root.destroyed) root.SetActive(false);
+            foreach (var root in unloaded) DestroyNow(root);
             destroys.RemoveAll(d => d.obj.destroyed);
             ActiveSceneIndex = index;
             Deferred(scenes[index].Value);
@@ -566,6 +570,9 @@ namespace UnityEngine
             object mapped;
             if (map.TryGetValue(v, out mapped)) return mapped;
             var t = v.GetType();
+            // A listener on a behaviour of the cloned tree calls the copy, as a serialized call does.
+            if (v is Delegate d && d.Target != null && d.GetInvocationList().Length == 1 && map.TryGetValue(d.Target, out mapped))
+                return Delegate.CreateDelegate(t, mapped, d.Method);
             if (v is Object || t.IsPrimitive || t.IsEnum || v is string || v is Delegate) return v;
             if (v is Array a)
             {

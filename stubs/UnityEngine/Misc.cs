@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (outside library): Screen, SystemInfo, immediate-mode GUI
 // (GUI, GUIStyle), the inspector and component attributes, MissingReferenceException, and
 // UnityEngine.Audio's AudioMixer, AudioMixerGroup and AudioMixerSnapshot. Nothing is drawn or
-// mixed: values given are kept.
+// mixed: values given are kept. The device is a desktop; with the environment variable
+// GAME_DEVICE=phone it is a phone (a 5-inch screen with motion sensors, as in a Cardboard viewer).
 using System;
 using System.Collections.Generic;
 
@@ -26,15 +27,17 @@ namespace UnityEngine
         public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
-    /// <summary>A desktop window of 1280 x 720 at 96 dpi.</summary>
+    /// <summary>A desktop window of 1280 x 720 at 96 dpi; on a phone, the same pixels at 294 dpi (5 inches).</summary>
     public static class Screen
     {
+        internal static bool Phone { get { return Environment.GetEnvironmentVariable("GAME_DEVICE") == "phone"; } }
+
         private static int w = 1280;
         private static int h = 720;
 
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get { return 96f; } }
+        public static float dpi { get { return Phone ? 294f : 96f; } }
         public static bool fullScreen { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
@@ -65,14 +68,14 @@ namespace UnityEngine
 
     public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
 
-    /// <summary>A desktop machine without motion sensors.</summary>
+    /// <summary>A desktop machine without motion sensors; a phone has them.</summary>
     public static class SystemInfo
     {
-        public static bool supportsGyroscope { get { return false; } }
-        public static bool supportsAccelerometer { get { return false; } }
+        public static bool supportsGyroscope { get { return Screen.Phone; } }
+        public static bool supportsAccelerometer { get { return Screen.Phone; } }
         public static bool supportsVibration { get { return false; } }
         public static bool supportsLocationService { get { return false; } }
-        public static DeviceType deviceType { get { return DeviceType.Desktop; } }
+        public static DeviceType deviceType { get { return Screen.Phone ? DeviceType.Handheld : DeviceType.Desktop; } }
         public static string deviceModel { get { return "PC"; } }
         public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
