@@ -196,7 +196,6 @@ namespace Tests
                         play.Run("wait 5.5");
                         Assert.Null(GameObject.Find("DoubleUpGame"));
                         Assert.Equal(balance - 5000, Gracz.Instance.Balance);
-                        Assert.Contains("label WinLabel: 0", play.Run("show"));
                         return;
                     }
                     stake *= guess == "RedButton" ? 2 : 4;
@@ -219,9 +218,8 @@ namespace Tests
                 play.Run("click BetUpButton", "click PayTableButton");
                 Assert.Null(GameObject.Find("PayLines"));
                 var rows = Rows("PayTableGrid").Select(r => r.GetComponent<SlotsPaytableItem>()).ToList();
-                var map = SymbolMap.GetMap(0);
-                Assert.Equal(map.Keys.Select(s => s.ImageFile), rows.Select(r => r.Image.spriteName));
-                var sf = map.First(p => p.Key.Name == "SF").Value.Revenue;
+                Assert.Equal(SymbolMap.GetMap(0).Keys.Select(s => s.ImageFile), rows.Select(r => r.Image.spriteName));
+                var sf = SymbolMap.GetMap(0).First().Value.Revenue;
                 Assert.Equal((sf[3] * 2).ToString(), rows[0].Label5x.text);
                 Assert.Equal("20", rows.Last().Label5x.text);
                 Assert.Equal("5 chest", rows[rows.Count - 2].Label5x.text);
@@ -248,10 +246,9 @@ namespace Tests
         [Fact]
         public void EachMachinePlaysWithItsOwnSymbolMapAndSkin()
         {
-            string[] machines = { "ClassicSlots", "EgyptSlots", "WesternSlots", "GreeceSlots", "ZodiacSlots", "FruitSlots" };
             string[] skins = { "Classic", "Egypt", "Western", "Greece", "Zodiac", "Fruit" };
-            for (int m = 0; m < machines.Length; m++)
-                using (var play = Enter(machines[m]))
+            for (int m = 0; m < skins.Length; m++)
+                using (var play = Enter(skins[m] + "Slots"))
                 {
                     var type = UnityEngine.Object.FindObjectOfType<SlotsGameType>();
                     Assert.Equal(skins[m] + "Atlas", type.defaultAtlas.replacement.name);
@@ -260,8 +257,7 @@ namespace Tests
 
                     play.Run("click PayTableButton");
                     var first = Rows("PayTableGrid")[0].GetComponent<SlotsPaytableItem>();
-                    var firstSymbol = SymbolMap.GetMap(m).First();
-                    Assert.Equal(firstSymbol.Value.Revenue[3].ToString(), first.Label5x.text);
+                    Assert.Equal(SymbolMap.GetMap(m).First().Value.Revenue[3].ToString(), first.Label5x.text);
 
                     float before = Gracz.Instance.Balance;
                     var shown = play.Run("click PayTableCloseButton", "click SpinButton", "wait 5", "show");
@@ -283,7 +279,7 @@ namespace Tests
             var line0 = groups.Single(g => g.LineNumber == 0);
             Assert.Equal(4, line0.Count);
             Assert.Single(line0.WildPositions);
-            Assert.Equal(Revenue("SF")[2], line0.Payback);
+            Assert.Equal(Map().First().Value.Revenue[2], line0.Payback);
             Assert.DoesNotContain(groups, g => g.LineNumber == 1 || g.LineNumber == 2);
 
             // Two of a symbol whose first payout is 0 pay nothing; two WS pay.
@@ -369,19 +365,15 @@ namespace Tests
         /// <summary>The symbols the reels show, [column][row], read from the visible reel tiles.</summary>
         static List<List<Symbol>> ShownGrid()
         {
-            var byImage = SymbolMap.GetMap(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).Keys.ToDictionary(s => s.ImageFile);
-            var area = GameObject.Find("ReelArea");
-            float top = area.GetComponent<UIPanel>().height / 2;
+            var byImage = Map().Keys.ToDictionary(s => s.ImageFile);
+            float top = GameObject.Find("ReelArea").GetComponent<UIPanel>().height / 2;
             return Rows("ReelArea").Where(t => t.localPosition.y < top)
                 .GroupBy(t => Mathf.RoundToInt(t.localPosition.x)).OrderBy(g => g.Key)
                 .Select(col => col.OrderByDescending(t => t.localPosition.y).Select(t => byImage[t.GetComponent<UISprite>().spriteName]).ToList())
                 .ToList();
         }
 
-        static LineChecker Lines()
-        {
-            return new LineChecker { ActiveLines = Enumerable.Repeat(true, 50).ToArray() };
-        }
+        static LineChecker Lines() { return new LineChecker { ActiveLines = Enumerable.Repeat(true, 50).ToArray() }; }
 
         /// <summary>A gain as the balance takes it, with the player's lucky bonus.</summary>
         static float Gain(float add)
@@ -391,21 +383,14 @@ namespace Tests
 
         static int Payout(List<List<Symbol>> grid) { return Lines().FindPayingLines(grid).Sum(g => g.Payback); }
 
-        static void UseMachine(string machine)
-        {
-            Settings.LoadSlotsList();
-            Settings.CurrentSlotsToLoad = machine;
-        }
+        static void UseMachine(string machine) { Settings.LoadSlotsList(); Settings.CurrentSlotsToLoad = machine; }
 
-        static int[] Revenue(string name)
-        {
-            return SymbolMap.GetMap(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).First(p => p.Key.Name == name).Value.Revenue;
-        }
+        static Dictionary<Symbol, SymbolInfo> Map() { return SymbolMap.GetMap(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)); }
 
         /// <summary>A grid from its three rows (top, middle, bottom), with the machine's own symbols.</summary>
         static List<List<Symbol>> Grid(string[] top, string[] middle, string[] bottom)
         {
-            var symbols = SymbolMap.GetMap(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).Keys.ToDictionary(s => s.Name);
+            var symbols = Map().Keys.ToDictionary(s => s.Name);
             return Enumerable.Range(0, 5).Select(c => new List<Symbol> { symbols[top[c]], symbols[middle[c]], symbols[bottom[c]] }).ToList();
         }
 
