@@ -14,7 +14,7 @@ namespace Host
 
         public static void Build()
         {
-            var inGameMenu = CameraRig();
+            var inGameMenu = Make.CameraRig();
             var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
             var topPanel = TopPanelPart.Build(uiRoot);
             inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
@@ -87,18 +87,6 @@ namespace Host
                 Make.Label("Number", root);
                 return root;
             });
-        }
-
-        static InGameMenu CameraRig()
-        {
-            var rig = Make.Obj<Cardboard>("CardboardMain");
-            var head = Make.Obj<CardboardHead>("Head", rig.gameObject);
-            var camera = Make.Obj<Camera>("Main Camera", head.gameObject);
-            camera.gameObject.tag = "MainCamera";
-            camera.gameObject.AddComponent<StereoController>();
-            var menu = Make.Obj<InGameMenu>("InGameMenu");
-            menu.CardboardCamera = rig;
-            return menu;
         }
 
         static void Widget(GameObject go, int width, int height)

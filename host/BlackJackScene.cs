@@ -17,7 +17,7 @@ namespace Host
         {
             // First in the scene, so on leaving it its OnDisable cleans up the hands while they exist.
             var game = Make.Obj<BlackjackGameController>("BlackjackGameController");
-            var inGameMenu = CameraRig();
+            var inGameMenu = Make.CameraRig();
             var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
             var topPanel = TopPanelPart.Build(uiRoot);
             inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
@@ -86,18 +86,6 @@ namespace Host
                 }
                 return root;
             });
-        }
-
-        static InGameMenu CameraRig()
-        {
-            var rig = Make.Obj<Cardboard>("CardboardMain");
-            var head = Make.Obj<CardboardHead>("Head", rig.gameObject);
-            var camera = Make.Obj<Camera>("Main Camera", head.gameObject);
-            camera.gameObject.tag = "MainCamera";
-            camera.gameObject.AddComponent<StereoController>();
-            var menu = Make.Obj<InGameMenu>("InGameMenu");
-            menu.CardboardCamera = rig;
-            return menu;
         }
 
         /// <summary>The grid the cards go to and the points label; a hand's panel gives it its draw height.</summary>

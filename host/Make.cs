@@ -50,6 +50,19 @@ namespace Host
             return button;
         }
 
+        /// <summary>A game scene's Cardboard camera rig (tagged MainCamera) and its InGameMenu.</summary>
+        public static InGameMenu CameraRig()
+        {
+            var rig = Obj<Cardboard>("CardboardMain");
+            var head = Obj<CardboardHead>("Head", rig.gameObject);
+            var camera = Obj<Camera>("Main Camera", head.gameObject);
+            camera.gameObject.tag = "MainCamera";
+            camera.gameObject.AddComponent<StereoController>();
+            var menu = Obj<InGameMenu>("InGameMenu");
+            menu.CardboardCamera = rig;
+            return menu;
+        }
+
         public static UnityEngine.UI.Text UiText(string name, GameObject parent, string text = "")
         {
             var t = Obj<UnityEngine.UI.Text>(name, parent);

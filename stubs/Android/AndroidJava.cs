@@ -11,7 +11,6 @@ namespace UnityEngine
         private static readonly object sync = new object();
         private static readonly Dictionary<string, Dictionary<string, object>> statics = new Dictionary<string, Dictionary<string, object>>();
         private static readonly List<string> calls = new List<string>();
-        private readonly Dictionary<string, object> fields = new Dictionary<string, object>();
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -31,40 +30,9 @@ namespace UnityEngine
             lock (sync) calls.Add(ClassName + "." + method);
         }
 
-        public void Call(string methodName, params object[] args)
-        {
-            Record(methodName);
-        }
-
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName);
-            return default(ReturnType);
-        }
-
         public void CallStatic(string methodName, params object[] args)
         {
             Record(methodName);
-        }
-
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
-        {
-            Record(methodName);
-            return default(ReturnType);
-        }
-
-        public FieldType Get<FieldType>(string fieldName)
-        {
-            lock (sync)
-            {
-                object v;
-                return fields.TryGetValue(fieldName, out v) && v is FieldType t ? t : default(FieldType);
-            }
-        }
-
-        public void Set<FieldType>(string fieldName, FieldType val)
-        {
-            lock (sync) fields[fieldName] = val;
         }
 
         public FieldType GetStatic<FieldType>(string fieldName)
@@ -74,16 +42,6 @@ namespace UnityEngine
                 Dictionary<string, object> f;
                 object v;
                 return statics.TryGetValue(ClassName, out f) && f.TryGetValue(fieldName, out v) && v is FieldType t ? t : default(FieldType);
-            }
-        }
-
-        public void SetStatic<FieldType>(string fieldName, FieldType val)
-        {
-            lock (sync)
-            {
-                Dictionary<string, object> f;
-                if (!statics.TryGetValue(ClassName, out f)) statics[ClassName] = f = new Dictionary<string, object>();
-                f[fieldName] = val;
             }
         }
 

@@ -65,11 +65,6 @@ namespace Facebook.Unity
 
         public static bool IsInitialized { get; private set; }
 
-        public static bool IsLoggedIn
-        {
-            get { return AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.ExpirationTime > DateTime.UtcNow; }
-        }
-
         public static string AppId { get; private set; }
 
         private static string FilePath
@@ -111,17 +106,7 @@ namespace Facebook.Unity
             if (onInitComplete != null) onInitComplete();
         }
 
-        public static void ActivateApp()
-        {
-            RequireInit();
-        }
-
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-        {
-            LogIn(permissions, callback);
-        }
-
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             LogIn(permissions, callback);
         }
@@ -161,17 +146,6 @@ namespace Facebook.Unity
                 RawResult = new JObject(dict.Select(kv => new JProperty(kv.Key, kv.Value))).ToString(Newtonsoft.Json.Formatting.None),
             };
             if (callback != null) callback(result);
-        }
-
-        public static void LogOut()
-        {
-            RequireInit();
-            JObject kept = ReadKept();
-            kept.Remove("token");
-            kept.Remove("expiration");
-            kept.Remove("lastRefresh");
-            WriteKept(kept);
-            AccessToken.CurrentAccessToken = null;
         }
 
         private static void RequireInit()

@@ -4,24 +4,6 @@ namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        SuccessCached = -1,
-        Success = 0,
-        ServiceMissing = 1,
-        ServiceVersionUpdateRequired = 2,
-        ServiceDisabled = 3,
-        SignInRequired = 4,
-        InvalidAccount = 5,
-        ResolutionRequired = 6,
-        NetworkError = 7,
-        InternalError = 8,
-        ServiceInvalid = 9,
-        DeveloperError = 10,
-        LicenseCheckFailed = 11,
-        Error = 13,
-        Interrupted = 14,
-        Timeout = 15,
-        Canceled = 16,
-        ApiNotConnected = 17
     }
 
     public class PlayerStats

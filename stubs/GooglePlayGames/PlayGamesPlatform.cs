@@ -79,21 +79,6 @@ namespace GooglePlayGames
             get { return user; }
         }
 
-        public bool IsAuthenticated()
-        {
-            return user.authenticated;
-        }
-
-        public void Authenticate(Action<bool> callback)
-        {
-            user.Authenticate(callback);
-        }
-
-        public void SignOut()
-        {
-            user.SignOut();
-        }
-
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool ok = user.authenticated && Social.RecordProgress(achievementID, progress);

@@ -1,6 +1,6 @@
 // Stand-in for Unity's social API (UnityEngine.Social, UnityEngine.SocialPlatforms) as the
 // sign-in and achievements service: the local platform signs the player in, keeps reported
-// progress and scores (readable through Social.ReportedProgress / ReportedScores), and its UI
+// progress and scores (progress readable through Social.ReportedProgress), and its UI
 // calls print a line.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine.SocialPlatforms
         UserState state { get; }
     }
 
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
+    public enum UserState { Online, Offline }
 
     public interface ILocalUser : IUserProfile
     {
@@ -90,11 +90,6 @@ namespace UnityEngine.SocialPlatforms
         public string id { get; private set; }
         public bool isFriend { get { return false; } }
         public UserState state { get { return isAuthenticated ? UserState.Online : UserState.Offline; } }
-
-        internal void SignOut()
-        {
-            isAuthenticated = false;
-        }
     }
 }
 
@@ -127,11 +122,6 @@ namespace UnityEngine
             Active.ReportProgress(achievementID, progress, callback);
         }
 
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Active.ReportScore(score, board, callback);
-        }
-
         public static void ShowAchievementsUI()
         {
             Active.ShowAchievementsUI();
@@ -146,12 +136,6 @@ namespace UnityEngine
         public static IReadOnlyDictionary<string, double> ReportedProgress
         {
             get { lock (sync) return new Dictionary<string, double>(progress); }
-        }
-
-        /// <summary>For tests: the best score the service keeps per leaderboard id.</summary>
-        public static IReadOnlyDictionary<string, long> ReportedScores
-        {
-            get { lock (sync) return new Dictionary<string, long>(scores); }
         }
 
         /// <summary>For tests: forgets kept progress and scores and returns to the local platform.</summary>

@@ -18,21 +18,8 @@ public class EventDelegate
     /// <summary>Removed from its list after it has run once (by EventDelegate.Execute).</summary>
     public bool oneShot;
 
-    public EventDelegate() { }
     public EventDelegate(Callback call) { Set(call); }
     public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
-
-    public MonoBehaviour target
-    {
-        get { return mTarget; }
-        set { mTarget = value; mCallback = null; }
-    }
-
-    public string methodName
-    {
-        get { return mMethodName; }
-        set { mMethodName = value; mCallback = null; }
-    }
 
     /// <summary>True when there is something left to call (a destroyed target is nothing).</summary>
     public bool isValid
@@ -192,22 +179,6 @@ public class EventDelegate
         }
     }
 
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return null;
-        EventDelegate del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        if (list == null) return;
-        list.Clear();
-        list.Add(del);
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -219,20 +190,5 @@ public class EventDelegate
         del.oneShot = oneShot;
         list.Add(del);
         return del;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
-        if (list == null || ev == null) return;
-        foreach (EventDelegate existing in list)
-            if (existing != null && existing.Equals(ev)) return;
-        EventDelegate copy = new EventDelegate();
-        copy.mTarget = ev.mTarget;
-        copy.mMethodName = ev.mMethodName;
-        copy.mCallback = ev.mCallback;
-        copy.oneShot = oneShot;
-        list.Add(copy);
     }
 }

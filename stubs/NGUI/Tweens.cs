@@ -17,19 +17,6 @@ public class TweenPosition : UITweener
     {
         value = from * (1f - factor) + to * factor;
     }
-
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-        comp.from = comp.value;
-        comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
 }
 
 public class TweenScale : UITweener
@@ -46,19 +33,6 @@ public class TweenScale : UITweener
     protected override void OnUpdate(float factor, bool isFinished)
     {
         value = from * (1f - factor) + to * factor;
-    }
-
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
-        comp.to = scale;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
     }
 }
 
@@ -78,18 +52,5 @@ public class TweenRotation : UITweener
     protected override void OnUpdate(float factor, bool isFinished)
     {
         value = Quaternion.Euler(from * (1f - factor) + to * factor);
-    }
-
-    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-    {
-        TweenRotation comp = UITweener.Begin<TweenRotation>(go, duration);
-        comp.from = comp.value.eulerAngles;
-        comp.to = rot.eulerAngles;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
     }
 }

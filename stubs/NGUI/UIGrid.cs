@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
@@ -61,7 +61,7 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public enum Direction { Down, Up }
+    public enum Direction { Down }
 
     /// <summary>Cells per row; 0 puts every child in one row.</summary>
     public int columns;

@@ -195,19 +195,4 @@ public abstract class UITweener : MonoBehaviour
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
-
-    /// <summary>Adds (or reuses) a tween of type T on go, reset and set to play over duration.</summary>
-    public static T Begin<T>(GameObject go, float duration) where T : UITweener
-    {
-        T comp = go.GetComponent<T>();
-        if (comp == null) comp = go.AddComponent<T>();
-        comp.mStarted = false;
-        comp.duration = duration;
-        comp.mFactor = 0f;
-        comp.mAmountPerDelta = Math.Abs(comp.amountPerDelta);
-        comp.style = Style.Once;
-        comp.onFinished.Clear();
-        comp.enabled = true;
-        return comp;
-    }
 }

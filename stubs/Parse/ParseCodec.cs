@@ -156,42 +156,5 @@ namespace Parse
             }
             throw new InvalidCastException("Cannot convert " + value.GetType() + " to " + target);
         }
-
-        internal static bool IsNumber(object v)
-        {
-            return v is sbyte || v is byte || v is short || v is ushort || v is int || v is uint ||
-                   v is long || v is ulong || v is float || v is double || v is decimal;
-        }
-
-        /// <summary>Compares two decoded values as the server does for queries; null when not comparable.</summary>
-        internal static int? Compare(object a, object b)
-        {
-            if (a == null || b == null) return null;
-            if (IsNumber(a) && IsNumber(b))
-                return Convert.ToDouble(a, CultureInfo.InvariantCulture).CompareTo(Convert.ToDouble(b, CultureInfo.InvariantCulture));
-            if (a is DateTime da && b is DateTime dbt)
-                return ToUtc(da).CompareTo(ToUtc(dbt));
-            if (a is string sa && b is string sb)
-                return string.CompareOrdinal(sa, sb);
-            if (a is bool ba && b is bool bb)
-                return ba.CompareTo(bb);
-            return null;
-        }
-
-        internal static bool ValueEquals(object a, object b)
-        {
-            if (a == null || b == null) return a == null && b == null;
-            if (a is ParseObject pa && b is ParseObject pb)
-                return pa.ClassName == pb.ClassName && pa.ObjectId != null && pa.ObjectId == pb.ObjectId;
-            int? c = Compare(a, b);
-            if (c.HasValue) return c.Value == 0;
-            if (a is IList la && b is IList lb)
-            {
-                if (la.Count != lb.Count) return false;
-                for (int i = 0; i < la.Count; i++) if (!ValueEquals(la[i], lb[i])) return false;
-                return true;
-            }
-            return Equals(a, b);
-        }
     }
 }

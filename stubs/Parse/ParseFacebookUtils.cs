@@ -28,31 +28,5 @@ namespace Parse
         {
             return ParseServer.Run(() => ParseUser.LogInWithAuthData(Service, AuthData(userId, accessToken, tokenExpiration)));
         }
-
-        public static Task LinkAsync(ParseUser user, string userId, string accessToken, DateTime tokenExpiration)
-        {
-            return ParseServer.Run(() =>
-            {
-                JObject auth = AuthData(userId, accessToken, tokenExpiration);
-                lock (ParseServer.Lock)
-                {
-                    foreach (JObject row in ParseServer.Rows(ParseUser.UserClassName))
-                        if (row["authData"] is JObject ad && ad[Service] is JObject sd && (string)sd["id"] == userId &&
-                            (string)row["objectId"] != user.ObjectId)
-                            throw new ParseException(ParseException.ErrorCode.AccountAlreadyLinked, "this auth is already used");
-                    IDictionary<string, object> all;
-                    if (!user.TryGetValue("authData", out all)) all = new Dictionary<string, object>();
-                    all[Service] = ParseCodec.Decode(auth);
-                    user["authData"] = all;
-                    user.SaveNow();
-                }
-            });
-        }
-
-        public static bool IsLinked(ParseUser user)
-        {
-            IDictionary<string, object> all;
-            return user != null && user.TryGetValue("authData", out all) && all.ContainsKey(Service) && all[Service] != null;
-        }
     }
 }

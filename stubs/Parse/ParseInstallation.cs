@@ -45,20 +45,6 @@ namespace Parse
             }
         }
 
-        public static ParseQuery<ParseInstallation> Query
-        {
-            get { return new ParseQuery<ParseInstallation>(InstallationClassName); }
-        }
-
-        public Guid InstallationId
-        {
-            get
-            {
-                string id;
-                return TryGetValue("installationId", out id) ? Guid.Parse(id) : Guid.Empty;
-            }
-        }
-
         public IList<string> Channels
         {
             get

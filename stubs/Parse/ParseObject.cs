@@ -27,16 +27,6 @@ namespace Parse
         public DateTime? CreatedAt { get; internal set; }
         public DateTime? UpdatedAt { get; internal set; }
 
-        public bool IsDirty
-        {
-            get { lock (mutex) return ObjectId == null || dirtyKeys.Count > 0 || removedKeys.Count > 0 || ExtraDirty(); }
-        }
-
-        public ICollection<string> Keys
-        {
-            get { lock (mutex) return data.Keys.ToList(); }
-        }
-
         public virtual object this[string key]
         {
             get
@@ -60,26 +50,6 @@ namespace Parse
                 data[key] = value;
                 dirtyKeys.Add(key);
                 removedKeys.Remove(key);
-            }
-        }
-
-        public void Add(string key, object value)
-        {
-            lock (mutex)
-            {
-                if (data.ContainsKey(key))
-                    throw new ArgumentException("Key already exists", key);
-            }
-            Set(key, value);
-        }
-
-        public void Remove(string key)
-        {
-            lock (mutex)
-            {
-                data.Remove(key);
-                dirtyKeys.Remove(key);
-                removedKeys.Add(key);
             }
         }
 
@@ -112,21 +82,9 @@ namespace Parse
             return false;
         }
 
-        public static ParseObject Create(string className)
-        {
-            return CreateInstance(className);
-        }
-
         public static ParseObject CreateWithoutData(string className, string objectId)
         {
             ParseObject o = CreateInstance(className);
-            o.ObjectId = objectId;
-            return o;
-        }
-
-        public static T CreateWithoutData<T>(string objectId) where T : ParseObject, new()
-        {
-            T o = new T();
             o.ObjectId = objectId;
             return o;
         }
@@ -138,31 +96,10 @@ namespace Parse
             return new ParseObject(className);
         }
 
-        public static ParseQuery<ParseObject> GetQuery(string className)
-        {
-            return new ParseQuery<ParseObject>(className);
-        }
-
         public Task SaveAsync()
         {
             Action save = PrepareSave();
             return ParseServer.Run(save);
-        }
-
-        public Task DeleteAsync()
-        {
-            string id = ObjectId;
-            string cls = ClassName;
-            return ParseServer.Run(() =>
-            {
-                if (id == null) return;
-                lock (ParseServer.Lock)
-                {
-                    JObject table = ParseServer.Table(cls, false);
-                    if (table != null && table.Remove(id))
-                        ParseServer.Write();
-                }
-            });
         }
 
         /// <summary>Saves right away on the calling thread (used for pointers to unsaved objects).</summary>
@@ -243,7 +180,6 @@ namespace Parse
         }
 
         // Hooks for ParseUser (password, unique username) and ParseInstallation.
-        internal virtual bool ExtraDirty() { return false; }
         internal virtual object TakeExtraChanges() { return null; }
         internal virtual void RestoreExtraChanges(object extra) { }
         internal virtual void BeforeSave(Dictionary<string, object> changes, object extra) { }
@@ -275,40 +211,6 @@ namespace Parse
             ParseObject o = CreateInstance(className);
             o.MergeFromServer(row);
             return (T)o;
-        }
-
-        internal void FetchNow()
-        {
-            if (ObjectId == null)
-                throw new InvalidOperationException("Cannot refresh an object that hasn't been saved to the server.");
-            lock (ParseServer.Lock)
-            {
-                JObject row = ParseServer.Row(ClassName, ObjectId);
-                if (row == null)
-                    throw new ParseException(ParseException.ErrorCode.ObjectNotFound, "Object not found.");
-                MergeFromServer(row);
-            }
-        }
-    }
-
-    public static class ParseExtensions
-    {
-        public static Task<T> FetchAsync<T>(this T obj) where T : ParseObject
-        {
-            return ParseServer.Run(() =>
-            {
-                obj.FetchNow();
-                return obj;
-            });
-        }
-
-        public static Task<T> FetchIfNeededAsync<T>(this T obj) where T : ParseObject
-        {
-            return ParseServer.Run(() =>
-            {
-                if (obj.Keys.Count == 0 && obj.ObjectId != null) obj.FetchNow();
-                return obj;
-            });
         }
     }
 }

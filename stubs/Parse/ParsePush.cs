@@ -43,31 +43,9 @@ namespace Parse
             });
         }
 
-        public static Task UnsubscribeAsync(string channel)
-        {
-            return UnsubscribeAsync(new[] { channel });
-        }
-
-        public static Task UnsubscribeAsync(IEnumerable<string> channels)
-        {
-            List<string> remove = channels.ToList();
-            return ParseServer.Run(() =>
-            {
-                ParseInstallation inst = ParseInstallation.CurrentInstallation;
-                List<string> current = (inst.Channels ?? new List<string>()).Where(c => !remove.Contains(c)).ToList();
-                inst.Channels = current;
-                inst.SaveNow();
-            });
-        }
-
         public static Task SendAlertAsync(string alert)
         {
             return SendDataAsync(new Dictionary<string, object> { { "alert", alert } });
-        }
-
-        public static Task SendAlertAsync(string alert, string channel)
-        {
-            return SendDataAsync(new Dictionary<string, object> { { "alert", alert } }, channel);
         }
 
         public static Task SendDataAsync(IDictionary<string, object> data)

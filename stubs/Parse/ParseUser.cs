@@ -26,12 +26,6 @@ namespace Parse
             set { this["username"] = value; }
         }
 
-        public string Email
-        {
-            get { string v; return TryGetValue("email", out v) ? v : null; }
-            set { this["email"] = value; }
-        }
-
         /// <summary>Write-only on the real SDK too: the password is never read back from the server.</summary>
         public string Password
         {
@@ -46,20 +40,6 @@ namespace Parse
         }
 
         public string SessionToken { get; internal set; }
-
-        public bool IsAuthenticated
-        {
-            get
-            {
-                ParseUser current = CurrentUser;
-                return SessionToken != null && current != null && current.ObjectId == ObjectId;
-            }
-        }
-
-        public static ParseQuery<ParseUser> Query
-        {
-            get { return new ParseQuery<ParseUser>(UserClassName); }
-        }
 
         public static ParseUser CurrentUser
         {
@@ -182,26 +162,11 @@ namespace Parse
             }
         }
 
-        public static void LogOut()
-        {
-            SetCurrentUser(null);
-        }
-
-        public static Task LogOutAsync()
-        {
-            return ParseServer.Run(() => LogOut());
-        }
-
         private static bool UsernameTakenOnServer(string name, string exceptId)
         {
             foreach (JObject row in ParseServer.Rows(UserClassName))
                 if ((string)row["username"] == name && (string)row["objectId"] != exceptId) return true;
             return false;
-        }
-
-        internal override bool ExtraDirty()
-        {
-            return passwordDirty;
         }
 
         internal override object TakeExtraChanges()

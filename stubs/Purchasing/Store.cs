@@ -4,8 +4,5 @@ namespace UnityEngine.Store
 {
     public class UserInfo
     {
-        public string channel;
-        public string userId;
-        public string userLoginToken;
     }
 }

@@ -9,22 +9,17 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable }
 
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
+    public enum FakeStoreUIMode { StandardUser }
 
     public enum PurchaseProcessingResult { Complete, Pending }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
@@ -162,7 +157,6 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase { get; internal set; }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
     }
 
     public class ProductCollection
@@ -176,16 +170,9 @@ namespace UnityEngine.Purchasing
 
         public Product[] all { get { return products; } }
 
-        public HashSet<Product> set { get { return new HashSet<Product>(products); } }
-
         public Product WithID(string id)
         {
             return products.FirstOrDefault(p => p.definition.id == id);
-        }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            return products.FirstOrDefault(p => p.definition.storeSpecificId == id);
         }
     }
 
@@ -211,8 +198,6 @@ namespace UnityEngine.Purchasing
 
         internal IPurchasingModule module { get; private set; }
 
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(definitions); } }
-
         internal IEnumerable<ProductDefinition> orderedProducts { get { return definitions; } }
 
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
@@ -224,11 +209,6 @@ namespace UnityEngine.Purchasing
         {
             if (configuration is T t) return t;
             throw new ArgumentException("No binding for configuration type " + typeof(T));
-        }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)

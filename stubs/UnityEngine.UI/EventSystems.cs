@@ -36,18 +36,15 @@ namespace UnityEngine.EventSystems
     /// <summary>What a raycast hit: the object and its distance from the pointer's origin.</summary>
     public struct RaycastResult
     {
-        public GameObject gameObject;
         public float distance;
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         /// <summary>Screen position of the pointer now, and where it was pressed.</summary>
         public Vector2 position { get; set; }

@@ -23,8 +23,6 @@ namespace UnityEngine.UI
     {
         float m_FillAmount = 1f;
 
-        public Sprite sprite { get; set; }
-
         public float fillAmount
         {
             get { return m_FillAmount; }

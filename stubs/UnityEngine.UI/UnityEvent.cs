@@ -11,7 +11,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        internal abstract int ListenerCount { get; }
         public abstract void RemoveAllListeners();
     }
 
@@ -20,10 +19,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
-        internal override int ListenerCount { get { return listeners.Count; } }
-
         public void AddListener(UnityAction call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
 
         /// <summary>Calls every listener in the order added (listeners changed meanwhile apply next time).</summary>
@@ -38,10 +34,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
-        internal override int ListenerCount { get { return listeners.Count; } }
-
         public void AddListener(UnityAction<T0> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0)

@@ -8,9 +8,9 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, OSXPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
-    public enum KeyCode { None, Escape, F1, F2 }
+    public enum KeyCode { Escape, F1, F2 }
 
     public static class Application
     {
@@ -46,7 +46,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get { return Engine.Frame; } }
 
         internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; }
         internal static void Advance(float dt)
@@ -70,23 +69,21 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) { return Engine.Asset(path); }
-        public static T Load<T>(string path) where T : Object { return Engine.Asset(path) as T; }
     }
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         /// <summary>The host presses a key: it is down for this frame and up at the next.</summary>
-        public static void Press(KeyCode key) { down.Add(key); held.Add(key); }
-        internal static void Reset() { down.Clear(); held.Clear(); up.Clear(); }
+        public static void Press(KeyCode key) { down.Add(key); }
+        internal static void Reset() { down.Clear(); up.Clear(); }
         internal static void EndFrame()
         {
             up.Clear();
-            foreach (var k in down) { held.Remove(k); up.Add(k); }
+            up.UnionWith(down);
             down.Clear();
         }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     }
 
@@ -103,9 +100,6 @@ namespace UnityEngine
         }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(values)); }
 
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
         public static void SetInt(string key, int value) { values[key] = (long)value; }
         public static void SetFloat(string key, float value) { values[key] = (double)value; }
         public static void SetString(string key, string value) { values[key] = value; }
@@ -121,7 +115,6 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex { get; internal set; }
         public string name { get { return Engine.SceneName(buildIndex); } }
-        public bool isLoaded { get { return buildIndex == Engine.ActiveSceneIndex; } }
     }
 
     public static class SceneManager

@@ -31,34 +31,10 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public static class Engine
@@ -116,7 +92,6 @@ namespace UnityEngine
             Time.Reset(); Input.Reset(); PlayerPrefs.Load();
         }
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-        public static int SceneCount { get { return scenes.Count; } }
         public static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].Key : ""; }
         public static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 
@@ -323,7 +298,7 @@ namespace UnityEngine
             var y = co.routine.Current;
             co.waitFor = y;
             if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-            else if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+            else if (y is IEnumerator nested)
                 co.waitFor = StartCoroutine(co.owner, nested, null) ?? (object)new Coroutine { done = true };
             co.resumeFrame = Frame;
         }
@@ -344,7 +319,6 @@ namespace UnityEngine
             if (y is WaitForSeconds) return Time.time >= co.resumeAt;
             if (y is Coroutine c) return c.done;
             if (y is AsyncOperation op) return op.isDone;
-            if (y is CustomYieldInstruction cy) return !cy.keepWaiting;
             return co.resumeFrame < Frame;
         }
 
