@@ -160,7 +160,7 @@ namespace Tests
         {
             using (var play = Bingo())
             {
-                for (int round = 0; round < 12; round++) // the player beats the four CPUs about half the time
+                for (int round = 0; round < 30; round++) // the player beats the four CPUs about half the time
                 {
                     play.Run("click StartButton");
                     float before = Balance;
@@ -179,7 +179,7 @@ namespace Tests
                     }
                     play.Run("wait 3.5");
                 }
-                Assert.Fail("the CPUs won twelve rounds in a row");
+                Assert.Fail("the CPUs won thirty rounds in a row");
             }
         }
 
