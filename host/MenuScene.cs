@@ -409,8 +409,8 @@ namespace Host
             Make.UiButton("ExitButton", panel, pause.ExitButton, "Save and quit");
             Make.UiButton("AchievementsButton", panel, pause.AchievementsClick, "Achievements");
             Make.UiButton("LeaderboardButton", panel, pause.LeaderboardClick, "Leaderboard");
-            Make.UiButton("Game1Button", panel, pause.Game1Click, "Jurassic Park VR");
-            Make.UiButton("Game2Button", panel, pause.Game2Click, "Dino Runner VR");
+            Make.UiButton("Game1Button", panel, pause.Game1Click, "Game 1");
+            Make.UiButton("Game2Button", panel, pause.Game2Click, "Game 2");
 
             pause.MusicToggle = Make.Obj<Toggle>("MusicToggle", panel);
             Make.UiText("Text", pause.MusicToggle.gameObject, "Music");

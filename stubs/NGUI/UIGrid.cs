@@ -18,8 +18,12 @@ public class UIGrid : MonoBehaviour
     /// <summary>The children to lay out, in sibling order (inactive ones left out when hideInactive).</summary>
     public List<Transform> GetChildList()
     {
+        return ChildList(transform, hideInactive);
+    }
+
+    internal static List<Transform> ChildList(Transform t, bool hideInactive)
+    {
         List<Transform> list = new List<Transform>();
-        Transform t = transform;
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
@@ -36,10 +40,7 @@ public class UIGrid : MonoBehaviour
         foreach (Transform child in list)
         {
             Vector3 p = child.localPosition;
-            if (arrangement == Arrangement.Horizontal)
-                child.localPosition = new Vector3(cellWidth * x, 0f - cellHeight * y, p.z);
-            else
-                child.localPosition = new Vector3(cellWidth * y, 0f - cellHeight * x, p.z);
+            child.localPosition = new Vector3(cellWidth * x, 0f - cellHeight * y, p.z);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;
@@ -72,14 +73,7 @@ public class UITable : MonoBehaviour
 
     public List<Transform> GetChildList()
     {
-        List<Transform> list = new List<Transform>();
-        Transform t = transform;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Transform child = t.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
-        }
-        return list;
+        return UIGrid.ChildList(transform, hideInactive);
     }
 
     /// <summary>Places the children in rows and columns sized by their widgets.</summary>
