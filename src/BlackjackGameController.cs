@@ -246,7 +246,6 @@ public class BlackjackGameController : GameBase
                 yield return new WaitForSeconds(Time.deltaTime);
             }
 
-            bottomPanel.SetAllButtonsActive(true);
             inGC.RefreshButtons();
 
             yield return new WaitForSeconds(DEAL_TIME * 3);

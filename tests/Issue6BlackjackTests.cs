@@ -186,6 +186,27 @@ namespace Tests
             }
         }
 
+        // Job 4: once the insurance prompt is answered, Double and Split keep their own rules.
+        [Fact]
+        public void AfterInsuranceDoubleAndSplitFollowTheirRules()
+        {
+            using (var play = Enter())
+            {
+                Deal(play, "6", "8", "A", "8");
+                play.Run("click InsuranceNo1", "wait 2");
+                Assert.True(GameObject.Find("SplitButton").GetComponent<UIButton>().isEnabled);
+                Assert.True(GameObject.Find("DoubleButton").GetComponent<UIButton>().isEnabled);
+                play.Run("click StandButton", "wait 5");
+                Player.Balance = 150; // 50 left after the bet: insurance yes, double no
+                Rig("6", "7", "A", "8");
+                play.Run("click DealButton", "wait 3", "click InsuranceNo1", "wait 2");
+                Assert.Equal(50f, Player.Balance);
+                Assert.False(GameObject.Find("SplitButton").GetComponent<UIButton>().isEnabled);
+                Assert.False(GameObject.Find("DoubleButton").GetComponent<UIButton>().isEnabled);
+                Assert.True(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+            }
+        }
+
         // Job 5: after a round the table resets with the same bet; the home button goes to the menu.
         [Fact]
         public void NewRoundThenHome()
