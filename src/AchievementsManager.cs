@@ -142,7 +142,7 @@ public class AchievementsManager : MonoBehaviour
 
         yield return new WaitForSeconds(Time.deltaTime);
 
-        // Started after GameVariables exists, because its ticks read it.
+        // Started after GameVariables exists, because its first tick reads it at once.
         StartCoroutine(GameTimer());
 
         //Subscribe2Events
@@ -152,7 +152,6 @@ public class AchievementsManager : MonoBehaviour
         Gracz.Instance.OnDiamondChange += DiamondChange;
         Gracz.Instance.OnLuckyChange += LuckyChange;
         Gracz.Instance.OnLevelChange += SlotsUnlockChange;
-        Gracz.Instance.OnSlotsUnlockedChange += SlotsUnlockChange;
         Gracz.Instance.OnBetPlayed += OnBetPlayed;
         Gracz.Instance.OnFortuneWheelSpined += OnWheelOfFortuneSpined;
         Gracz.Instance.OnTreasureChestOpened += OnTreasureChestOpened;
@@ -175,7 +174,6 @@ public class AchievementsManager : MonoBehaviour
         Gracz.Instance.OnDiamondChange -= DiamondChange;
         Gracz.Instance.OnLuckyChange -= LuckyChange;
         Gracz.Instance.OnLevelChange -= SlotsUnlockChange;
-        Gracz.Instance.OnSlotsUnlockedChange -= SlotsUnlockChange;
         Gracz.Instance.OnBetPlayed -= OnBetPlayed;
         Gracz.Instance.OnFortuneWheelSpined -= OnWheelOfFortuneSpined;
         Gracz.Instance.OnTreasureChestOpened -= OnTreasureChestOpened;
@@ -183,13 +181,12 @@ public class AchievementsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every 60 seconds from setup. Each run waits the minute, then adds one tick to the current
-    /// scene's time and checks the time achievements. It chains by starting a new coroutine after
-    /// the tick rather than looping.
+    /// Runs once at setup and then every 60 seconds. Each run adds one tick to the current scene's
+    /// time, then checks the time achievements. It chains by starting a new coroutine after the
+    /// wait rather than looping.
     /// </summary>
     IEnumerator GameTimer()
     {
-        yield return new WaitForSeconds(60f);
 
         // None, before any scene load, adds nothing. Menu adds to the general game time.
         switch (mSceneType)
@@ -214,6 +211,8 @@ public class AchievementsManager : MonoBehaviour
         CallOnGameVariablesChange();
 
         CheckGameTimeAchievements();
+
+        yield return new WaitForSeconds(60f);
 
         StartCoroutine(GameTimer());
 

@@ -55,7 +55,7 @@ public class MenuSlotsMachineLoad : MenuBonus  {
 
 	void OnDisable ()
 	{
-		// Skipped while quitting because Player may already be gone.
+		// Skipped while quitting because Gracz may already be gone.
 		if (!Game.Quitting) {
 			Gracz.Instance.OnSlotsUnlockedChange -= OnSlotsUnlockedChange;
 		}

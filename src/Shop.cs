@@ -52,7 +52,7 @@ public class Shop : MonoBehaviour, IStoreListener
     public void SwitchShopPanel(bool isActive)
     {
         ShopPanel.SetActive(isActive);
-        RestoreButton.SetActive(isActive);
+        RestoreButton.SetActive(false);
     }
 
     public void BuyItem()

@@ -13,8 +13,7 @@ public class UnlockSlotsAchiv : Achievement
 
 	public override void CheckAchivement()
     {
-        // Checked on each level change and slot unlock, and reports once Gracz marks this slots
-        // scene unlocked.
+        // Checked on each level change, and reports once Gracz marks this slots scene unlocked.
         if (Singleton<Gracz>.Instance.checkSlotsUnlocked(SlotsSceneName))
         {
             ReportAchievement();

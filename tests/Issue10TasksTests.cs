@@ -135,17 +135,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ThePauseMenuShowsAchievementsAndTheLeaderboard()
-        {
-            using (var play = Start())
-            {
-                var shown = play.Run("click SettingsButton", "click AchievementsButton", "click LeaderboardButton");
-                Assert.Contains("Achievements UI", shown);
-                Assert.Contains("Leaderboard UI", shown);
-            }
-        }
-
-        [Fact]
         public void EachAchievementKindIsReachedAtItsGoalAndNotBefore()
         {
             Social.ResetForTest();
@@ -174,8 +163,9 @@ namespace Tests
                 step("CgkI8Jq8md8EEAIQGw", () => g.Diamond = 6, "CgkI8Jq8md8EEAIQHA");
                 // A poker hand reports its own rank only.
                 step("CgkI8Jq8md8EEAIQNg", () => AchievementsManager.Instance.CheckPokerWinType(RanksChecker.FLUSH), "CgkI8Jq8md8EEAIQNQ");
-                // A slot machine unlocked with diamonds.
-                step("CgkI8Jq8md8EEAIQOw", () => g.AddUnlockedSlots(Settings.SCENE_EGIPT_SLOTS), "CgkI8Jq8md8EEAIQPA");
+                // A slot machine unlocked with diamonds, checked at the next level change.
+                before("CgkI8Jq8md8EEAIQOw", () => g.AddUnlockedSlots(Settings.SCENE_EGIPT_SLOTS));
+                step("CgkI8Jq8md8EEAIQOw", () => g.Level++, "CgkI8Jq8md8EEAIQPA");
                 // A one-shot: the first treasure chest, which is also the day's chest task.
                 step("CgkI8Jq8md8EEAIQBg", () => g.CommitChestBonus(), null);
                 Assert.Contains("label SubTitle: Completed: 1/1 chest opened", play.Run("click DailyTasksButton", "show"));

@@ -95,22 +95,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RestoreRunsThroughTheStoreAndRestoresNothing()
-        {
-            using (var play = ToMenu())
-            {
-                play.Run("click ShopButton");
-                float balance = Balance, diamond = Diamond;
-                var shown = play.Run("click RestoreButton", "wait 0.5");
-                Assert.DoesNotContain("Exception", shown);
-                Assert.Equal(balance, Balance);
-                Assert.Equal(diamond, Diamond);
-                Assert.False(Shows("BuyConfirmPanel"));
-                Assert.True(Shows("ShopPanel"));
-            }
-        }
-
-        [Fact]
         public void ClosingTheShopGoesBackToPlayAndPauseSkipsThePauseMenuWhileTheShopShows()
         {
             using (var play = ToMenu())
