@@ -17,13 +17,12 @@ namespace Host
             var inGameMenu = Make.CameraRig();
             var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
             var topPanel = TopPanelPart.Build(uiRoot);
+            DialogPart.Build(uiRoot);
             inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
             inGameMenu.objects_vr = new GameObject[0];
 
             var game = Make.Obj<BingoGameController>("BingoGameController");
-            var inGC = game.gameObject.AddComponent<InGameController>();
-            inGC.ButtonsRoot = uiRoot.transform;
-            game.inGC = inGC;
+            game.inGC = game.gameObject.AddComponent<InGameController>();
 
             var card = Make.Obj<BingoCardController>("BingoCard", uiRoot);
             Widget(card.gameObject, 500, 500);

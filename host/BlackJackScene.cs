@@ -20,6 +20,7 @@ namespace Host
             var inGameMenu = Make.CameraRig();
             var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
             var topPanel = TopPanelPart.Build(uiRoot);
+            DialogPart.Build(uiRoot);
             inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
             inGameMenu.objects_vr = new GameObject[0];
 
@@ -53,9 +54,7 @@ namespace Host
             krupierka.Tasowanie = Make.Obj("Tasowanie", krupierka.gameObject);
             krupierka.Rozdawanie = Make.Obj("Rozdawanie", krupierka.gameObject);
 
-            var inGC = game.gameObject.AddComponent<InGameController>();
-            inGC.ButtonsRoot = uiRoot.transform;
-            game.inGC = inGC;
+            game.inGC = game.gameObject.AddComponent<InGameController>();
             game.bottomPanelVR = panel;
             game.bottomPanel3D = panel;
             game.playerDeckInitial = decks;

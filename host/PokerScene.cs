@@ -21,7 +21,7 @@ namespace Host
             var uiRoot = Make.Obj("UI Root");
             uiRoot.AddComponent<UIRoot>();
             TopPanelPart.Build(uiRoot);
-            game.inGC.ButtonsRoot = uiRoot.transform;
+            DialogPart.Build(uiRoot);
 
             var deck = Make.Obj<DeckPanelController>("DeckPanel", uiRoot);
             deck.gameObject.AddComponent<UIPanel>().height = 400f;

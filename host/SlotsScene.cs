@@ -16,6 +16,7 @@ namespace Host
             var uiRoot = Make.Obj("UI Root");
             uiRoot.AddComponent<UIRoot>();
             TopPanelPart.Build(uiRoot);
+            DialogPart.Build(uiRoot);
 
             // The player's VR rig in front of the machine.
             var cardboard = Make.Obj("CardboardMain");
@@ -25,9 +26,7 @@ namespace Host
             var ekran = Make.Obj("Ekran", uiRoot);
             var controllerObj = Make.Obj("SlotsGameController", ekran);
             var game = controllerObj.AddComponent<SlotsGameController>();
-            var inGame = ekran.AddComponent<InGameController>();
-            inGame.ButtonsRoot = ekran.transform;
-            game.inGameController = inGame;
+            game.inGameController = ekran.AddComponent<InGameController>();
             game.CardboardTransform = cardboard.transform;
             game.Ekran = ekran;
             game.bonusGameContainer = (GameObject)Engine.Asset("BonusGame");

@@ -1,33 +1,21 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
-/// Menu label that shows a bonus result or a short notice for a few seconds.
+/// Menu label that shows a bonus result or a short notice; it sits on the object of its UILabel,
+/// which stays hidden until there is something to show.
 /// </summary>
 public class BonusWinLabel : MonoBehaviour
 {
-	/// <summary>
-	/// The label to write; the UILabel on this object when not set.
-	/// </summary>
-	public UILabel Label;
-	public float ShowTime = 3f;
-
 	void Awake()
 	{
-		if (Label == null)
-		{
-			Label = GetComponent<UILabel>();
-		}
-		// Hidden until there is something to show.
-		if (Label != null)
-		{
-			Label.enabled = false;
-		}
+		GetComponent<UILabel>().enabled = false;
 	}
 
 	public void showWinLabel(string val)
 	{
-		show(val);
+		UILabel label = GetComponent<UILabel>();
+		label.text = val;
+		label.enabled = true;
 	}
 
 	/// <summary>
@@ -35,35 +23,6 @@ public class BonusWinLabel : MonoBehaviour
 	/// </summary>
 	public void showWinLabel(float val)
 	{
-		show(string.Format("You win {0:n0}", val));
-	}
-
-	void show(string text)
-	{
-		if (Label == null)
-		{
-			Label = GetComponent<UILabel>();
-		}
-		if (Label == null)
-		{
-			Debug.Log(text);
-			return;
-		}
-
-		Label.text = text;
-		Label.enabled = true;
-
-		// A new text gets the full show time.
-		StopCoroutine("hideDelay");
-		if (gameObject.activeInHierarchy)
-		{
-			StartCoroutine("hideDelay");
-		}
-	}
-
-	IEnumerator hideDelay()
-	{
-		yield return new WaitForSeconds(ShowTime);
-		Label.enabled = false;
+		showWinLabel(string.Format("You win {0:n0}", val));
 	}
 }

@@ -23,8 +23,7 @@ public class DialogWindowManager : MonoBehaviour
 	private static DialogWindowManager instance;
 
 	/// <summary>
-	/// Found by the object name "DialogWindowManager"; a scene without one gets a bare manager,
-	/// which uses the top panel and loading bar dialogs only.
+	/// Found by the object name "DialogWindowManager", which each scene that asks for dialogs holds.
 	/// </summary>
 	public static DialogWindowManager Instance
 	{
@@ -32,15 +31,7 @@ public class DialogWindowManager : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject go = GameObject.Find("DialogWindowManager");
-				if (go != null)
-				{
-					instance = go.GetComponent<DialogWindowManager>();
-				}
-				if (instance == null)
-				{
-					instance = new GameObject("DialogWindowManager").AddComponent<DialogWindowManager>();
-				}
+				instance = GameObject.Find("DialogWindowManager").GetComponent<DialogWindowManager>();
 			}
 			return instance;
 		}
@@ -48,10 +39,7 @@ public class DialogWindowManager : MonoBehaviour
 
 	void Awake()
 	{
-		if (DialogWindow != null)
-		{
-			DialogWindow.SetActive(false);
-		}
+		DialogWindow.SetActive(false);
 	}
 
 	/// <summary>
@@ -63,13 +51,9 @@ public class DialogWindowManager : MonoBehaviour
 		{
 			MenuLoadingBar.Instance.VR_ShowNoFoundsDialog();
 		}
-		else if (topPanelExists())
-		{
-			TopPanel.Instance.ShowNoFoundsDialog();
-		}
 		else
 		{
-			Debug.Log("Not enough coins");
+			TopPanel.Instance.ShowNoFoundsDialog();
 		}
 	}
 
@@ -86,13 +70,9 @@ public class DialogWindowManager : MonoBehaviour
 			}
 			MenuLoadingBar.Instance.VR_ShowSlotsUnavailableDialog(Settings.GetSlotsRequierdLevel(sceneName));
 		}
-		else if (topPanelExists())
-		{
-			TopPanel.Instance.ShowUnlockSlotsDialog(sceneName);
-		}
 		else
 		{
-			Debug.Log(sceneName + " is locked");
+			TopPanel.Instance.ShowUnlockSlotsDialog(sceneName);
 		}
 	}
 
@@ -103,7 +83,7 @@ public class DialogWindowManager : MonoBehaviour
 	/// </summary>
 	public void BonusNotAvailable(string title, string question, float price, Action onConfirm)
 	{
-		if (!useVRInfo() && DialogWindow != null)
+		if (!useVRInfo())
 		{
 			openWindow(title, question, price.ToString(), () =>
 			{
@@ -118,13 +98,9 @@ public class DialogWindowManager : MonoBehaviour
 				}
 			});
 		}
-		else if (MenuLoadingBar.Instance != null && MenuLoadingBar.Instance.isActiveAndEnabled)
-		{
-			MenuLoadingBar.Instance.VR_ShowBonusNotAvailableDialog(title);
-		}
 		else
 		{
-			Debug.Log(title);
+			MenuLoadingBar.Instance.VR_ShowBonusNotAvailableDialog(title);
 		}
 	}
 
@@ -135,23 +111,16 @@ public class DialogWindowManager : MonoBehaviour
 	{
 		string text = string.Format("You need {0} more diamonds", missing);
 
-		if (!useVRInfo() && DialogWindow != null)
+		if (!useVRInfo())
 		{
 			openWindow("Not enough diamonds", text + ". Do you like to buy some?", missing.ToString(), () =>
 			{
-				if (topPanelExists())
-				{
-					TopPanel.Instance.BuyButtonClick();
-				}
+				TopPanel.Instance.BuyButtonClick();
 			});
-		}
-		else if (MenuLoadingBar.Instance != null && MenuLoadingBar.Instance.isActiveAndEnabled)
-		{
-			MenuLoadingBar.Instance.VR_ShowNeedMoreDiamondDialog(missing);
 		}
 		else
 		{
-			Debug.Log(text);
+			MenuLoadingBar.Instance.VR_ShowNeedMoreDiamondDialog(missing);
 		}
 	}
 
@@ -204,11 +173,7 @@ public class DialogWindowManager : MonoBehaviour
 	void closeWindow()
 	{
 		onYes = null;
-
-		if (DialogWindow != null)
-		{
-			DialogWindow.SetActive(false);
-		}
+		DialogWindow.SetActive(false);
 	}
 
 	/// <summary>
@@ -220,10 +185,5 @@ public class DialogWindowManager : MonoBehaviour
 		return !Singleton<Gracz>.Instance.Is3Dmode
 			&& MenuLoadingBar.Instance != null
 			&& MenuLoadingBar.Instance.isActiveAndEnabled;
-	}
-
-	bool topPanelExists()
-	{
-		return GameObject.Find("TopPanel") != null;
 	}
 }

@@ -11,7 +11,7 @@ namespace TorledorLib
 		/// <summary>
 		/// Whole coins under 1000 as they are ("950"), larger amounts with a unit and at most one
 		/// decimal, cut rather than rounded so the text never shows more than the amount:
-		/// 1500 → "1.5K", 25000 → "25K", 1999999 → "1.9M".
+		/// 1500 -> "1.5K", 25000 -> "25K", 1999999 -> "1.9M".
 		/// </summary>
 		public static string KiloFormat(this int num)
 		{
@@ -54,7 +54,7 @@ namespace TorledorLib
 				unit = "B";
 			}
 
-			// One decimal, cut: 1.99 → 1.9.
+			// One decimal, cut: 1.99 -> 1.9.
 			value = Math.Floor(value * 10) / 10;
 
 			return sign + value.ToString("0.#", CultureInfo.InvariantCulture) + unit;

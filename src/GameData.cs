@@ -56,8 +56,7 @@ public static class GameData
 
 	/// <summary>
 	/// Reads the save. Returns the saved player, or a new player's data when there is no save
-	/// (GameVariables and AchievementsList stay null then). An unreadable save is kept aside as
-	/// ".bad" and the game starts new.
+	/// (GameVariables and AchievementsList stay null then). An unreadable save starts a new game.
 	/// </summary>
 	public static PlayerData Load()
 	{
@@ -82,13 +81,6 @@ public static class GameData
 			catch (Exception e)
 			{
 				Debug.LogError("GameData: the save could not be read: " + e.Message);
-				try
-				{
-					File.Copy(path, path + ".bad", true);
-				}
-				catch (Exception)
-				{
-				}
 			}
 		}
 
@@ -96,7 +88,6 @@ public static class GameData
 		{
 			PlayerData = new PlayerData();
 		}
-		repair(PlayerData);
 
 		isLoaded = true;
 		return PlayerData;
@@ -151,50 +142,11 @@ public static class GameData
 		try
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
-
-			// Written beside and then swapped in, so a failed write leaves the last save whole.
-			string temp = path + ".tmp";
-			File.WriteAllText(temp, JsonConvert.SerializeObject(file, jsonSettings));
-			if (File.Exists(path))
-			{
-				File.Replace(temp, path, null);
-			}
-			else
-			{
-				File.Move(temp, path);
-			}
+			File.WriteAllText(path, JsonConvert.SerializeObject(file, jsonSettings));
 		}
 		catch (Exception e)
 		{
 			Debug.LogError("GameData: the game could not be saved: " + e.Message);
-		}
-	}
-
-	/// <summary>
-	/// Values Gracz cannot work with (older or edited saves) fall back to a new player's.
-	/// </summary>
-	private static void repair(PlayerData data)
-	{
-		if (string.IsNullOrEmpty(data.UnlockedSlots))
-		{
-			data.UnlockedSlots = Settings.FIRST_SLOTS_UNLOCKED;
-		}
-		if (data.Level < 1)
-		{
-			data.Level = 1;
-		}
-		if (data.PointCap <= 0)
-		{
-			data.PointCap = 1000;
-		}
-		if (data.CompletedDailyTasks == null || data.CompletedDailyTasks.Length != 9)
-		{
-			bool[] tasks = new bool[9];
-			if (data.CompletedDailyTasks != null)
-			{
-				Array.Copy(data.CompletedDailyTasks, tasks, Math.Min(9, data.CompletedDailyTasks.Length));
-			}
-			data.CompletedDailyTasks = tasks;
 		}
 	}
 }

@@ -22,12 +22,6 @@ public class GuestAuth : Auth {
 		// Hidden by LoadPlayer once the player is loaded.
 		Toast.Instance.Show(Toast.Type.CONNECTING);
 
-		// A session kept by Parse needs no new log-in.
-		if (ParseUser.CurrentUser != null) {
-			LoadPlayer(playerLoaded);
-			return;
-		}
-
 		string username = PlayerPrefs.GetString(GUEST_USERNAME_PREF_KEY, string.Empty);
 		string password = PlayerPrefs.GetString(GUEST_PASSWORD_PREF_KEY, string.Empty);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Carries work from Parse task threads to the main thread: continuations Enqueue actions, and the
@@ -16,11 +15,6 @@ public class MessageQueue
 	/// </summary>
 	public void Enqueue(Action action)
 	{
-		if (action == null)
-		{
-			return;
-		}
-
 		lock (queueLock)
 		{
 			actions.Enqueue(action);
@@ -29,7 +23,7 @@ public class MessageQueue
 
 	/// <summary>
 	/// Runs, in order, the actions queued before this call; actions they queue wait for the next
-	/// call. A failing action is logged and the rest still run.
+	/// call.
 	/// </summary>
 	public void Process()
 	{
@@ -48,14 +42,7 @@ public class MessageQueue
 
 		foreach (Action action in pending)
 		{
-			try
-			{
-				action();
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e);
-			}
+			action();
 		}
 	}
 }

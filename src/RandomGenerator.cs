@@ -33,47 +33,19 @@ public class RandomGenerator
 	/// </summary>
 	public int GetInt(int min, int max)
 	{
-		if (max < min)
-		{
-			int t = min;
-			min = max;
-			max = t;
-		}
-
 		long range = (long)max - min + 1;
 		return (int)(min + (long)(random.NextDouble() * range));
 	}
 
 	/// <summary>
-	/// count different numbers from min to max (both included), in random order. When the range
-	/// holds fewer numbers than count, all of them are returned.
+	/// count different numbers from min to max (both included), in random order.
 	/// </summary>
 	public List<int> GetListWithNoRepetition(int count, int min, int max)
 	{
-		if (max < min)
-		{
-			int t = min;
-			min = max;
-			max = t;
-		}
-
 		List<int> values = new List<int>();
 		for (int v = min; v <= max; v++)
 		{
 			values.Add(v);
-			if (v == int.MaxValue)
-			{
-				break;
-			}
-		}
-
-		if (count > values.Count)
-		{
-			count = values.Count;
-		}
-		if (count < 0)
-		{
-			count = 0;
 		}
 
 		// Partial shuffle: position i takes a random value from the ones not picked yet.

@@ -10,7 +10,6 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	public const string HOLDER_NAME = "Singletons";
 
 	private static T instance;
-	private static readonly object instanceLock = new object();
 
 	/// <summary>
 	/// The existing instance, found in the scene on first use, or created on the "Singletons"
@@ -32,28 +31,22 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 				return null;
 			}
 
-			lock (instanceLock)
+			instance = FindObjectOfType<T>();
+
+			if (instance == null)
 			{
-				if (instance == null)
+				GameObject holder = GameObject.Find(HOLDER_NAME);
+				if (holder == null)
 				{
-					instance = FindObjectOfType<T>();
-
-					if (instance == null)
-					{
-						GameObject holder = GameObject.Find(HOLDER_NAME);
-						if (holder == null)
-						{
-							holder = new GameObject(HOLDER_NAME);
-						}
-						// Awake of the new component registers it and keeps the holder.
-						instance = holder.AddComponent<T>();
-					}
-
-					Keep(instance.gameObject);
+					holder = new GameObject(HOLDER_NAME);
 				}
-
-				return instance;
+				// Awake of the new component registers it and keeps the holder.
+				instance = holder.AddComponent<T>();
 			}
+
+			Keep(instance.gameObject);
+
+			return instance;
 		}
 	}
 

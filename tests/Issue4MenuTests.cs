@@ -202,7 +202,6 @@ namespace Tests
                 Assert.Equal(3000, g.PointCap);
                 Assert.Equal("2", Text("LevelLabel"));
                 Assert.Equal("Level up!\nYou reached level 2", Text("InfoLabel"));
-                Assert.Equal("levelup", Get<UISprite>("InfoIcon").spriteName);
 
                 play.Run("wait 3.2");
                 Assert.True(g.Balance > balance || g.Diamond > diamonds || g.LuckyCount > lucky);

@@ -1,6 +1,6 @@
-// The DialogWindowManager object with its question window, as the menu scene holds it: the window
-// (hidden by the manager's Awake) with its title, question and diamond price labels and the Yes / No
-// buttons wired to YesClick / NoClick.
+// The DialogWindowManager object with its question window, as the menu and game scenes hold it:
+// the window (hidden by the manager's Awake) with its title, question and diamond price labels and
+// the Yes / No buttons wired to YesClick / NoClick.
 using UnityEngine;
 
 namespace Host

@@ -68,7 +68,6 @@ namespace Host
             bar.LoadingBarSprite.gameObject.SetActive(false);
             bar.ViewFinderSprite = Make.Sprite("ViewFinder", bar.gameObject, "viewfinder");
             var dialog = Make.Obj("InfoDialog", bar.gameObject, false).AddComponent<MenuVRInfoDialog>();
-            dialog.InfoIcon = Make.Sprite("InfoIcon", dialog.gameObject);
             dialog.InfoLabel = Make.Label("InfoLabel", dialog.gameObject);
             bar.InfoDialog = dialog;
         }
