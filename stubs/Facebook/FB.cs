@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -19,8 +18,6 @@ namespace Facebook.Unity
     public interface IResult
     {
         string Error { get; }
-        IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
         bool Cancelled { get; }
     }
 
@@ -31,30 +28,24 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
-        public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions, DateTime? lastRefresh)
+        public AccessToken(string tokenString, string userId, DateTime expirationTime)
         {
             TokenString = tokenString;
             UserId = userId;
             ExpirationTime = expirationTime;
-            Permissions = permissions == null ? new List<string>() : permissions.ToList();
-            LastRefresh = lastRefresh;
         }
 
         public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string TokenString { get; private set; }
         public DateTime ExpirationTime { get; private set; }
-        public IEnumerable<string> Permissions { get; private set; }
         public string UserId { get; private set; }
-        public DateTime? LastRefresh { get; private set; }
     }
 
     internal sealed class LoginResult : ILoginResult
     {
         public AccessToken AccessToken { get; internal set; }
         public string Error { get; internal set; }
-        public IDictionary<string, object> ResultDictionary { get; internal set; }
-        public string RawResult { get; internal set; }
         public bool Cancelled { get; internal set; }
     }
 
@@ -64,8 +55,6 @@ namespace Facebook.Unity
         private static readonly TimeSpan TokenLife = TimeSpan.FromDays(60);
 
         public static bool IsInitialized { get; private set; }
-
-        public static string AppId { get; private set; }
 
         private static string FilePath
         {
@@ -85,20 +74,12 @@ namespace Facebook.Unity
         private static AccessToken TokenFrom(JObject kept)
         {
             if (kept["token"] == null) return null;
-            var perms = kept["permissions"] is JArray a ? a.Select(t => (string)t).ToList() : new List<string>();
             DateTime exp = DateTime.Parse((string)kept["expiration"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-            DateTime refresh = DateTime.Parse((string)kept["lastRefresh"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-            return new AccessToken((string)kept["token"], (string)kept["userId"], exp, perms, refresh);
+            return new AccessToken((string)kept["token"], (string)kept["userId"], exp);
         }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
-            Init(null, onInitComplete, onHideUnity, authResponse);
-        }
-
-        public static void Init(string appId, InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
-        {
-            AppId = appId;
             // A token kept from an earlier sign-in is picked up, as the SDK does.
             AccessToken kept = TokenFrom(ReadKept());
             AccessToken.CurrentAccessToken = kept != null && kept.ExpirationTime > DateTime.UtcNow ? kept : null;
@@ -108,11 +89,6 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            LogIn(permissions, callback);
-        }
-
-        private static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
-        {
             RequireInit();
             JObject kept = ReadKept();
             if (kept["userId"] == null)
@@ -121,31 +97,13 @@ namespace Facebook.Unity
                 kept["userId"] = RandomNumberGenerator.GetInt32(100000000, int.MaxValue).ToString(CultureInfo.InvariantCulture)
                                  + RandomNumberGenerator.GetInt32(1000000, 9999999).ToString(CultureInfo.InvariantCulture);
             }
-            DateTime now = DateTime.UtcNow;
-            var perms = new HashSet<string>(kept["permissions"] is JArray a ? a.Select(t => (string)t) : Enumerable.Empty<string>());
-            if (permissions != null) perms.UnionWith(permissions);
             kept["token"] = Convert.ToBase64String(RandomNumberGenerator.GetBytes(48)).Replace("+", "").Replace("/", "").Replace("=", "");
-            kept["expiration"] = now.Add(TokenLife).ToString("o", CultureInfo.InvariantCulture);
-            kept["lastRefresh"] = now.ToString("o", CultureInfo.InvariantCulture);
-            kept["permissions"] = new JArray(perms.ToArray());
+            kept["expiration"] = DateTime.UtcNow.Add(TokenLife).ToString("o", CultureInfo.InvariantCulture);
             WriteKept(kept);
 
             AccessToken token = TokenFrom(kept);
             AccessToken.CurrentAccessToken = token;
-            var dict = new Dictionary<string, object>
-            {
-                { "user_id", token.UserId },
-                { "access_token", token.TokenString },
-                { "expiration_timestamp", new DateTimeOffset(token.ExpirationTime).ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture) },
-                { "permissions", string.Join(",", token.Permissions) },
-            };
-            var result = new LoginResult
-            {
-                AccessToken = token,
-                ResultDictionary = dict,
-                RawResult = new JObject(dict.Select(kv => new JProperty(kv.Key, kv.Value))).ToString(Newtonsoft.Json.Formatting.None),
-            };
-            if (callback != null) callback(result);
+            if (callback != null) callback(new LoginResult { AccessToken = token });
         }
 
         private static void RequireInit()

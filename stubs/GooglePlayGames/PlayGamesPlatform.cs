@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin for Unity (outside sign-in and achievements service):
 // PlayGamesPlatform and its configuration. Activate makes it Social's platform; it signs the
-// local player in, keeps reported progress and scores through Social, and its UI calls print.
+// local player in, keeps reported progress through Social, and its UI calls print.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -29,7 +29,7 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
         private static PlayGamesClientConfiguration? configuration;
-        private readonly LocalUser user = new LocalUser("Google Play player", "g0");
+        private readonly LocalUser user = new LocalUser();
 
         public static bool DebugLogEnabled { get; set; }
 
@@ -83,13 +83,6 @@ namespace GooglePlayGames
         {
             bool ok = user.authenticated && Social.RecordProgress(achievementID, progress);
             Log("ReportProgress " + achievementID + " " + progress + (ok ? "" : " (not signed in)"));
-            if (callback != null) callback(ok);
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            bool ok = user.authenticated && Social.RecordScore(board, score);
-            Log("ReportScore " + board + " " + score);
             if (callback != null) callback(ok);
         }
 

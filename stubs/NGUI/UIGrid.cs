@@ -5,9 +5,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -62,12 +59,8 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public enum Direction { Down }
-
     /// <summary>Cells per row; 0 puts every child in one row.</summary>
     public int columns;
-    public Direction direction = Direction.Down;
-    public Vector2 padding = Vector2.zero;
     public bool hideInactive = true;
     public bool repositionNow;
 
@@ -76,7 +69,7 @@ public class UITable : MonoBehaviour
         return UIGrid.ChildList(transform, hideInactive);
     }
 
-    /// <summary>Places the children in rows and columns sized by their widgets.</summary>
+    /// <summary>Places the children downwards in rows and columns sized by their widgets.</summary>
     public void Reposition()
     {
         repositionNow = false;
@@ -92,7 +85,6 @@ public class UITable : MonoBehaviour
             if (size.x > colWidth[c]) colWidth[c] = size.x;
             if (size.y > rowHeight[r]) rowHeight[r] = size.y;
         }
-        float sign = direction == Direction.Down ? -1f : 1f;
         float top = 0f;
         for (int r = 0; r < rows; r++)
         {
@@ -102,13 +94,11 @@ public class UITable : MonoBehaviour
                 int i = r * cols + c;
                 if (i >= list.Count) break;
                 Vector2 size = SizeOf(list[i]);
-                float x = left + padding.x + size.x * 0.5f;
-                float y = top + padding.y + size.y * 0.5f;
                 Vector3 p = list[i].localPosition;
-                list[i].localPosition = new Vector3(x, sign * y, p.z);
-                left += colWidth[c] + padding.x * 2f;
+                list[i].localPosition = new Vector3(left + size.x * 0.5f, -(top + size.y * 0.5f), p.z);
+                left += colWidth[c];
             }
-            top += rowHeight[r] + padding.y * 2f;
+            top += rowHeight[r];
         }
     }
 

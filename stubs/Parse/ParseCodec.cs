@@ -1,5 +1,6 @@
 // Stand-in for the Parse SDK (outside library): how values travel to and from the stand-in
-// server (dates, pointers, bytes, lists, dictionaries) and how Get<T> converts them.
+// server (the values the game stores: strings, numbers, bools, dates, pointers, lists of strings and
+// dictionaries) and how Get<T> converts them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,18 +39,12 @@ namespace Parse
                 case string s: return new JValue(s);
                 case bool b: return new JValue(b);
                 case DateTime d: return EncodeDate(d);
-                case DateTimeOffset dto: return EncodeDate(dto.UtcDateTime);
-                case byte[] bytes: return new JObject { ["__type"] = "Bytes", ["base64"] = Convert.ToBase64String(bytes) };
                 case ParseObject po:
                     if (po.ObjectId == null) po.SaveNow();
                     return new JObject { ["__type"] = "Pointer", ["className"] = po.ClassName, ["objectId"] = po.ObjectId };
-                case Enum e: return new JValue(Convert.ToInt64(e, CultureInfo.InvariantCulture));
                 case float f: return new JValue((double)f);
                 case double db: return new JValue(db);
-                case decimal m: return new JValue((double)m);
-                case sbyte or byte or short or ushort or int or uint or long: return new JValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
-                case ulong ul: return new JValue(ul);
-                case char c: return new JValue(c.ToString());
+                case int or long: return new JValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
                 case IDictionary dict:
                     {
                         var o = new JObject();
@@ -91,8 +86,6 @@ namespace Parse
                                 DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
                         if (type == "Pointer")
                             return ParseObject.CreateWithoutData((string)o["className"], (string)o["objectId"]);
-                        if (type == "Bytes")
-                            return Convert.FromBase64String((string)o["base64"]);
                         var dict = new Dictionary<string, object>();
                         foreach (var p in o.Properties()) dict[p.Name] = Decode(p.Value);
                         return dict;
@@ -110,47 +103,20 @@ namespace Parse
         {
             if (value == null)
             {
-                if (!target.IsValueType || Nullable.GetUnderlyingType(target) != null) return null;
+                if (!target.IsValueType) return null;
                 throw new InvalidCastException("Cannot convert null to " + target);
             }
             if (target.IsInstanceOfType(value)) return value;
-            Type underlying = Nullable.GetUnderlyingType(target) ?? target;
-            if (underlying == typeof(DateTime) && value is string s)
-                return DateTime.Parse(s, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-            if (underlying.IsEnum && value is IConvertible)
-                return Enum.ToObject(underlying, Convert.ToInt64(value, CultureInfo.InvariantCulture));
-            if (underlying.IsPrimitive && value is IConvertible && !(value is string) && !(value is DateTime))
-                return Convert.ChangeType(value, underlying, CultureInfo.InvariantCulture);
-            if (underlying == typeof(decimal) && value is IConvertible && !(value is string))
-                return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+            if (target.IsPrimitive && value is IConvertible && !(value is string) && !(value is DateTime))
+                return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
             if (target.IsGenericType && value is IList srcList)
             {
                 Type def = target.GetGenericTypeDefinition();
-                if (def == typeof(IList<>) || def == typeof(List<>) || def == typeof(IEnumerable<>) ||
-                    def == typeof(ICollection<>) || def == typeof(IReadOnlyList<>) || def == typeof(IReadOnlyCollection<>))
+                if (def == typeof(IList<>) || def == typeof(List<>))
                 {
                     Type elem = target.GetGenericArguments()[0];
                     var result = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
                     foreach (object item in srcList) result.Add(ConvertTo(item, elem));
-                    return result;
-                }
-            }
-            if (target.IsArray && value is IList arrSrc)
-            {
-                Type elem = target.GetElementType();
-                Array arr = Array.CreateInstance(elem, arrSrc.Count);
-                for (int i = 0; i < arrSrc.Count; i++) arr.SetValue(ConvertTo(arrSrc[i], elem), i);
-                return arr;
-            }
-            if (target.IsGenericType && value is IDictionary srcDict)
-            {
-                Type def = target.GetGenericTypeDefinition();
-                if ((def == typeof(IDictionary<,>) || def == typeof(Dictionary<,>) || def == typeof(IReadOnlyDictionary<,>))
-                    && target.GetGenericArguments()[0] == typeof(string))
-                {
-                    Type elem = target.GetGenericArguments()[1];
-                    var result = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(string), elem));
-                    foreach (DictionaryEntry e in srcDict) result[(string)e.Key] = ConvertTo(e.Value, elem);
                     return result;
                 }
             }

@@ -1,6 +1,6 @@
 // Stand-in for the Parse SDK (outside library and its push service): ParsePush. Subscriptions are
-// kept in the current installation's channels; a push sent to a channel this device subscribed to
-// (or to everyone) raises ParsePushNotificationReceived.
+// kept in the current installation's channels; an alert sent to everyone raises
+// ParsePushNotificationReceived on this device once it has its installation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,11 +13,9 @@ namespace Parse
         public ParsePushNotificationEventArgs(IDictionary<string, object> payload)
         {
             Payload = payload;
-            StringPayload = ParseCodec.Encode(payload).ToString(Newtonsoft.Json.Formatting.None);
         }
 
         public IDictionary<string, object> Payload { get; private set; }
-        public string StringPayload { get; private set; }
     }
 
     public static class ParsePush
@@ -45,24 +43,10 @@ namespace Parse
 
         public static Task SendAlertAsync(string alert)
         {
-            return SendDataAsync(new Dictionary<string, object> { { "alert", alert } });
-        }
-
-        public static Task SendDataAsync(IDictionary<string, object> data)
-        {
-            return SendDataAsync(data, null);
-        }
-
-        /// <summary>Channel null sends to every installation; otherwise to those subscribed to it.</summary>
-        public static Task SendDataAsync(IDictionary<string, object> data, string channel)
-        {
-            var payload = new Dictionary<string, object>(data);
+            var payload = new Dictionary<string, object> { { "alert", alert } };
             return ParseServer.Run(() =>
             {
-                ParseInstallation inst = ParseInstallation.CurrentInstallation;
-                if (inst.ObjectId == null) return;
-                IList<string> subscribed = inst.Channels;
-                if (channel != null && (subscribed == null || !subscribed.Contains(channel))) return;
+                if (ParseInstallation.CurrentInstallation.ObjectId == null) return;
                 EventHandler<ParsePushNotificationEventArgs> handler = ParsePushNotificationReceived;
                 if (handler != null)
                     handler(null, new ParsePushNotificationEventArgs(payload));

@@ -13,7 +13,7 @@ namespace UnityEngine.Purchasing
 
     public enum FakeStoreUIMode { StandardUser }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason
     {
@@ -50,8 +50,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreListener
@@ -155,8 +153,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; internal set; }
-        public string transactionID { get; internal set; }
-        public string receipt { get; internal set; }
     }
 
     public class ProductCollection
@@ -169,11 +165,6 @@ namespace UnityEngine.Purchasing
         }
 
         public Product[] all { get { return products; } }
-
-        public Product WithID(string id)
-        {
-            return products.FirstOrDefault(p => p.definition.id == id);
-        }
     }
 
     public class PurchaseEventArgs
@@ -262,7 +253,6 @@ namespace UnityEngine.Purchasing
     {
         private readonly IStoreListener listener;
         private readonly ProductCollection collection;
-        private readonly HashSet<Product> pending = new HashSet<Product>();
         private Product inFlight;
 
         internal StandInStore(IStoreListener listener, ProductCollection collection)
@@ -273,18 +263,6 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get { return collection; } }
 
-        public void InitiatePurchase(string productId)
-        {
-            Product p = collection.WithID(productId);
-            if (p == null)
-            {
-                Later(() => listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, productId, ProductType.Consumable),
-                    new ProductMetadata("", productId, "", "", 0m)), PurchaseFailureReason.ProductUnavailable));
-                return;
-            }
-            InitiatePurchase(p);
-        }
-
         public void InitiatePurchase(Product product)
         {
             if (product == null || !collection.all.Contains(product))
@@ -292,7 +270,7 @@ namespace UnityEngine.Purchasing
                 Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
-            if (inFlight != null || pending.Contains(product))
+            if (inFlight != null)
             {
                 Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
                 return;
@@ -308,17 +286,8 @@ namespace UnityEngine.Purchasing
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
-                product.transactionID = Guid.NewGuid().ToString("N");
-                product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID +
-                                  "\",\"Payload\":\"" + product.definition.storeSpecificId + "\"}";
-                PurchaseProcessingResult result = listener.ProcessPurchase(new PurchaseEventArgs(product));
-                if (result == PurchaseProcessingResult.Pending) pending.Add(product);
+                listener.ProcessPurchase(new PurchaseEventArgs(product));
             });
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
-            if (product != null) pending.Remove(product);
         }
 
         /// <summary>Answers on a later frame, through the listener's own coroutine when it is a live MonoBehaviour.</summary>

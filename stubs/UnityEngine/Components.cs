@@ -41,7 +41,6 @@ namespace UnityEngine
     {
         private Dictionary<string, Color> colors = new Dictionary<string, Color>();
         private Dictionary<string, float> floats = new Dictionary<string, float>();
-        private Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         private Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         private Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
@@ -64,7 +63,6 @@ namespace UnityEngine
         {
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
-            vectors = new Dictionary<string, Vector4>(source.vectors);
             textures = new Dictionary<string, Texture>(source.textures);
             offsets = new Dictionary<string, Vector2>(source.offsets);
             scales = new Dictionary<string, Vector2>(source.scales);
@@ -333,9 +331,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { Params[name] = value; }
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0 }
-
     public class AnimationClip : Object
     {
         /// <summary>A placeholder clip: a name and a length in seconds.</summary>
@@ -346,7 +341,6 @@ namespace UnityEngine
         }
 
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
     }
 
     [Serializable]
@@ -367,28 +361,15 @@ namespace UnityEngine
         public string name { get; set; }
         public AnimationClip clip { get; private set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
-        public WrapMode wrapMode { get; set; }
 
         private static float Now { get { return Time.time; } }
 
         private float Raw { get { return playing ? baseTime + (Now - baseAt) * stateSpeed : baseTime; } }
 
-        private WrapMode EffectiveWrap
-        {
-            get
-            {
-                if (wrapMode != WrapMode.Default) return wrapMode;
-                if (clip != null && clip.wrapMode != WrapMode.Default) return clip.wrapMode;
-                return WrapMode.Once;
-            }
-        }
-
         // Ends a once-played state when its time leaves the clip; the time goes back to the start.
         internal void Refresh()
         {
             if (!playing) return;
-            WrapMode w = EffectiveWrap;
-            if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) return;
             if (Engine.Frame <= playFrame) return;
             float t = Raw;
             if ((stateSpeed >= 0f && t >= length) || (stateSpeed < 0f && t <= 0f))
@@ -427,10 +408,7 @@ namespace UnityEngine
             get
             {
                 Refresh();
-                float t = Raw;
-                WrapMode w = EffectiveWrap;
-                if (length > 0f && w == WrapMode.ClampForever) t = Mathf.Clamp(t, 0f, length);
-                return t;
+                return Raw;
             }
             set
             {
@@ -468,9 +446,7 @@ namespace UnityEngine
             }
         }
 
-        public bool Play() { return Play(PlayMode.StopSameLayer); }
-
-        public bool Play(PlayMode mode)
+        public bool Play()
         {
             AnimationState s = DefaultState();
             if (s == null) return false;
@@ -524,16 +500,9 @@ namespace UnityEngine
     {
     }
 
-    public struct ContactPoint
-    {
-    }
-
     public class Collision
     {
-        public Collision() { contacts = new ContactPoint[0]; }
-
         public Collider collider { get; private set; }
-        public ContactPoint[] contacts { get; private set; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
     }
 

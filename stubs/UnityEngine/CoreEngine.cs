@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (outside program): the frame loop, lifecycle messages, coroutines,
-// Invoke, scene loading, Instantiate and the asset registry that Resources.Load reads.
+// scene loading, Instantiate and the asset registry that Resources.Load reads.
 // The host (host/) registers the scenes' builders and the prefabs, and steps the frames.
 using System;
 using System.Collections;
@@ -39,12 +39,10 @@ namespace UnityEngine
 
     public static class Engine
     {
-        class InvokeEntry { public MonoBehaviour target; public string method; public float at; public float repeat; }
         class PendingDestroy { public Object obj; public float at; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<PendingDestroy> destroys = new List<PendingDestroy>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -86,7 +84,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear(); assets.Clear();
+            objects.Clear(); coroutines.Clear(); destroys.Clear(); scenes.Clear(); assets.Clear();
             deferred.Clear(); deferDepth = 0; pendingScene = -1; fixedTime = 0f; pendingOperation = null; ActiveSceneIndex = -1;
             QuitRequested = false; Frame = 0; BuildingAsset = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Load();
@@ -221,7 +219,7 @@ namespace UnityEngine
                 if (active && b.enabledFlag) Call(b, "OnDisable");
                 Call(b, "OnDestroy");
             }
-            if (c is MonoBehaviour m) { StopCoroutines(m, x => true); CancelInvoke(m, null); }
+            if (c is MonoBehaviour m) StopCoroutines(m, x => true);
             c.destroyed = true;
         }
 
@@ -274,7 +272,7 @@ namespace UnityEngine
                     if (!c.destroyed && c.awoken) Call(c, name, arg);
         }
 
-        // ---- coroutines and invokes ----
+        // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
@@ -332,33 +330,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-        {
-            invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + time, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == target && (method == null || i.method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (var i in invokes.Where(i => Time.time >= i.at).ToList())
-            {
-                if (!invokes.Contains(i)) continue;
-                if (i.target.destroyed) { invokes.Remove(i); continue; }
-                if (!i.target.go.activeInHierarchy) continue;
-                if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                InvokeMethod(i.target, i.method, null, false);
-            }
-        }
-
         // ---- the frame ----
-        /// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end of frame, destroys, scene load.</summary>
+        /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end of frame, destroys, scene load.</summary>
         public static void Step(float dt)
         {
             Frame++;
@@ -372,7 +345,6 @@ namespace UnityEngine
             FixedSteps();
             foreach (var m in ActiveBehaviours())
                 if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "Update");
-            RunInvokes();
             RunCoroutines(false);
             foreach (var m in ActiveBehaviours())
                 if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "LateUpdate");

@@ -1,6 +1,6 @@
 // Stand-in for iTween (outside library, global namespace): iTween.Hash, MoveTo, RotateAdd, ValueTo,
 // EaseType, LoopType. Each tween is an iTween component on the target GameObject that runs over
-// frames (Update, Time.deltaTime or real time), applies the eased value and calls back by message.
+// frames (Update, Time.deltaTime), applies the eased value and calls back by message.
 
 using System;
 using System.Collections;
@@ -8,22 +8,9 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType
-    {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
-        linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic
-    }
+    public enum EaseType { easeInExpo, easeOutExpo, linear }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, loop }
 
     // Defaults of a tween when the hash names no value.
     const float DefaultTime = 1f;
@@ -56,7 +43,7 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>Moves the target to "position" or to "x"/"y"/"z" (world space unless "islocal").</summary>
+    /// <summary>Moves the target to "position" or to "x"/"y"/"z" (world space).</summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
         Launch(target, args, Kind.Move, Method.To);
@@ -68,7 +55,7 @@ public class iTween : MonoBehaviour
         Launch(target, args, Kind.Rotate, Method.Add);
     }
 
-    /// <summary>Sends "onupdate" each frame with a value going "from" -> "to" (float, Vector2, Vector3, Color).</summary>
+    /// <summary>Sends "onupdate" each frame with a float going "from" -> "to".</summary>
     public static void ValueTo(GameObject target, Hashtable args)
     {
         if (args == null || !args.ContainsKey("from") || !args.ContainsKey("to"))
@@ -110,24 +97,20 @@ public class iTween : MonoBehaviour
     float speed;
     EaseType easeType = DefaultEase;
     LoopType loopType = LoopType.none;
-    bool ignoreTimeScale;
 
     bool tweenStarted;
     bool finished;
-    bool reverse;
     float delayLeft;
     float runningTime;
-    float lastRealTime;
 
     // move
-    bool isLocal;
     Vector3 moveFrom, moveTo;
     // rotate
     bool rotateInWorld;
     Vector3 rotateAmount;
     Quaternion rotateStart;
     // value
-    object valueFrom, valueTo;
+    float valueFrom, valueTo;
 
     void Setup(Hashtable args, Kind kind, Method method)
     {
@@ -150,9 +133,6 @@ public class iTween : MonoBehaviour
         delayLeft = delay;
         easeType = ToEase(args["easetype"]);
         loopType = ToLoop(args["looptype"]);
-        ignoreTimeScale = ToBool(args["ignoretimescale"]);
-        isLocal = ToBool(args["islocal"]);
-        lastRealTime = Time.realtimeSinceStartup;
         configured = true;
     }
 
@@ -163,7 +143,7 @@ public class iTween : MonoBehaviour
             return;
         }
 
-        float dt = StepTime();
+        float dt = Time.deltaTime;
 
         if (!tweenStarted)
         {
@@ -196,18 +176,6 @@ public class iTween : MonoBehaviour
             Apply(runningTime / duration);
             SendUpdate();
         }
-    }
-
-    float StepTime()
-    {
-        if (ignoreTimeScale)
-        {
-            float now = Time.realtimeSinceStartup;
-            float d = now - lastRealTime;
-            lastRealTime = now;
-            return d > 0f ? d : 0f;
-        }
-        return Time.deltaTime;
     }
 
     /// <summary>Reads the start values, ends older tweens of the same sort on this object, calls onstart.</summary>
@@ -255,8 +223,7 @@ public class iTween : MonoBehaviour
             {
                 continue;
             }
-            if (other.tweenStarted && !other.finished && other.kind == kind && other.method == method
-                && (kind != Kind.Value || other.valueFrom.GetType() == valueFrom.GetType()))
+            if (other.tweenStarted && !other.finished && other.kind == kind && other.method == method)
             {
                 other.finished = true;
                 Destroy(other);
@@ -269,7 +236,7 @@ public class iTween : MonoBehaviour
         switch (kind)
         {
             case Kind.Move:
-                moveFrom = isLocal ? transform.localPosition : transform.position;
+                moveFrom = transform.position;
                 moveTo = moveFrom;
                 if (tweenArgs.ContainsKey("position"))
                 {
@@ -277,7 +244,7 @@ public class iTween : MonoBehaviour
                     if (p is Transform)
                     {
                         Transform t = (Transform)p;
-                        moveTo = isLocal ? t.localPosition : t.position;
+                        moveTo = t.position;
                     }
                     else if (p is Vector3)
                     {
@@ -303,14 +270,8 @@ public class iTween : MonoBehaviour
                 break;
 
             case Kind.Value:
-                valueFrom = NormaliseValue(tweenArgs["from"]);
-                valueTo = NormaliseValue(tweenArgs["to"]);
-                if (valueFrom == null || valueTo == null || valueFrom.GetType() != valueTo.GetType())
-                {
-                    Debug.LogError("iTween.ValueTo: \"from\" and \"to\" must be of the same type (float, Vector2, Vector3 or Color).");
-                    finished = true;
-                    Destroy(this);
-                }
+                valueFrom = ToFloat(tweenArgs["from"], 0f);
+                valueTo = ToFloat(tweenArgs["to"], 0f);
                 break;
         }
     }
@@ -324,16 +285,7 @@ public class iTween : MonoBehaviour
             case Kind.Rotate:
                 return rotateAmount.magnitude;
             default:
-                if (valueFrom is float) return Math.Abs((float)valueTo - (float)valueFrom);
-                if (valueFrom is Vector2) return Vector2.Distance((Vector2)valueFrom, (Vector2)valueTo);
-                if (valueFrom is Vector3) return Vector3.Distance((Vector3)valueFrom, (Vector3)valueTo);
-                if (valueFrom is Color)
-                {
-                    Color a = (Color)valueFrom, b = (Color)valueTo;
-                    float dr = b.r - a.r, dg = b.g - a.g, db = b.b - a.b, da = b.a - a.a;
-                    return (float)Math.Sqrt(dr * dr + dg * dg + db * db + da * da);
-                }
-                return 0f;
+                return Math.Abs(valueTo - valueFrom);
         }
     }
 
@@ -365,25 +317,18 @@ public class iTween : MonoBehaviour
         {
             runningTime = 0f;
         }
-        if (loopType == LoopType.pingPong)
-        {
-            reverse = !reverse;
-        }
         Apply(runningTime / duration);
     }
 
-    /// <summary>Applies the tween at progress <paramref name="t"/> (0..1), reversed when ping-ponging back.</summary>
+    /// <summary>Applies the tween at progress <paramref name="t"/> (0..1).</summary>
     void Apply(float t)
     {
-        float p = reverse ? 1f - t : t;
-        float e = Ease(easeType, p);
+        float e = Ease(easeType, t);
 
         switch (kind)
         {
             case Kind.Move:
-                Vector3 pos = LerpVector3(moveFrom, moveTo, e);
-                if (isLocal) transform.localPosition = pos;
-                else transform.position = pos;
+                transform.position = LerpVector3(moveFrom, moveTo, e);
                 break;
 
             case Kind.Rotate:
@@ -393,12 +338,12 @@ public class iTween : MonoBehaviour
                 break;
 
             case Kind.Value:
-                currentValue = LerpValue(valueFrom, valueTo, e);
+                currentValue = valueFrom + (valueTo - valueFrom) * e;
                 break;
         }
     }
 
-    object currentValue;
+    float currentValue;
 
     void SendUpdate()
     {
@@ -446,38 +391,6 @@ public class iTween : MonoBehaviour
 
     // ---- values ----
 
-    static object NormaliseValue(object v)
-    {
-        if (v is float) return v;
-        if (v is double || v is int || v is long || v is short || v is decimal) return Convert.ToSingle(v);
-        if (v is Vector2 || v is Vector3 || v is Color) return v;
-        return null;
-    }
-
-    static object LerpValue(object from, object to, float e)
-    {
-        if (from is float)
-        {
-            float a = (float)from, b = (float)to;
-            return a + (b - a) * e;
-        }
-        if (from is Vector2)
-        {
-            Vector2 a = (Vector2)from, b = (Vector2)to;
-            return new Vector2(a.x + (b.x - a.x) * e, a.y + (b.y - a.y) * e);
-        }
-        if (from is Vector3)
-        {
-            return LerpVector3((Vector3)from, (Vector3)to, e);
-        }
-        if (from is Color)
-        {
-            Color a = (Color)from, b = (Color)to;
-            return new Color(a.r + (b.r - a.r) * e, a.g + (b.g - a.g) * e, a.b + (b.b - a.b) * e, a.a + (b.a - a.a) * e);
-        }
-        return null;
-    }
-
     static Vector3 LerpVector3(Vector3 a, Vector3 b, float e)
     {
         return new Vector3(a.x + (b.x - a.x) * e, a.y + (b.y - a.y) * e, a.z + (b.z - a.z) * e);
@@ -498,39 +411,14 @@ public class iTween : MonoBehaviour
         }
     }
 
-    static bool ToBool(object v)
-    {
-        if (v is bool) return (bool)v;
-        if (v is string)
-        {
-            bool b;
-            return bool.TryParse((string)v, out b) && b;
-        }
-        return false;
-    }
-
     static EaseType ToEase(object v)
     {
-        if (v is EaseType) return (EaseType)v;
-        if (v is string)
-        {
-            EaseType e;
-            if (Enum.TryParse((string)v, true, out e)) return e;
-            Debug.LogError("iTween: unknown easetype \"" + v + "\".");
-        }
-        return DefaultEase;
+        return v is EaseType ? (EaseType)v : DefaultEase;
     }
 
     static LoopType ToLoop(object v)
     {
-        if (v is LoopType) return (LoopType)v;
-        if (v is string)
-        {
-            LoopType l;
-            if (Enum.TryParse((string)v, true, out l)) return l;
-            Debug.LogError("iTween: unknown looptype \"" + v + "\".");
-        }
-        return LoopType.none;
+        return v is LoopType ? (LoopType)v : LoopType.none;
     }
 
     static bool IsWorldSpace(object v)
@@ -539,94 +427,17 @@ public class iTween : MonoBehaviour
         return string.Equals(v.ToString(), "World", StringComparison.OrdinalIgnoreCase);
     }
 
-    // ---- easing: progress p in 0..1 -> eased fraction (0 at p=0, 1 at p=1; may overshoot) ----
+    // ---- easing: progress p in 0..1 -> eased fraction (0 at p=0, 1 at p=1) ----
 
     static float Ease(EaseType type, float p)
     {
         if (p <= 0f) return 0f;
         if (p >= 1f) return 1f;
-        double t = p;
-        double r;
         switch (type)
         {
-            case EaseType.linear: r = t; break;
-
-            case EaseType.easeInQuad: r = t * t; break;
-            case EaseType.easeOutQuad: r = 1 - (1 - t) * (1 - t); break;
-            case EaseType.easeInOutQuad: r = t < 0.5 ? 2 * t * t : 1 - Math.Pow(-2 * t + 2, 2) / 2; break;
-
-            case EaseType.easeInCubic: r = t * t * t; break;
-            case EaseType.easeOutCubic: r = 1 - Math.Pow(1 - t, 3); break;
-            case EaseType.easeInOutCubic: r = t < 0.5 ? 4 * t * t * t : 1 - Math.Pow(-2 * t + 2, 3) / 2; break;
-
-            case EaseType.easeInQuart: r = Math.Pow(t, 4); break;
-            case EaseType.easeOutQuart: r = 1 - Math.Pow(1 - t, 4); break;
-            case EaseType.easeInOutQuart: r = t < 0.5 ? 8 * Math.Pow(t, 4) : 1 - Math.Pow(-2 * t + 2, 4) / 2; break;
-
-            case EaseType.easeInQuint: r = Math.Pow(t, 5); break;
-            case EaseType.easeOutQuint: r = 1 - Math.Pow(1 - t, 5); break;
-            case EaseType.easeInOutQuint: r = t < 0.5 ? 16 * Math.Pow(t, 5) : 1 - Math.Pow(-2 * t + 2, 5) / 2; break;
-
-            case EaseType.easeInSine: r = 1 - Math.Cos(t * Math.PI / 2); break;
-            case EaseType.easeOutSine: r = Math.Sin(t * Math.PI / 2); break;
-            case EaseType.easeInOutSine: r = -(Math.Cos(Math.PI * t) - 1) / 2; break;
-
-            case EaseType.easeInExpo: r = Math.Pow(2, 10 * t - 10); break;
-            case EaseType.easeOutExpo: r = 1 - Math.Pow(2, -10 * t); break;
-            case EaseType.easeInOutExpo:
-                r = t < 0.5 ? Math.Pow(2, 20 * t - 10) / 2 : (2 - Math.Pow(2, -20 * t + 10)) / 2; break;
-
-            case EaseType.easeInCirc: r = 1 - Math.Sqrt(1 - t * t); break;
-            case EaseType.easeOutCirc: r = Math.Sqrt(1 - (t - 1) * (t - 1)); break;
-            case EaseType.easeInOutCirc:
-                r = t < 0.5 ? (1 - Math.Sqrt(1 - 4 * t * t)) / 2 : (Math.Sqrt(1 - Math.Pow(-2 * t + 2, 2)) + 1) / 2; break;
-
-            case EaseType.easeInBack: r = BackIn(t); break;
-            case EaseType.easeOutBack: r = 1 - BackIn(1 - t); break;
-            case EaseType.easeInOutBack: r = t < 0.5 ? BackIn(2 * t) / 2 : 1 - BackIn(2 - 2 * t) / 2; break;
-
-            case EaseType.easeInBounce: r = 1 - BounceOut(1 - t); break;
-            case EaseType.easeOutBounce: r = BounceOut(t); break;
-            case EaseType.easeInOutBounce: r = t < 0.5 ? (1 - BounceOut(1 - 2 * t)) / 2 : (1 + BounceOut(2 * t - 1)) / 2; break;
-
-            case EaseType.easeInElastic: r = ElasticIn(t); break;
-            case EaseType.easeOutElastic: r = ElasticOut(t); break;
-            case EaseType.easeInOutElastic: r = t < 0.5 ? ElasticIn(2 * t) / 2 : (1 + ElasticOut(2 * t - 1)) / 2; break;
-
-            case EaseType.spring:
-                // a damped oscillation that overshoots and settles on 1
-                r = 1 - Math.Exp(-6 * t) * Math.Cos(3 * Math.PI * t) * (1 - t); break;
-
-            default: r = t; break;
+            case EaseType.easeInExpo: return (float)Math.Pow(2, 10 * p - 10);
+            case EaseType.easeOutExpo: return (float)(1 - Math.Pow(2, -10 * p));
+            default: return p;
         }
-        return (float)r;
-    }
-
-    static double BackIn(double t)
-    {
-        const double s = 1.70158;
-        return t * t * ((s + 1) * t - s);
-    }
-
-    static double BounceOut(double t)
-    {
-        const double n = 7.5625, d = 2.75;
-        if (t < 1 / d) return n * t * t;
-        if (t < 2 / d) { t -= 1.5 / d; return n * t * t + 0.75; }
-        if (t < 2.5 / d) { t -= 2.25 / d; return n * t * t + 0.9375; }
-        t -= 2.625 / d;
-        return n * t * t + 0.984375;
-    }
-
-    static double ElasticOut(double t)
-    {
-        const double c = 2 * Math.PI / 3;
-        return Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * c) + 1;
-    }
-
-    static double ElasticIn(double t)
-    {
-        const double c = 2 * Math.PI / 3;
-        return -Math.Pow(2, 10 * t - 10) * Math.Sin((t * 10 - 10.75) * c);
     }
 }
