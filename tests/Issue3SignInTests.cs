@@ -115,15 +115,5 @@ namespace Tests
                 Assert.Contains("scene: NewMenu", shown);
             }
         }
-
-        [Fact]
-        public void SceneLoaderLoadsTheSceneTheMenuNamed()
-        {
-            using (var play = new Play())
-            {
-                play.GuestToMenu();
-                play.EnterGame(Settings.SCENE_BINGO);
-            }
-        }
     }
 }

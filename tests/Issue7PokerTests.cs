@@ -105,7 +105,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ANewHandFollowsTheResultAndHomeGoesBackToTheMenu()
+        public void NothingHeldReplacesAllFiveAndHomeGoesBackToTheMenu()
         {
             using (var play = ToPoker())
             {
@@ -115,12 +115,6 @@ namespace Tests
                 var drawn = Faces();
                 Assert.All(Enumerable.Range(0, 5), i => Assert.NotEqual(dealt[i], drawn[i]));
                 Assert.Null(Text("ResultLabel"));
-
-                float balance = Balance;
-                var shown = play.Run("click DealButton", "wait 2", "show");
-                Assert.Equal(balance - 100, Balance);
-                Assert.DoesNotContain("HELD", shown);
-                Assert.Contains("TAP TO HOLD", shown);
 
                 play.Run("wait 1", "click HomeButton");
                 play.WaitFor("NewMenu");

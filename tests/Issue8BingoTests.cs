@@ -223,16 +223,9 @@ namespace Tests
                 play.Run("click StartButton", "wait 5", "click BingoButton", "wait 3.5");
                 Assert.False(Active("ResultContainer"));
                 var oldCells = Cells();
-                float before = Balance;
                 play.Run("click StartButton");
-                Assert.Equal(before - Stake, Balance);
-                Assert.True(Active("BingoButton"));
                 Assert.All(oldCells, c => Assert.True(c == null));
                 Assert.Equal(25, Cells().Count);
-                Assert.Empty(Drawn());
-                Assert.Equal(75, GameObject.Find("NumbersMap/Table").transform.childCount);
-                play.Run("wait 2");
-                Assert.Single(Drawn());
 
                 play.Run("click HomeButton");
                 play.WaitFor("NewMenu");

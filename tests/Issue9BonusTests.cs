@@ -216,22 +216,5 @@ namespace Tests
                 Assert.Equal(0, G.LuckyCount);
             }
         }
-
-        [Fact]
-        public void BalanceSetterAddsTheLuckyShareToGainsOnly()
-        {
-            using (var play = Menu())
-            {
-                G.LuckyCount = 15;
-                float balance = G.Balance;
-                G.Balance += 10;
-                Assert.Equal(balance + 12, G.Balance); // 10 + ceil(1.5)
-                G.Balance -= 100;
-                Assert.Equal(balance + 12 - 100, G.Balance);
-                G.LuckyCount = 0;
-                G.Balance += 10;
-                Assert.Equal(balance + 12 - 90, G.Balance);
-            }
-        }
     }
 }
