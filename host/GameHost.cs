@@ -17,24 +17,33 @@ namespace Host
 
         public void Start()
         {
-            Engine.Reset();
-            Scenes.Register();
-            Engine.LoadNow(0);
-            Engine.Step(FrameTime);
+            Engine.MainThread(() =>
+            {
+                Engine.Reset();
+                Scenes.Register();
+                Engine.LoadNow(0);
+                Engine.Step(FrameTime);
+            });
         }
 
-        /// <summary>Runs frames; before each, the server calls running off the main thread get the time they need.</summary>
+        /// <summary>Runs frames; before each, the server calls running off the main thread, and what the game
+        /// continues from them, get the time they need.</summary>
         public void Frames(int count)
         {
-            for (int i = 0; i < count && !Quit; i++)
+            Engine.MainThread(() =>
             {
-                Engine.WaitForBackgroundWork(5000);
-                Engine.Step(FrameTime);
-            }
+                for (int i = 0; i < count && !Quit; i++)
+                {
+                    Engine.WaitForBackgroundWork(5000);
+                    Engine.Step(FrameTime);
+                }
+            });
         }
 
         /// <summary>Runs one typed command, then at least one frame.</summary>
-        public void Run(string line)
+        public void Run(string line) { Engine.MainThread(() => Command(line)); }
+
+        void Command(string line)
         {
             var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return;

@@ -2,6 +2,7 @@
 // client's kept state (current user, installation id), held in one JSON file in
 // UnityEngine.Application.persistentDataPath. Read lazily, written on each change.
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.IO;
@@ -17,17 +18,15 @@ namespace Parse
         internal const string FileName = "parse_server.json";
         internal static readonly object Lock = new object();
 
-        /// <summary>A server call, off the main thread; the engine counts it so the host can pace frames.</summary>
+        /// <summary>A server call, off the main thread, on the engine's Work scheduler so the host can pace frames.</summary>
         internal static Task Run(Action call)
         {
-            UnityEngine.Engine.WorkBegin();
-            return Task.Run(() => { try { call(); } finally { UnityEngine.Engine.WorkEnd(); } });
+            return Task.Factory.StartNew(call, CancellationToken.None, TaskCreationOptions.DenyChildAttach, UnityEngine.Engine.Work);
         }
 
         internal static Task<T> Run<T>(Func<T> call)
         {
-            UnityEngine.Engine.WorkBegin();
-            return Task.Run(() => { try { return call(); } finally { UnityEngine.Engine.WorkEnd(); } });
+            return Task.Factory.StartNew(call, CancellationToken.None, TaskCreationOptions.DenyChildAttach, UnityEngine.Engine.Work);
         }
 
         private static string loadedDir;

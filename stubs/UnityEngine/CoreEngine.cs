@@ -61,22 +61,43 @@ namespace UnityEngine
 
         public static void Log(string line) { Output(line); }
 
-        // ---- work that outside stand-ins (the Parse server) run off the main thread ----
-        static int backgroundWork;
-        static long lastWorkEnd;
-        public static void WorkBegin() { System.Threading.Interlocked.Increment(ref backgroundWork); }
-        public static void WorkEnd()
+        // ---- work off the main thread: the outside stand-ins' tasks (the Parse server) and the game's continuations ----
+        /// <summary>
+        /// The scheduler that work off the main thread runs on. The main thread's work runs as a task on it
+        /// (MainThread), so tasks the game continues from there or from such a task (ContinueWith) run on it
+        /// too; it counts the queued tasks until they have run, so a task's continuations are counted before it ends.
+        /// </summary>
+        public static readonly System.Threading.Tasks.TaskScheduler Work = new WorkScheduler();
+
+        sealed class WorkScheduler : System.Threading.Tasks.TaskScheduler
         {
-            System.Threading.Interlocked.Exchange(ref lastWorkEnd, Environment.TickCount64);
-            System.Threading.Interlocked.Decrement(ref backgroundWork);
+            internal int queued;
+            protected override void QueueTask(System.Threading.Tasks.Task task)
+            {
+                System.Threading.Interlocked.Increment(ref queued);
+                System.Threading.ThreadPool.UnsafeQueueUserWorkItem(_ =>
+                {
+                    try { TryExecuteTask(task); } finally { System.Threading.Interlocked.Decrement(ref queued); }
+                }, null);
+            }
+            protected override bool TryExecuteTaskInline(System.Threading.Tasks.Task task, bool queuedBefore) { return TryExecuteTask(task); }
+            protected override IEnumerable<System.Threading.Tasks.Task> GetScheduledTasks() { return null; }
         }
-        /// <summary>The host's pacing: waits (at most timeoutMs) until no work runs off the main thread and
-        /// what it handed on has had a moment to run, as a frame's real time would allow.</summary>
+
+        /// <summary>Runs the main thread's work (a command, frames) as a task on Work, in place.</summary>
+        public static void MainThread(Action work)
+        {
+            var task = new System.Threading.Tasks.Task(work);
+            task.RunSynchronously(Work);
+            task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>The host's pacing: waits (at most timeoutMs) until the work off the main thread, with
+        /// what it hands on, has run, as a frame's real time would allow.</summary>
         public static void WaitForBackgroundWork(int timeoutMs)
         {
             long until = Environment.TickCount64 + timeoutMs;
-            while (Environment.TickCount64 < until &&
-                   (System.Threading.Volatile.Read(ref backgroundWork) > 0 || Environment.TickCount64 - System.Threading.Interlocked.Read(ref lastWorkEnd) < 10))
+            while (System.Threading.Volatile.Read(ref ((WorkScheduler)Work).queued) > 0 && Environment.TickCount64 < until)
                 System.Threading.Thread.Sleep(1);
         }
 
