@@ -56,6 +56,8 @@ namespace Host
                 case "release": Pointer<IPointerUpHandler>(arg, (h, e) => h.OnPointerUp(e)); break;
                 case "enter": Pointer<IPointerEnterHandler>(arg, (h, e) => h.OnPointerEnter(e)); break;
                 case "exit": Pointer<IPointerExitHandler>(arg, (h, e) => h.OnPointerExit(e)); break;
+                case "slide": Slide(arg); break;
+                case "trigger": Trigger(arg); break;
                 case "key":
                     KeyCode key;
                     if (Enum.TryParse(arg, out key)) Input.Press(key); else Engine.Log("error: unknown key " + arg);
@@ -99,6 +101,36 @@ namespace Host
             foreach (var h in g.GetComponents<T>()) send(h, data);
         }
 
+        /// <summary>A drag on the uGUI slider NAME to VALUE: its value (kept in its range) calls its onValueChanged.</summary>
+        static void Slide(string arg)
+        {
+            int at = arg.LastIndexOf(' ');
+            float value;
+            if (at < 0 || !float.TryParse(arg.Substring(at + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                Engine.Log("error: slide takes a name and a value");
+                return;
+            }
+            var g = Target(arg.Substring(0, at).Trim());
+            var slider = g == null ? null : g.GetComponent<UnityEngine.UI.Slider>();
+            if (g != null && slider == null) Engine.Log("error: no slider on " + g.name);
+            if (slider != null && slider.IsActive() && slider.IsInteractable()) slider.value = value;
+        }
+
+        /// <summary>Unity's physics as the player (tagged Player) walks into the trigger NAME: the trigger's
+        /// components get OnTriggerEnter with the player's collider.</summary>
+        static void Trigger(string name)
+        {
+            var g = Target(name);
+            if (g == null) return;
+            var player = GameObject.FindWithTag("Player");
+            var collider = player == null ? null : player.GetComponent<Collider>();
+            var trigger = g.GetComponent<Collider>();
+            if (collider == null) Engine.Log("error: no active player with a collider");
+            else if (trigger == null || !trigger.isTrigger) Engine.Log("error: no trigger collider on " + name);
+            else g.SendMessage("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
+        }
+
         static void Show()
         {
             Engine.Log("scene: " + SceneManager.GetActiveScene().name);
@@ -110,6 +142,11 @@ namespace Host
                         Engine.Log("label " + o.name + ": " + label.text);
                     foreach (var text in o.GetComponents<UnityEngine.UI.Text>().Where(l => l.enabled))
                         Engine.Log("label " + o.name + ": " + text.text);
+                    var bars = o.GetComponents<UIProgressBar>().Where(b => b.enabled).Select(b => b.value)
+                        .Concat(o.GetComponents<UnityEngine.UI.Slider>().Where(b => b.enabled).Select(b => b.value))
+                        .Concat(o.GetComponents<UIBasicSprite>().Where(b => b.enabled && b.fillAmount < 1f).Select(b => b.fillAmount));
+                    foreach (var value in bars)
+                        Engine.Log("bar " + o.name + ": " + value.ToString("0.00", CultureInfo.InvariantCulture));
                     var ngui = o.GetComponents<UIButton>().Where(b => b.enabled).ToList();
                     var ugui = o.GetComponents<UnityEngine.UI.Button>().Where(b => b.enabled).ToList();
                     if (ngui.Count + ugui.Count > 0)

@@ -247,7 +247,7 @@ namespace Tests
                 float volume;
                 SoundManager.Instance.MainAudioMixer.GetFloat("FpsSoundVolume", out volume);
                 Assert.Equal(-80f, volume);
-                Get<Slider>("LookSensitivity").value = 1.4f;
+                play.Run("slide LookSensitivity 1.4");
                 Assert.Equal("1.40", Get<Text>("LookSensitivityLabel").text);
                 Assert.Equal(2f, g.LookSensitivity, 3);
                 Assert.Equal(2f, UnityEngine.Object.FindObjectOfType<FirstPersonController>().m_MouseLook.XSensitivity, 3);
@@ -266,6 +266,7 @@ namespace Tests
                 play.Run("click SettingsButton", "click ExitButton");
                 Assert.True(play.Host.Quit);
                 Assert.False(GameData.Load().isMusicOn);
+                Assert.Equal(2f, GameData.Load().LookSensitivity, 3);
             }
         }
 
@@ -291,8 +292,7 @@ namespace Tests
                     play.Run("enter SlotsEgypt", "wait 1.3", "exit SlotsEgypt");
                     Assert.Equal("You Need level: 5", Text("InfoLabel"));
 
-                    play.Run("click SettingsButtonVR");
-                    Get<Slider>("StereoMultiplier").value = 0.6f;
+                    play.Run("click SettingsButtonVR", "slide StereoMultiplier 0.6");
                     Assert.Equal(0.6f, UnityEngine.Object.FindObjectOfType<StereoController>().stereoMultiplier);
                     Assert.Equal(0.6f, g.StereoMultipler);
                     play.Run("click ResumeButton");
@@ -339,20 +339,13 @@ namespace Tests
             }
         }
 
-        static void WalkInto(string trigger)
-        {
-            // No physics here: the trigger gets the message Unity's physics sends when the player walks in.
-            GameObject.Find(trigger).SendMessage("OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
-        }
-
         [Fact]
         public void ARoomTutorialShowsItsStepsOnceAndResetBringsThemBack()
         {
             string folder;
             using (var play = Menu())
             {
-                WalkInto("BJRoomTrigger");
-                play.Run("wait 0.1");
+                play.Run("trigger BJRoomTrigger", "wait 0.1");
                 Assert.Equal("Welcome in the Black Jack room", Text("TutorialMessage"));
                 Assert.False(Get<UIButton>("SettingsButton").isEnabled);
                 // OK at each step; a step still blinking ignores it.
@@ -373,8 +366,7 @@ namespace Tests
                 Assert.NotNull(GameObject.Find("PokerRoomTrigger"));
                 play.Run("click SettingsButton", "click ResetTutorialButton", "wait 0.3");
                 Assert.Equal("NewMenu", play.Scene);
-                WalkInto("BJRoomTrigger");
-                play.Run("wait 0.1");
+                play.Run("trigger BJRoomTrigger", "wait 0.1");
                 Assert.Equal("Welcome in the Black Jack room", Text("TutorialMessage"));
             }
         }
@@ -392,8 +384,7 @@ namespace Tests
                 Assert.All(cpu, c => Assert.True(c.isCPU && c.GetComponent<AiCharacterBehaviour>() != null));
                 Assert.NotEqual(Vector2.zero, Get<MeshRenderer>("Telebim").materials[0].GetTextureOffset("_MainTex"));
                 Assert.Null(GameObject.Find("BingoHall"));
-                WalkInto("BingoRoomDoors");
-                play.Run("wait 2.1");
+                play.Run("trigger BingoRoomDoors", "wait 2.1");
                 Assert.Equal(6, GameObject.Find("MenuBingoBoard").transform.childCount);
                 Assert.True(Get<Animator>("BingoDoors").GetBool("Open"));
             }
