@@ -78,6 +78,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AFinishedTaskShowsTheCircleOnTheDailyTasksButtonUntilThePanelOpens()
+        {
+            using (var play = Start())
+            {
+                // A new guest's chest is not ready: its one diamond resets the timer, then the chest opens.
+                play.Run("press TreasureChest", "wait 1.3", "release TreasureChest", "wait 0.2", "click DialogYesButton", "wait 1.1");
+                Assert.DoesNotContain("DailyTasksCircle", play.Run("show"));
+                play.Run("press TreasureChest", "wait 1.3", "release TreasureChest", "wait 5");
+                Assert.Contains("label DailyTasksCircleLabel: !", play.Run("show"));
+                Assert.DoesNotContain("DailyTasksCircle", play.Run("click DailyTasksButton", "show"));
+            }
+        }
+
+        [Fact]
         public void ALaterDayResetsTheDaysCountersAndClaimsButTheSameDayKeepsThem()
         {
             var counters = new { PokerGamesTotal = 5, PokerGamesCurrentDay = 5, SpinsTotal = 20, SpinsCurrentDay = 20 };

@@ -1,9 +1,9 @@
 // The top panel a scene holds, under its UI root: TopPanel with the balance, diamond, level and lucky
 // labels (each beside an "Image" that pulses by TweenScale), the XP bar, the lucky time left, the
-// wheel / safe / chest timers, and the shop, daily tasks, settings, back and 3D/VR switch
-// (VR3Dswitch) buttons wired to their handlers. Beside it, the MenuLoadingBar overlay that TopPanel
-// hands the level-up dialog to (with its MenuVRInfoDialog), and the shop canvas the buy button
-// opens. The no-funds and unlock-slots dialogs are prefabs TopPanel instantiates.
+// wheel / safe / chest timers, and the shop, daily tasks (with its counter circle), settings, back
+// and 3D/VR switch (VR3Dswitch) buttons wired to their handlers. Beside it, the MenuLoadingBar
+// overlay that TopPanel hands the level-up dialog to (with its MenuVRInfoDialog), and the shop
+// canvas the buy button opens. The no-funds and unlock-slots dialogs are prefabs TopPanel instantiates.
 using UnityEngine;
 
 namespace Host
@@ -32,7 +32,12 @@ namespace Host
             panel.chestBonusLabel = Make.Label("ChestTimerLabel", g);
 
             panel.buyButton = Make.Button("ShopButton", g, panel.BuyButtonClick, "Buy");
-            Make.Button("DailyTasksButton", g, panel.DailyTasksClick, "Daily tasks");
+            var dailyTasks = Make.Button("DailyTasksButton", g, panel.DailyTasksClick, "Daily tasks").gameObject;
+            // The circle on it that DailyTasksManager finds by its tag (so it is saved active) and shows
+            // while a finished task waits to be claimed.
+            var circle = Make.Sprite("DailyTasksCircle", dailyTasks, "circle").gameObject;
+            circle.tag = "DailyTasksCircleCounter";
+            Make.Label("DailyTasksCircleLabel", circle, "!");
             Make.Button("SettingsButton", g, panel.SettingsButtonClick, "Settings");
             panel.backButton = Make.Button("BackButton", g, panel.BackButtonClick, "Back");
             var vrSwitch = Make.Obj<VR3Dswitch>("VRSwitchButton", g);
