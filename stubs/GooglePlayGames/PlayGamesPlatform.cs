@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin for Unity (outside sign-in and achievements service):
 // PlayGamesPlatform and its configuration. Activate makes it Social's platform; it signs the
-// local player in, keeps reported progress through Social, and its UI calls print.
+// local player in, keeps reported progress through Social; its reports and UI calls print.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -31,8 +31,6 @@ namespace GooglePlayGames
         private static PlayGamesClientConfiguration? configuration;
         private readonly LocalUser user = new LocalUser();
 
-        public static bool DebugLogEnabled { get; set; }
-
         public static PlayGamesPlatform Instance
         {
             get
@@ -48,18 +46,12 @@ namespace GooglePlayGames
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            if (instance != null)
-            {
-                Log("PlayGamesPlatform already initialized. Ignoring this call.");
-                return;
-            }
-            PlayGamesPlatform.configuration = configuration;
+            if (instance == null) PlayGamesPlatform.configuration = configuration;
         }
 
         public static PlayGamesPlatform Activate()
         {
             Social.Active = Instance;
-            Log("Activated PlayGamesPlatform.");
             return Instance;
         }
 
@@ -67,11 +59,6 @@ namespace GooglePlayGames
         {
             instance = null;
             configuration = null;
-        }
-
-        private static void Log(string line)
-        {
-            if (DebugLogEnabled) Debug.Log(" *** [Play Games Plugin] " + line);
         }
 
         public ILocalUser localUser
@@ -82,7 +69,7 @@ namespace GooglePlayGames
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool ok = user.authenticated && Social.RecordProgress(achievementID, progress);
-            Log("ReportProgress " + achievementID + " " + progress + (ok ? "" : " (not signed in)"));
+            Debug.Log("[Google Play Games] ReportProgress " + achievementID + " " + progress + (ok ? "" : " (not signed in)"));
             if (callback != null) callback(ok);
         }
 
