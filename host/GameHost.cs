@@ -123,7 +123,7 @@ namespace Host
         {
             var g = Target(name);
             if (g == null) return;
-            var player = GameObject.FindWithTag("Player");
+            var player = GameObject.FindGameObjectWithTag("Player");
             var collider = player == null ? null : player.GetComponent<Collider>();
             var trigger = g.GetComponent<Collider>();
             if (collider == null) Engine.Log("error: no active player with a collider");
