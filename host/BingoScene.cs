@@ -14,12 +14,7 @@ namespace Host
 
         public static void Build()
         {
-            var inGameMenu = Make.CameraRig();
-            var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
-            var topPanel = TopPanelPart.Build(uiRoot);
-            DialogPart.Build(uiRoot);
-            inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
-            inGameMenu.objects_vr = new GameObject[0];
+            var uiRoot = Make.CameraRigAndUi();
 
             var game = Make.Obj<BingoGameController>("BingoGameController");
             game.inGC = game.gameObject.AddComponent<InGameController>();

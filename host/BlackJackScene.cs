@@ -17,12 +17,7 @@ namespace Host
         {
             // First in the scene, so on leaving it its OnDisable cleans up the hands while they exist.
             var game = Make.Obj<BlackjackGameController>("BlackjackGameController");
-            var inGameMenu = Make.CameraRig();
-            var uiRoot = Make.Obj<UIRoot>("UI Root").gameObject;
-            var topPanel = TopPanelPart.Build(uiRoot);
-            DialogPart.Build(uiRoot);
-            inGameMenu.objects_3d = topPanel != null ? new[] { topPanel } : new GameObject[0];
-            inGameMenu.objects_vr = new GameObject[0];
+            var uiRoot = Make.CameraRigAndUi();
 
             var table = Make.Obj("Table", uiRoot);
             var card = (GameObject)Engine.Asset(CardAsset);

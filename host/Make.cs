@@ -50,8 +50,9 @@ namespace Host
             return button;
         }
 
-        /// <summary>A game scene's Cardboard camera rig (tagged MainCamera) and its InGameMenu.</summary>
-        public static InGameMenu CameraRig()
+        /// <summary>A card game scene's Cardboard camera rig (tagged MainCamera) and its InGameMenu, and the UI
+        /// root with the top panel (what the InGameMenu hides in 3D) and the dialog manager; returns the UI root.</summary>
+        public static GameObject CameraRigAndUi()
         {
             var rig = Obj<Cardboard>("CardboardMain");
             var head = Obj<CardboardHead>("Head", rig.gameObject);
@@ -60,7 +61,11 @@ namespace Host
             camera.gameObject.AddComponent<StereoController>();
             var menu = Obj<InGameMenu>("InGameMenu");
             menu.CardboardCamera = rig;
-            return menu;
+            var uiRoot = Obj<UIRoot>("UI Root").gameObject;
+            menu.objects_3d = new[] { TopPanelPart.Build(uiRoot) };
+            menu.objects_vr = new GameObject[0];
+            DialogPart.Build(uiRoot);
+            return uiRoot;
         }
 
         public static UnityEngine.UI.Text UiText(string name, GameObject parent, string text = "")
