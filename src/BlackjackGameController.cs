@@ -226,8 +226,9 @@ public class BlackjackGameController : GameBase
                         foreach (BlackjackPlayerDeckController maybe in playerDecks)
                         {
                             // Uses the balance minus insurance already taken, since insurance is
-                            // only charged later, when the dealer turns out not to have 21.
-                            if (maybe.InPlay() && !maybe.CanInsure(Singleton<Gracz>.Instance.Balance - totalInsurance) && maybe.DeckIndex != index && !maybe.Insured)
+                            // only charged later, when the dealer turns out not to have 21. Only a
+                            // prompt still open is closed and counted.
+                            if (maybe.InPlay() && !maybe.CanInsure(Singleton<Gracz>.Instance.Balance - totalInsurance) && maybe.DeckIndex != index && !maybe.Insured && maybe.insuranceContainer.activeSelf)
                             {
                                 maybe.HideInsuranceWindow();
                                 finishedCounter--;

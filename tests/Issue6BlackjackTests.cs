@@ -207,6 +207,26 @@ namespace Tests
             }
         }
 
+        // Job 4: a spot that declined is not counted again when another's insurance leaves it
+        // unable to insure; the round waits for the prompt still open and charges its insurance.
+        [Fact]
+        public void InsuranceWaitsForEveryOpenPrompt()
+        {
+            using (var play = Enter())
+            {
+                play.Run("click BetUp1", "click BetUp1", "click BetUp2", "click BetUp3");
+                Player.Balance = 500; // 100 left after the bets: each spot can insure at first
+                Rig("9", "10", "10", "10", "A", "7", "8", "9");
+                play.Run("click DealButton", "wait 4", "click InsuranceNo1", "wait 0.5");
+                play.Run("click InsuranceYes2", "wait 2"); // 50 left: spot 1 no longer could
+                Assert.NotNull(GameObject.Find("InsuranceWindow3"));
+                Assert.False(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+                play.Run("click InsuranceYes3", "wait 2");
+                Assert.Equal(0f, Player.Balance);
+                Assert.True(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+            }
+        }
+
         // Job 5: after a round the table resets with the same bet; the home button goes to the menu.
         [Fact]
         public void NewRoundThenHome()
