@@ -449,6 +449,13 @@ public class BlackjackGameController : GameBase
 
             yield return new WaitForSeconds(DEAL_TIME * 2);
 
+            // checkNextDeck may have settled the last spot and started the dealer's play, or reset
+            // the table (currentDeckIndex back to 0): no player action is open then.
+            if (currentDeckIndex == 0 || !currentDeck.InPlay())
+            {
+                yield break;
+            }
+
             if (currentDeck.CanDouble(Singleton<Gracz>.Instance.Balance))
             {
                 bottomPanel.SetDoubleActive(true);
@@ -718,6 +725,13 @@ public class BlackjackGameController : GameBase
 
                 yield return new WaitForSeconds(DEAL_TIME * 2);
 
+                // checkNextDeck may have settled the last spot and started the dealer's play, or
+                // reset the table (currentDeckIndex back to 0): no player action is open then.
+                if (currentDeckIndex == 0 || !currentDeck.InPlay())
+                {
+                    yield break;
+                }
+
                 if (currentDeck.CanDouble(Singleton<Gracz>.Instance.Balance))
                 {
                     bottomPanel.SetDoubleActive(true);
@@ -743,6 +757,13 @@ public class BlackjackGameController : GameBase
             else
             {
                 StartCoroutine(checkNextDeck());
+            }
+
+            // checkNextDeck may have settled the last spot and started the dealer's play, or reset
+            // the table (currentDeckIndex back to 0): no player action is open then.
+            if (currentDeckIndex == 0 || !currentDeck.InPlay())
+            {
+                yield break;
             }
 
             if (currentDeck.CanDouble(Singleton<Gracz>.Instance.Balance))

@@ -227,6 +227,35 @@ namespace Tests
             }
         }
 
+        static bool Enabled(string button) { return GameObject.Find(button).GetComponent<UIButton>().isEnabled; }
+
+        // Jobs 2 and 3: a hit to 21, or a double, moves to a last spot holding a natural; that
+        // spot is paid and the table resets or the dealer plays, with no player move left open.
+        [Fact]
+        public void ANaturalOnTheLastSpotLeavesNoMoveAfterHitOrDouble()
+        {
+            using (var play = Enter())
+            {
+                play.Run("click BetUp2");
+                Deal(play, "9", "10", "10", "7", "5", "A");
+                Rig("6");
+                play.Run("click DealButton", "wait 2"); // hit: 21, then spot 2's natural
+                Assert.Equal(10250f, Player.Balance);
+                Assert.Equal("100", Label("Bet1"));
+                Assert.False(Enabled("StandButton"));
+                Assert.False(Enabled("DoubleButton"));
+
+                Rig("9", "10", "10", "7", "5", "A", "3", "K");
+                play.Run("click DealButton", "wait 4", "click DoubleButton", "wait 1");
+                Assert.Equal("18", Label("Score1"));
+                Assert.False(Enabled("StandButton"));
+                Assert.False(Enabled("DealButton"));
+                Assert.False(Enabled("DoubleButton"));
+                play.Run("wait 5");
+                Assert.Equal(10600f, Player.Balance); // the doubled 18 wins 400 on the dealer's 26
+            }
+        }
+
         // Job 5: after a round the table resets with the same bet; the home button goes to the menu.
         [Fact]
         public void NewRoundThenHome()
