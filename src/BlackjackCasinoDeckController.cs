@@ -41,7 +41,9 @@ public class BlackjackCasinoDeckController : BlackjackDeckController {
             // face-up points show.
             flippedCardScore = this.Points;
         }
-		this.scoreLabel.text = ( this.Points - flippedCardScore).ToString();
+		// Under a face-down ace a face-up ace counts 1 in Points; on its own it shows 11.
+		var shown = this.Points - flippedCardScore;
+		this.scoreLabel.text = ( shown == 1 ? 11 : shown).ToString();
 		this.scoreLabel.gameObject.SetActive (true);
 	}
 
@@ -54,7 +56,7 @@ public class BlackjackCasinoDeckController : BlackjackDeckController {
 
     //czy pierwsza karta jest 10-tka
     public bool IsFirstCardTen() {
-        return this.cards[0].Rank == Card.Ranks.TEN;
+        return this.cards[0].Rank != Card.Ranks.ACE && cardsScores[this.cards[0].Rank] == 10;
     }
 
 
@@ -63,6 +65,8 @@ public class BlackjackCasinoDeckController : BlackjackDeckController {
 		if(SoundManager.Instance != null)
 			SoundManager.Instance.PlayFlipCard();
 
+		// The card is face up now, so its points are no longer taken off the label.
+		flippedCardScore = 0;
 		this.scoreLabel.text = this.Points.ToString ();
 		var animFinished = false;
 		var go = this.cardsGrid.GetChildList () [i];
