@@ -19,6 +19,8 @@ public class BlackJackSprite : MonoBehaviour {
 	}
 
 	public void startAnimation(){
+        // A display still running would hide the sprite before this one's duration is up.
+        StopAllCoroutines();
         StartCoroutine(anim());
 	}
 
