@@ -84,8 +84,12 @@ public class MenuBonusSafe : MenuBonus {
 				}
 
 				yield return new WaitForSeconds (1);
-				mDate = Gracz.Instance.dateSafeBonus;
-				StartCoroutine (startCountdown (title, countdown, "Safe Bonus Ready"));
+				// Every instance was locked above, so each restarts its countdown to become
+				// available again.
+				foreach (MenuBonusSafe mbs in myScript) {
+						mbs.mDate = Gracz.Instance.dateSafeBonus;
+						mbs.StartCoroutine (mbs.startCountdown (mbs.title, mbs.countdown, "Safe Bonus Ready"));
+				}
 				
 				yield return new WaitForSeconds (4);
 				

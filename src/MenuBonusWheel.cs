@@ -92,10 +92,11 @@ public class MenuBonusWheel : MenuBonus {
 		}
 
 		yield return new WaitForSeconds (1);
-		mDate = Gracz.Instance.dateFortuneBonus;
-		StartCoroutine (startCountdown (title, countdown, "Wheel Of Fortune Bonus Ready"));
 		
+		// Every instance was locked above, so each restarts its countdown to become available again.
 		foreach (MenuBonusWheel mbs in myScript) {
+			mbs.mDate = Gracz.Instance.dateFortuneBonus;
+			mbs.StartCoroutine (mbs.startCountdown (mbs.title, mbs.countdown, "Wheel Of Fortune Bonus Ready"));
 			mbs.BonusInProgress = false;
 		}
 				

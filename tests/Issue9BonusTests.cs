@@ -128,6 +128,35 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryOlderSafeIsReadyAgainAfterOneOfThemPays()
+        {
+            using (var play = Menu())
+            {
+                // Two instances of the older safe component on the shared safe labels.
+                MenuPublicObjects.Instance.SafeTitle = new GameObject("SafeTitle").AddComponent<UILabel>();
+                MenuPublicObjects.Instance.SafeCountdown = new GameObject("SafeCountdown").AddComponent<UILabel>();
+                G.dateSafeBonus = DateTime.UtcNow.AddMinutes(-0.1);
+                var safes = new MenuBonusSafe[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    var g = new GameObject("OldSafe" + i);
+                    g.AddComponent<Animation>();
+                    safes[i] = g.AddComponent<MenuBonusSafe>();
+                    safes[i].safe = g;
+                }
+                play.Run("wait 1.2");
+                float balance = G.Balance;
+                Hold(play, "OldSafe0");
+                // Its 30 minutes pass (the wall clock) before the countdowns restart.
+                for (int i = 0; i < 300 && MinutesLeft(G.dateSafeBonus) < 29; i++) { System.Threading.Thread.Sleep(2); play.Run("wait 0.03"); }
+                G.dateSafeBonus = DateTime.UtcNow.AddMinutes(-0.1);
+                play.Run("wait 3");
+                Assert.True(G.Balance >= balance + 100);
+                Assert.All(safes, s => Assert.True(s.bonusAvaible));
+            }
+        }
+
+        [Fact]
         public void NotReadyBonusOffersATimerResetForDiamonds()
         {
             using (var play = Menu())
