@@ -43,9 +43,13 @@ public class MenuInteractiveItem_Chest : MenuInteractiveItem
 
         Animation anim = gameObject.GetComponent<Animation>();
 
-        // Returns with isRunning still true, blocking later opens for this object.
+        // A tap while the animation still plays is dropped; isRunning is cleared so a later tap
+        // can open.
         if(anim.isPlaying)
+        {
+            isRunning = false;
             yield break;
+        }
 
 
         foreach (AnimationState state in anim)
