@@ -248,11 +248,8 @@ public class DailyTasksManager : MonoBehaviour
 					StartCoroutine("refreshGUI");
 				}));
 
-			// Claimed tasks keep their checkmark on after every rebuild.
-			if(Gracz.Instance.CompletedDailyTasks[currentID])
-			{
-				tasksUI.items[currentID].Checkmark.enabled = true;
-			}
+			// Every rebuild shows the claimed flag, so a daily reset clears the checkmark.
+			tasksUI.items[currentID].Checkmark.enabled = Gracz.Instance.CompletedDailyTasks[currentID];
 		}
 	}
 
@@ -299,7 +296,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Play Casino for 10 minutes";
 
-		int minutes = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.GameTimeCurrentDay:1;
+		int minutes = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.GameTimeCurrentDay:0;
 
 		// Progress is capped at the goal, so 14 counted minutes shows as 10/10.
 		if(minutes>=10)
@@ -320,7 +317,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Win 2000";
 		
-		float winned = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.WinnedBalanceCurrentDay:1;
+		float winned = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.WinnedBalanceCurrentDay:0;
 		
 		if(winned >= 2000)
 		{
@@ -340,7 +337,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Spin 20 times in any slots";
 		
-		int spins = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.SpinsCurrentDay:1;
+		int spins = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.SpinsCurrentDay:0;
 		
 		if(spins >= 20)
 		{
@@ -360,7 +357,7 @@ public class DailyTasksManager : MonoBehaviour
 
 		tasksUI.items [idx].Title.text = "Play Black Jack 10 times";
 		
-		int blackjacks = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.BlackJackGamesCurrentDay:1;
+		int blackjacks = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.BlackJackGamesCurrentDay:0;
 		
 		if(blackjacks >= 10)
 		{
@@ -380,7 +377,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Play 5 Poker games";
 		
-		int pokers = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.PokerGamesCurrentDay:1;
+		int pokers = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.PokerGamesCurrentDay:0;
 		
 		if(pokers >= 5)
 		{
@@ -400,7 +397,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Open free Treasure Chest";
 
-		int chests = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.TreasureChestCurrentDayUse:1;
+		int chests = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.TreasureChestCurrentDayUse:0;
 
 		if(chests >= 1)
 		{
