@@ -278,7 +278,7 @@ public class TopPanel : MonoBehaviour
     {
         // The floating delta is spawned before the label text changes.
         ValueChangeAnimation(diamondLabel, e);
-        Diamond = Singleton<Gracz>.Instance.Diamond.ToString();
+        Diamond = formatBalance(Singleton<Gracz>.Instance.Diamond);
     }
 
     void LuckyChange(object sender, ValueEventArgs e)
