@@ -40,7 +40,7 @@ public static class RewardManager
 	public static void GetRandomReward( int pLvl, out RewardType type, out float amount )
 	{
 		int rMax = rewardMap.Count;
-		int rVal = new RandomGenerator().GetInt() % (rMax-1);
+		int rVal = new RandomGenerator().GetInt() % rMax;
 		Reward reward = rewardMap [ rVal ];
 		type = reward.Type;
 		if (type == RewardType.Coins)
