@@ -33,17 +33,19 @@ public class MenuLoadingBar : MonoBehaviour {
 
     Queue<IEnumerator> messageQueue = new Queue<IEnumerator>();
 
+    Coroutine queueCoroutine;
+
     void OnEnable()
     {
         isQueueStarted = true;
-        StartCoroutine(processQueue());
+        queueCoroutine = StartCoroutine(processQueue());
     }
 
     void OnDisable() {
         isQueueStarted = false;
-        // StopCoroutine is handed a new iterator here, not the one started in OnEnable, so the
-        // loop is ended by clearing isQueueStarted, which the loop checks after its current wait.
-        StopCoroutine(processQueue());
+        // Stops the loop started in OnEnable at once, so a re-enable never runs a second one
+        // beside it.
+        StopCoroutine(queueCoroutine);
     }
 
     IEnumerator processQueue() {
