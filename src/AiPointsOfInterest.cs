@@ -26,8 +26,13 @@ public class AiPointsOfInterest : MonoBehaviour
 
     public GameObject getPOI()
     {
+        // With every point claimed there is none to give.
+        if (Array.IndexOf(isOccupied, false) < 0)
+        {
+            return null;
+        }
         int poiKey = rand.GetInt(0, poi.Length - 1);
-        // Only returns once a free point is found, so at least one point must be unclaimed.
+        // Only returns once a free point is found; the check above makes sure one is unclaimed.
         while (isOccupied[poiKey])
         {
             poiKey = rand.GetInt(0, poi.Length - 1);

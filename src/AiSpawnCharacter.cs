@@ -20,11 +20,12 @@ public class AiSpawnCharacter : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns one character every 0.2 seconds, each at a different spawn point.
+    /// Spawns one character every 0.2 seconds, each at a different spawn point, so at most one per
+    /// spawn point.
     /// </summary>
     System.Collections.IEnumerator startSpawning()
     {
-        for (int i = 0; i < maxAiChars; i++)
+        for (int i = 0; i < maxAiChars && i < spawnPoints.Length; i++)
         {
             yield return new WaitForSeconds(0.2f);
             int sp = rand.GetInt(0, spawnPoints.Length - 1);
@@ -38,8 +39,8 @@ public class AiSpawnCharacter : MonoBehaviour
     }
 
     /// <summary>
-    /// Claims sp when it is free. The spawn loop only exits on an unclaimed point, so maxAiChars
-    /// must not exceed the spawn points it can reach.
+    /// Claims sp when it is free. The spawn loop only exits on an unclaimed point, so it stops at
+    /// the spawn point count.
     /// </summary>
     bool isOccupied(int sp)
     {

@@ -382,6 +382,14 @@ namespace Tests
                 var cpu = GameObject.FindObjectsOfType<CharacterCustomize>();
                 Assert.Equal(3, cpu.Length);
                 Assert.All(cpu, c => Assert.True(c.isCPU && c.GetComponent<AiCharacterBehaviour>() != null));
+                // Computer players wear random colours, not the player's (white when never chosen).
+                Assert.All(cpu, c => Assert.Contains(c.hair.GetComponent<SkinnedMeshRenderer>().material.GetColor("_EmissionColor"), Settings.hairColors));
+                // Each point of interest is claimed once; a character asking for one more gets none.
+                var poi = AiPointsOfInterest.Instance;
+                var claims = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, poi.poi.Length + 1).Select(i => poi.getPOI()).ToList());
+                Assert.True(claims.Wait(2000), "getPOI never returned");
+                Assert.Equal(poi.poi.Length, claims.Result.Where(p => p != null).Distinct().Count());
+                Assert.Null(claims.Result.Last());
                 Assert.NotEqual(Vector2.zero, Get<MeshRenderer>("Telebim").materials[0].GetTextureOffset("_MainTex"));
                 Assert.Null(GameObject.Find("BingoHall"));
                 play.Run("trigger BingoRoomDoors", "wait 2.1");
