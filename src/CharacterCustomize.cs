@@ -89,7 +89,11 @@ public class CharacterCustomize : MonoBehaviour {
 
     void OnDisable()
     {
-        savePlayer();
+        // A computer player's random colours are not the player's to keep.
+        if (!isCPU)
+        {
+            savePlayer();
+        }
     }
 
     private Color ParseHexColor(string hex)

@@ -37,7 +37,7 @@ public class CpuPlayer : MonoBehaviour
         }
         // Bounded by the point count as well, since each spawn consumes a point; with nine points
         // at most nine players appear.
-        for (int i = 0; i < maxCpuPlayers && i < spawnPoints.Count; i++)
+        for (int i = 0; i < maxCpuPlayers && spawnPoints.Count > 0; i++)
  		{
             SpawnRandomCpuPlayer ();
             yield return new WaitForSeconds (2);
@@ -53,6 +53,10 @@ public class CpuPlayer : MonoBehaviour
         spawnPoints.RemoveAt (pointIdx);
         // The prefab must carry a CharacterCustomize component, or this line throws.
         cpuplayer.GetComponent<CharacterCustomize> ().isCPU = true;
+        // Its OnEnable ran inside Instantiate with the prefab's flag off: enabling it again gives
+        // it the random colours of a computer player.
+        cpuplayer.SetActive (false);
+        cpuplayer.SetActive (true);
         cpuplayer.AddComponent<AiCharacterBehaviour> ();
         cpuplayer.transform.parent = this.transform;
         cpuplayers.Add (cpuplayer);
