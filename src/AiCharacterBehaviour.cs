@@ -22,6 +22,11 @@ public class AiCharacterBehaviour : MonoBehaviour
     void OnDisable()
     {
         StopCoroutine("AiBehavior");
+        // The next OnEnable picks a new target, so the marker goes with this one.
+        if (target != null)
+        {
+            Destroy(target);
+        }
     }
 
     System.Collections.IEnumerator AiBehavior()
