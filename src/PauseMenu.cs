@@ -18,6 +18,7 @@ public class PauseMenu : MonoBehaviour
 
     StereoController mStereoController;
     GazeInputModule mGazeInputModule;
+    private bool gazeWasEnabled;
     private float backgroundResetTime;
     private bool backgroundCanChange;
 
@@ -45,6 +46,7 @@ public class PauseMenu : MonoBehaviour
         }
         if (mGazeInputModule != null)
         {
+            gazeWasEnabled = mGazeInputModule.enabled;
             mGazeInputModule.enabled = false;
         }
 
@@ -77,13 +79,14 @@ public class PauseMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores normal time when the menu closes, including after ResumeButton destroys it.
+    /// Restores normal time and gaze input when the menu closes, including after ResumeButton
+    /// destroys it.
     /// </summary>
     void OnDisable()
     {
         if (mGazeInputModule != null)
         {
-            mGazeInputModule.enabled = false;
+            mGazeInputModule.enabled = gazeWasEnabled;
         }
 
         Time.timeScale = 1;

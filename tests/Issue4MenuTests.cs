@@ -295,7 +295,9 @@ namespace Tests
                     play.Run("click SettingsButtonVR", "slide StereoMultiplier 0.6");
                     Assert.Equal(0.6f, UnityEngine.Object.FindObjectOfType<StereoController>().stereoMultiplier);
                     Assert.Equal(0.6f, g.StereoMultipler);
+                    Assert.False(UnityEngine.Object.FindObjectOfType<GazeInputModule>().enabled);
                     play.Run("click ResumeButton");
+                    Assert.True(UnityEngine.Object.FindObjectOfType<GazeInputModule>().enabled);
 
                     // The older gaze switch (Menu3DItem, MenuController) reloads the menu in 3D.
                     play.Run("enter SwitchTo3D", "wait 1.3");
