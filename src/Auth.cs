@@ -112,9 +112,11 @@ public abstract class Auth {
                 });
                 return;
             }
-            Debug.Log("Got server time");
-            DateTime serverTime = t.Result;
-            clb(serverTime);
+            messageQueue.Enqueue(() => {
+                Debug.Log("Got server time");
+                DateTime serverTime = t.Result;
+                clb(serverTime);
+            });
         });
     }
 

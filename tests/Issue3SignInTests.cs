@@ -82,9 +82,12 @@ namespace Tests
             {
                 play.GuestToMenu();
                 bool committed = false;
-                ConnectionManager.Instance.CommitBonus1(() => committed = true);
+                int thread = 0;
+                ConnectionManager.Instance.CommitBonus1(() => { committed = true; thread = Environment.CurrentManagedThreadId; });
                 play.Run("wait 0.2");
                 Assert.True(committed);
+                // The callback runs on the main thread, in a frame.
+                Assert.Equal(Environment.CurrentManagedThreadId, thread);
                 var bonus = ParseUser.CurrentUser.Get<DateTime>("bonus1");
                 Assert.InRange((bonus - DateTime.UtcNow).TotalMinutes, 14, 15.1);
 
