@@ -87,7 +87,12 @@ public class ConnectionManager : MonoBehaviour {
 		// Push subscription starts right after authentication begins and does not wait for it to
 		// succeed.
 		ParsePush.SubscribeAsync("")
-			.ContinueWith(t => Debug.Log("Subscribed to global Push"));
+			.ContinueWith(t => {
+				if (t.IsFaulted || t.IsCanceled)
+					Debug.Log("Subscribing to global Push failed");
+				else
+					Debug.Log("Subscribed to global Push");
+			});
 	}
 
 
@@ -120,7 +125,8 @@ public class ConnectionManager : MonoBehaviour {
 						//We are limiting the array to 80 so we don't have
 						//to parse the entire html document
 						char[] cs = new char[80];
-						reader.Read(cs, 0, cs.Length);
+						// ReadBlock fills the array however the response is split.
+						reader.ReadBlock(cs, 0, cs.Length);
 						foreach(char ch in cs)
 						{
 							html +=ch;
