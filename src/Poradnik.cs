@@ -550,8 +550,8 @@ public class Poradnik : MonoBehaviour {
     }
 
     /// <summary>
-    /// Teaches looking and moving; both axes of a stick must exceed 0.3 at once to continue, so a
-    /// purely horizontal or vertical push never passes.
+    /// Teaches looking and moving; either axis of a stick above 0.3 continues, so a purely
+    /// horizontal or vertical push passes.
     /// </summary>
     IEnumerator ExecuteLookAndMove() {
         switchTopPanelButtons(false);
@@ -570,7 +570,7 @@ public class Poradnik : MonoBehaviour {
         Message.text = "Use Joystick at the right to look around";
         yield return new WaitForSeconds(0.1f);
         yield return StartCoroutine(BlinkObject(joyRight));
-        while (Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse X")) < 0.3f || Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse Y")) < 0.3f) {
+        while (Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse X")) < 0.3f && Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse Y")) < 0.3f) {
             yield return new WaitForSeconds(Time.deltaTime);
         }
         yield return new WaitForSeconds(ButtonShowDelay);
@@ -583,7 +583,7 @@ public class Poradnik : MonoBehaviour {
         // Background blink is not awaited so both parts of the left stick blink together.
         StartCoroutine(BlinkObject(joyLeftBack));
         yield return StartCoroutine(BlinkObject(joyLeft));
-        while (Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal")) < 0.3f || Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical")) < 0.3f) {
+        while (Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal")) < 0.3f && Mathf.Abs(UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical")) < 0.3f) {
             yield return new WaitForSeconds(Time.deltaTime);
         }
         yield return new WaitForSeconds(ButtonShowDelay);
