@@ -32,6 +32,7 @@ public class ChangeControlSystem : MonoBehaviour
     void Start()
     {
         instance = this;
+        m_FpsNextPeriod = Time.realtimeSinceStartup + fpsMeasurePeriod;
         switchTo3D();
     }
 

@@ -523,8 +523,8 @@ public class Gracz : Singleton<Gracz>
 	// >>> C #{2*}# Current level
 	private void OnLevelWasLoaded(int level)
 	{
-		// Runs only for the menu scene. Here Y gets 0.5 less than X, while the LookSensitivity
-		// setter gives both the same value.
+		// Runs only for the menu scene. X and Y get the same value, as the LookSensitivity setter
+		// gives them.
 		if (SceneManager.GetActiveScene().name.Equals(Settings.MENU_SCENE) == false)
 		{
 			return;
@@ -538,7 +538,7 @@ public class Gracz : Singleton<Gracz>
 		if (fpsController != null && Is3Dmode == true)
 		{ // Operujemy na fps controlerzeS
 			fpsController.m_MouseLook.XSensitivity = LookSensitivity; // Wykorzystujemy LookSensitivt to bedzie obydwie wartosci ( X, Y)
-			fpsController.m_MouseLook.YSensitivity = LookSensitivity - 0.5f;
+			fpsController.m_MouseLook.YSensitivity = LookSensitivity;
 		}
 	}
 

@@ -5,15 +5,15 @@ using UnityEngine;
 public class TelebimSwitch : MonoBehaviour {
 
     /// <summary>
-    /// Materials are read in Start but the coroutine starts in OnEnable, which runs first; the
-    /// first step only touches them after the first wait.
+    /// Corners and materials are set in Awake, so they are ready when OnEnable starts the
+    /// coroutine.
     /// </summary>
     private MeshRenderer mRenderer;
     private Material[] materials;
     private Vector2 o1, o2, o3, o4;
 
     // Use this for initialization
-    void Start () {
+    void Awake () {
         o1 = new Vector2(1f, 0.5f);
         o2 = new Vector2(1.5f, 0.5f);
         o3 = new Vector2(1.5f, 0f);

@@ -23,12 +23,12 @@ public class VR3Dswitch : MonoBehaviour
             SoundManager.Instance.PlayClickSound();
         }
 
-        Singleton<Gracz>.Instance.Is3Dmode = !Singleton<Gracz>.Instance.Is3Dmode;
-
         if (switchInProgress)
         {
             return;
         }
+
+        Singleton<Gracz>.Instance.Is3Dmode = !Singleton<Gracz>.Instance.Is3Dmode;
 
         StartCoroutine(doSwitch());
 
