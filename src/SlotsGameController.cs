@@ -244,6 +244,8 @@ public class SlotsGameController : GameBase {
 		}
 		if(!spinInProgress)
 		{
+			// Set before the spin's first delay, so a second tap in that delay starts no second spin.
+			spinInProgress = true;
 			StartCoroutine(spin());
 			if(SoundManager.Instance!=null)
 			{
@@ -336,6 +338,7 @@ public class SlotsGameController : GameBase {
 		if(bet > Gracz.Instance.Balance && freeSpins <=0)
 		{
 			DialogWindowManager.Instance.ShowNoFoundsDialog();
+			spinInProgress = false;
 			yield break;
 		}
 		spinning = true;

@@ -117,6 +117,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondTapBeforeTheReelsStartSpinsOnce()
+        {
+            using (new Rig(Classic, Losing))
+            using (var play = Enter(Classic))
+            {
+                float before = Gracz.Instance.Balance;
+                play.Run("click SpinButton", "click SpinButton", "wait 5");
+                Assert.Equal(before - 100, Gracz.Instance.Balance);
+                Assert.True(Button("SpinButton").isEnabled);
+            }
+        }
+
+        [Fact]
         public void FiveScattersGiveTwentyFreeSpinsThatCostNothing()
         {
             // Scatters fill reels 0 and 1; the paid spin keeps five of them.
