@@ -366,6 +366,9 @@ public class SlotsGameController : GameBase {
 				yield return new WaitForSeconds(Time.deltaTime);
 			}
 			yield return new WaitForSeconds(1f);
+			// A double-up opened during that second holds the loop again before the next spin.
+			if(pauseAutoSpin)
+				continue;
 			doubleUpButton.gameObject.SetActive(false);
 			// The count drops before the funds check, so stopping for lack of funds still uses
 			// one.

@@ -130,6 +130,30 @@ namespace Tests
         }
 
         [Fact]
+        public void DoubleUpOpenedJustBeforeAnAutospinHoldsItUntilCollected()
+        {
+            // Reels 0-2 hold only SF: every spin pays its bet back on all fifty lines.
+            using (new Rig(Classic, (name, reel, weight) => reel < 3 ? (name == "SF" ? 1 : 0) : Losing(name, reel, weight)))
+            using (var play = Enter(Classic))
+            {
+                play.Run("click AutoSpinButton");
+                for (int i = 0; i < 100 && GameObject.Find("DoubleUpButton") == null; i++) play.Run("wait 0.1");
+                // The loop has passed its pause check and waits its second before the next spin.
+                play.Run("wait 1.5", "click DoubleUpButton");
+                float balance = Gracz.Instance.Balance;
+                var left = play.Run("show").Split('\n').First(l => l.StartsWith("label AutoSpinsLabel"));
+                var shown = play.Run("wait 6", "show");
+                Assert.Equal(balance, Gracz.Instance.Balance);
+                Assert.Contains(left, shown);
+                Assert.Contains("label WinLabel: 100", shown);
+                play.Run("click CollectButton");
+                Assert.Equal(balance, Gracz.Instance.Balance);
+                play.Run("wait 6");
+                Assert.DoesNotContain(left, play.Run("show"));
+            }
+        }
+
+        [Fact]
         public void FiveScattersGiveTwentyFreeSpinsThatCostNothing()
         {
             // Scatters fill reels 0 and 1; the paid spin keeps five of them.
