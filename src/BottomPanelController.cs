@@ -56,9 +56,10 @@ public class BottomPanelController : MonoBehaviour
 			return;
 		if (SoundManager.Instance != null)
 			SoundManager.Instance.PlayClickSound();
-	    // Cycles upward with wrap-around; a bet above the player's level resets to index 1, so
-	    // with levels rising by index the player cycles only through unlocked bets.
-	    betIndex = (betIndex + 1) % bets.Count;
+	    // Cycles upward, wrapping from the last bet to index 1; a bet above the player's level
+	    // resets to index 1, so with levels rising by index the player cycles only through
+	    // unlocked bets.
+	    betIndex = betIndex % (bets.Count - 1) + 1;
         if(bets[betIndex].ReqLevel > Gracz.Instance.Level)
             betIndex = 1;
 

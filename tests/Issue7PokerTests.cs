@@ -50,6 +50,22 @@ namespace Tests
         }
 
         [Fact]
+        public void RaisingTheHighestBetWrapsToTheFirstBet()
+        {
+            using (var play = ToPoker())
+            {
+                Gracz.Instance.Level = 15;
+                play.Run("click BetDownButton");
+                Assert.Equal("500K", Text("BetLabel"));
+                play.Run("click BetUpButton");
+                Assert.Equal("100", Text("BetLabel"));
+                float before = Balance;
+                play.Run("click DealButton", "wait 2");
+                Assert.Equal(before - 100, Balance);
+            }
+        }
+
+        [Fact]
         public void DealShowsFiveCardsAndTakesTheBet()
         {
             using (var play = ToPoker())
