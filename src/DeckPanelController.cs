@@ -128,6 +128,8 @@ public class DeckPanelController : MonoBehaviour
     public System.Collections.IEnumerator Deal(List<Card> deck)
     {
         deal(deck);
+        // Taps are locked out while the flips run, so the selection counted below cannot change.
+        lockCards(true);
         // Waits for one reveal per selected card; with no cards selected it ends at once.
         while (animFinished < selectedCardCount())
         {

@@ -121,6 +121,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TappingAHeldCardDuringTheDrawIsIgnoredAndTheRoundEnds()
+        {
+            using (var play = ToPoker())
+            {
+                play.Run("click DealButton", "wait 2", "click Card1");
+                var held = Face(1);
+                play.Run("click DealButton", "click Card1", "wait 2");
+                Assert.Equal(held, Face(1));
+                Assert.Contains("label Held: HELD", play.Run("show"));
+                Assert.NotNull(Text("ResultLabel"));
+                play.Run("wait 4");
+                Assert.True(GameObject.Find("DealButton").GetComponent<UIButton>().isEnabled);
+            }
+        }
+
+        [Fact]
         public void NothingHeldReplacesAllFiveAndHomeGoesBackToTheMenu()
         {
             using (var play = ToPoker())
