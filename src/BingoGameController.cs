@@ -155,8 +155,8 @@ public class BingoGameController : GameBase
 			this.generatedNumbersBitField.Set(num - 1, true);
 			this.numbersBar.AddNumber(num);
 			this.numbersMap.AddNumber(num);
-			// One coroutine per CPU per number; they keep re-toggling until generate goes false,
-			// so a CPU's mark flips on and off every GENERATION_SPEED seconds.
+			// One coroutine per CPU per number; each marks the number once and checks the card
+			// GENERATION_SPEED seconds later.
 			for (int i = 0; i < cpus.Length; i++) {
 				StartCoroutine(processCPUS(i, num));
 			}
@@ -170,9 +170,9 @@ public class BingoGameController : GameBase
 	}
 	
 	private IEnumerator processCPUS(int i, int number){
-		// Loops until any result screen sets generate to false; a check that wakes after that
-		// leaves the shown result alone.
-		while (this.generate) {
+		// Runs once while the round runs; a check that wakes after a result screen set generate
+		// to false leaves the shown result alone.
+		if (this.generate) {
 			this.cpus[i].ToggleNumber(number);			
 			yield return new WaitForSeconds (GENERATION_SPEED);
 			var win = checkPaths(this.cpus[i].CardNumbers, this.generatedNumbersBitField, this.cpus[i].CardNumbersBitField);

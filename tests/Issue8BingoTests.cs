@@ -206,7 +206,22 @@ namespace Tests
             {
                 play.Run("click StartButton");
                 float before = Balance;
-                for (int i = 0; i < 150 && Result == null; i++) play.Run("wait 3");
+                var cpus = ((Array)typeof(BingoGameController).GetField("cpus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game)).Cast<object>();
+                Func<object, string, object> get = (cpu, name) => cpu.GetType().GetProperty(name).GetValue(cpu);
+                bool line = false;
+                for (int i = 0; i < 150 && Result == null; i++)
+                {
+                    // Each CPU marks every drawn number once, and a full line wins at its next check.
+                    Assert.False(line, "a CPU's full line did not win");
+                    play.Run("wait 3");
+                    var drawn = Drawn().Select(int.Parse).OrderBy(n => n);
+                    foreach (var cpu in cpus)
+                    {
+                        var marks = (BitArray)get(cpu, "CardNumbersBitField");
+                        Assert.Equal(drawn, Enumerable.Range(1, 75).Where(n => marks[n - 1]));
+                        line |= Result == null && (bool)Call("checkPaths", get(cpu, "CardNumbers"), marks, marks);
+                    }
+                }
                 Assert.Matches("^You lose CPU[1-4] wins$", Result);
                 Assert.Equal(before, Balance);
                 play.Run("wait 3.5");
