@@ -296,7 +296,7 @@ public class ReelRenderer : MonoBehaviour {
             GameObject nextDot = Instantiate(linePrefab);
             nextDot.transform.SetParent(linesArea.transform);
             nextDot.transform.localScale = Vector3.one;
-            nextDot.transform.localPosition = new Vector3((prevPos.Column - 2) * (spriteSize + spaceBetween), (-prevPos.Row + 1) * spriteSize, 0);
+            nextDot.transform.localPosition = new Vector3((nextPos.Column - 2) * (spriteSize + spaceBetween), (-nextPos.Row + 1) * spriteSize, 0);
             UITexture sprNext = nextDot.GetComponent<UITexture>();
             dots.Add(sprNext.gameObject);
             sprNext.color = color;
