@@ -725,8 +725,7 @@ public class BlackjackGameController : GameBase
 
                 yield return new WaitForSeconds(DEAL_TIME * 2);
 
-                // checkNextDeck may have settled the last spot and started the dealer's play, or
-                // reset the table (currentDeckIndex back to 0): no player action is open then.
+                // As in hit: no player action is open once checkNextDeck has moved on.
                 if (currentDeckIndex == 0 || !currentDeck.InPlay())
                 {
                     yield break;
@@ -759,8 +758,7 @@ public class BlackjackGameController : GameBase
                 StartCoroutine(checkNextDeck());
             }
 
-            // checkNextDeck may have settled the last spot and started the dealer's play, or reset
-            // the table (currentDeckIndex back to 0): no player action is open then.
+            // As in hit: no player action is open once checkNextDeck has moved on.
             if (currentDeckIndex == 0 || !currentDeck.InPlay())
             {
                 yield break;

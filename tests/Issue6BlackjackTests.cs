@@ -194,16 +194,16 @@ namespace Tests
             {
                 Deal(play, "6", "8", "A", "8");
                 play.Run("click InsuranceNo1", "wait 2");
-                Assert.True(GameObject.Find("SplitButton").GetComponent<UIButton>().isEnabled);
-                Assert.True(GameObject.Find("DoubleButton").GetComponent<UIButton>().isEnabled);
+                Assert.True(Enabled("SplitButton"));
+                Assert.True(Enabled("DoubleButton"));
                 play.Run("click StandButton", "wait 5");
                 Player.Balance = 150; // 50 left after the bet: insurance yes, double no
                 Rig("6", "7", "A", "8");
                 play.Run("click DealButton", "wait 3", "click InsuranceNo1", "wait 2");
                 Assert.Equal(50f, Player.Balance);
-                Assert.False(GameObject.Find("SplitButton").GetComponent<UIButton>().isEnabled);
-                Assert.False(GameObject.Find("DoubleButton").GetComponent<UIButton>().isEnabled);
-                Assert.True(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+                Assert.False(Enabled("SplitButton"));
+                Assert.False(Enabled("DoubleButton"));
+                Assert.True(Enabled("StandButton"));
             }
         }
 
@@ -220,10 +220,10 @@ namespace Tests
                 play.Run("click DealButton", "wait 4", "click InsuranceNo1", "wait 0.5");
                 play.Run("click InsuranceYes2", "wait 2"); // 50 left: spot 1 no longer could
                 Assert.NotNull(GameObject.Find("InsuranceWindow3"));
-                Assert.False(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+                Assert.False(Enabled("StandButton"));
                 play.Run("click InsuranceYes3", "wait 2");
                 Assert.Equal(0f, Player.Balance);
-                Assert.True(GameObject.Find("StandButton").GetComponent<UIButton>().isEnabled);
+                Assert.True(Enabled("StandButton"));
             }
         }
 
