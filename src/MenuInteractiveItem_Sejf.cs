@@ -73,7 +73,7 @@ public class MenuInteractiveItem_Sejf : MenuInteractiveItem
         if (win < 100)
             win = 100;
 
-        // The dialog shows the luck-boosted amount; only win goes to the balance.
+        // The dialog shows the luck-boosted amount; the Balance setter adds the same share to win.
         float tempWin = win * (Singleton<Gracz>.Instance.LuckyCount / 100);
         tempWin += win;
         MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(tempWin);

@@ -165,7 +165,8 @@ public class MenuInteractiveItem_WheelOfFortune : MenuInteractiveItem
 
         if (amont > 0)
         {
-            // The dialog shows the luck-boosted amount; only the table amount goes to the balance.
+            // The dialog shows the luck-boosted amount; the Balance setter adds the same share to the
+            // table amount.
             float tempWin = amont * (Singleton<Gracz>.Instance.LuckyCount / 100);
             tempWin +=  amont;
 
