@@ -114,7 +114,7 @@ public class ReelRenderer : MonoBehaviour {
                 go.transform.localPosition = new Vector3(columnXPosition, lowestYPosition, reelArea.transform.position.z);
                 sprite.width = (int) spriteSize;
                 sprite.height = (int) spriteSize;
-                sprite.spriteName = SymbolMap.GerRandomSymbol(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).ImageFile;
+                sprite.spriteName = SymbolMap.GetRandomSymbol(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).ImageFile;
                 lowestYPosition += spriteSize;
             }
             columnXPosition += spriteSize + spaceBetween;
@@ -177,7 +177,7 @@ public class ReelRenderer : MonoBehaviour {
                         // sprite left above the view. The result rows must therefore hold at least
                         // three symbols per column.
                         if (this.turns[i] < REEL_TURNS - 3 || this.turns[i] == REEL_TURNS) {
-                            column.Peek().spriteName = SymbolMap.GerRandomSymbol(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).ImageFile;
+                            column.Peek().spriteName = SymbolMap.GetRandomSymbol(Settings.GetSlotsIndex(Settings.CurrentSlotsToLoad)).ImageFile;
                         } else {
                             column.Peek().spriteName = resultReel[i][REEL_TURNS - this.turns[i] - 1].ImageFile;
                         }

@@ -199,7 +199,7 @@ public static class SymbolMap
 		// ===============================================
 		// Returns a random symbol from the list
 		// ===============================================
-		public static Symbol GerRandomSymbol(int index)
+		public static Symbol GetRandomSymbol(int index)
 		{
 				// Picks evenly among the symbol keys and ignores the reel weights.
 				int r = gen.GetInt (0, (symbols [index].Length-1));
