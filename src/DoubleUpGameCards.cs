@@ -12,7 +12,7 @@ public class DoubleUpGameCards : MonoBehaviour {
     RandomGenerator rand;
     UIGrid grid;
 
-    UIWidget prefabUIWidget;
+    UIWidget cardWidget;
 
     public int depth = 10;
 
@@ -33,15 +33,15 @@ public class DoubleUpGameCards : MonoBehaviour {
 
         GameObject card = NGUITools.AddChild(grid.gameObject, cardPrefab);
 
-        prefabUIWidget = card.GetComponent<UIWidget>();
+        cardWidget = card.GetComponent<UIWidget>();
 
         float height = grid.cellHeight;
         // Width follows the prefab's aspect ratio at the grid cell height. For example, a cell
         // height of 120 and a ratio of 0.7 give a width of 84.
-        float width = prefabUIWidget.aspectRatio * (float)height;
+        float width = cardWidget.aspectRatio * (float)height;
 
-        prefabUIWidget.height = (int)height;
-        prefabUIWidget.width = (int)width;
+        cardWidget.height = (int)height;
+        cardWidget.width = (int)width;
         card.transform.localPosition = Vector3.zero;
         card.transform.localScale = Vector3.one;
 

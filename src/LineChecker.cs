@@ -88,8 +88,8 @@ public class LineChecker
     public PayingGroup FindBonus(List<List<Symbol>> reel)
     {
         // 50 - liczba linii
-        List<PayingGroup> pges = new List<PayingGroup>();
-        List<PayingGroup> returns = new List<PayingGroup>();
+        List<PayingGroup> bonusGroups = new List<PayingGroup>();
+        List<PayingGroup> lineGroups = new List<PayingGroup>();
 
         for (int i = 0; i < activeLines.Length; i++)
         {
@@ -97,9 +97,9 @@ public class LineChecker
                 continue;
 
             List<ReelPosition> curLine = LinePaths.GetLine(i);
-            int colorIndex = -1;
+            int lastGroupIndex = -1;
 
-            returns.Clear();
+            lineGroups.Clear();
 
             Symbol lastSym = null;
             foreach (var pos in curLine)
@@ -109,12 +109,12 @@ public class LineChecker
                 {
                     if (sym != lastSym)
                     {
-                        returns.Add(new PayingGroup(sym, pos, i));
-                        colorIndex++;
+                        lineGroups.Add(new PayingGroup(sym, pos, i));
+                        lastGroupIndex++;
                     }
                     else
                     {
-                        returns[colorIndex].AddPosition(pos);
+                        lineGroups[lastGroupIndex].AddPosition(pos);
                     }
                 }
                 // Any non-bonus symbol between bonuses makes the next bonus start a new group.
@@ -123,12 +123,12 @@ public class LineChecker
             }
 
 
-            pges.AddRange(returns.Where(x => x.Count >= 3));
+            bonusGroups.AddRange(lineGroups.Where(x => x.Count >= 3));
         }
 
         // OrderByDescending is stable, so among equal counts the group from the lowest line index
         // comes first.
-        var best = pges.OrderByDescending(x => x.Count).GetEnumerator();
+        var best = bonusGroups.OrderByDescending(x => x.Count).GetEnumerator();
         best.MoveNext();
         return best.Current;
 

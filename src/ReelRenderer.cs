@@ -91,10 +91,10 @@ public class ReelRenderer : MonoBehaviour {
         // The panel height holds three rows, so one sprite is a third of it. For a height of 600:
         // spriteSize 200, lowerY -300, and the first sprite's centre sits at -400, fully below the
         // visible area.
-        float width = reelArea.GetComponent<UIPanel>().height;
-        spriteSize = width / 3;
+        float height = reelArea.GetComponent<UIPanel>().height;
+        spriteSize = height / 3;
 
-        lowerY = -width / 2;
+        lowerY = -height / 2;
 
         // Columns are centred on x = 0: the middle column (index 2) ends up at x 0, two column
         // widths plus gaps to each side.

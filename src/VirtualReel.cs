@@ -51,7 +51,7 @@ public class VirtualReel
 			List<List<Symbol>> stops = new List<List<Symbol>> ();
 			Symbol[] symbolArray = SymbolMap.GetMap (_MapIndex).Keys.ToList().ToArray();
 			// Position 11 is SCATTER only while SCATTER is the twelfth key inserted.
-			Symbol nother = symbolArray [11];
+			Symbol scatter = symbolArray [11];
 
 			for (int i = 0; i < vReel.Count; i++) 
 			{
@@ -62,7 +62,7 @@ public class VirtualReel
 				{
 					if (j == 1) 
 					{
-						stop.Add (nother);
+						stop.Add (scatter);
 					} 
 					else 
 					{
@@ -71,7 +71,7 @@ public class VirtualReel
 						// The middle row is always SCATTER, and the other rows are redrawn until
 						// they are not SCATTER, so the grid has exactly five scatters. The strip
 						// needs at least one other symbol.
-						while (nother.Name.Equals (s.Name))
+						while (scatter.Name.Equals (s.Name))
 							s = vReel [i] [gen.GetInt () % vReel [i].Count];
 
 						stop.Add (s);
@@ -91,7 +91,7 @@ public class VirtualReel
 			List<List<Symbol>> stops = new List<List<Symbol>> ();
 			Symbol[] symbolArray = SymbolMap.GetMap (_MapIndex).Keys.ToList().ToArray ();
 			// Position 10 is BONUS only while BONUS is the eleventh key inserted.
-			Symbol nother = symbolArray[10];
+			Symbol bonus = symbolArray[10];
 
 			for (int i = 0; i < vReel.Count; i++) 
 			{
@@ -105,19 +105,19 @@ public class VirtualReel
 					if (i == 4) 
 					{
 						Symbol s = vReel [i] [gen.GetInt () % vReel [i].Count];
-						while (nother.Name.Equals (s.Name))
+						while (bonus.Name.Equals (s.Name))
 							s = vReel [i] [gen.GetInt () % vReel [i].Count];
 						stop.Add (s);
 					} 
 					else if (j == 1) 
 					{
-						stop.Add (nother);
+						stop.Add (bonus);
 					}
 					else 
 					{
 						Symbol s = vReel [i] [gen.GetInt () % vReel [i].Count];
 
-						while (nother.Name.Equals (s.Name))
+						while (bonus.Name.Equals (s.Name))
 							s = vReel [i] [gen.GetInt () % vReel [i].Count];
 
 						stop.Add (s);
