@@ -110,7 +110,7 @@ public class BonusGameController : MonoBehaviour {
 
             // Copied into a per-iteration local so each click handler keeps its own chest's reward
             // instead of reading the shared loop index.
-            float tempWin = rewards[i];
+            float chestReward = rewards[i];
             var button= chests[i].GetComponent<UIButton>();
             button.onClick.Add(new EventDelegate(() => {
 
@@ -122,7 +122,7 @@ public class BonusGameController : MonoBehaviour {
                     button.enabled = false;
                     button.gameObject.GetComponent<BoxCollider>().enabled = false;
 
-                    StartCoroutine(animateButton(chestLabel, button, tempWin));
+                    StartCoroutine(animateButton(chestLabel, button, chestReward));
                 }
 
             }));
@@ -131,14 +131,14 @@ public class BonusGameController : MonoBehaviour {
         ChestsGrid.Reposition();
     }
 
-    IEnumerator animateButton(UILabel chestLabel, UIButton button, float tempWin) {
+    IEnumerator animateButton(UILabel chestLabel, UIButton button, float chestReward) {
         button.normalSprite = "chestHalfOpen";
 
         yield return new WaitForSeconds(0.2f);
         button.normalSprite = "chestOpened";
-        Instance.Win += tempWin;
+        Instance.Win += chestReward;
         chestLabel.enabled = true;
-        chestLabel.text = "" + tempWin;
+        chestLabel.text = "" + chestReward;
         button.gameObject.GetComponent<UISprite>().color = Color.gray;
 
     }

@@ -18,9 +18,9 @@ public class PayLinesFill : MonoBehaviour {
 	/// Each of TopLine, MiddleLine and BottomLine needs at least five sprites, or the copy below
 	/// throws.
 	/// </summary>
-	public void Setup(int mNumber) {
-		mColor = LinePaths.GetLineColor(mNumber);
-		mPositions = LinePaths.GetLine(mNumber);
+	public void Setup(int lineNumber) {
+		mColor = LinePaths.GetLineColor(lineNumber);
+		mPositions = LinePaths.GetLine(lineNumber);
 
 		// The first index is the row and the second is the column, matching ReelPosition.Row and
 		// Column.

@@ -152,10 +152,10 @@ public class ReelRenderer : MonoBehaviour {
     /// </summary>
     void FixedUpdate() {
         if (spinning > 0) {
-            int flag = 1;
+            int columnBit = 1;
             for (int i = 0; i < symbols.Count; i++) {
                 DoubleQueue<UISprite> column = symbols[i];
-                if ((spinning & flag) == flag) {
+                if ((spinning & columnBit) == columnBit) {
                     if (this.reelSpeeds[i] < REEL_SPEED) {
                         this.reelSpeeds[i] += REEL_ACCELERATION;
                     }
@@ -167,11 +167,11 @@ public class ReelRenderer : MonoBehaviour {
                     // When the lowest sprite's top edge has passed below lowerY, it is moved above
                     // the current top sprite and becomes the newest item. Each such recycle counts
                     // as one turn.
-                    Vector3 pos1 = column.Peek().transform.localPosition;
-                    if (pos1.y + column.Peek().height / 2 < lowerY) {
+                    Vector3 lowestPos = column.Peek().transform.localPosition;
+                    if (lowestPos.y + column.Peek().height / 2 < lowerY) {
                         this.turns[i]++;
-                        Vector3 pos2 = column.Last.transform.localPosition;
-                        column.Peek().transform.localPosition = new Vector3(pos2.x, pos2.y + column.Last.height, pos2.z);
+                        Vector3 topPos = column.Last.transform.localPosition;
+                        column.Peek().transform.localPosition = new Vector3(topPos.x, topPos.y + column.Last.height, topPos.z);
                         // The last turns decide the stop. Turns 22, 23 and 24 take result rows 2,
                         // 1 and 0 (REEL_TURNS - turn - 1). Turn 25 takes a random face for the
                         // sprite left above the view. The result rows must therefore hold at least
@@ -187,11 +187,11 @@ public class ReelRenderer : MonoBehaviour {
                     // bottom edge lies on lowerY. Rows then read 0 at the top to 2 at the bottom,
                     // with the random sprite hidden above.
                     if (this.turns[i] >= REEL_TURNS) {
-                        this.spinning ^= flag;
-                        float appendNum = lowerY - column.Peek().transform.localPosition.y + column.Peek().height / 2;
+                        this.spinning ^= columnBit;
+                        float snapOffset = lowerY - column.Peek().transform.localPosition.y + column.Peek().height / 2;
                         foreach (var sprite in column) {
-                            Vector3 posAp = sprite.transform.localPosition;
-                            sprite.transform.localPosition = new Vector3(posAp.x, posAp.y + appendNum, posAp.z);
+                            Vector3 position = sprite.transform.localPosition;
+                            sprite.transform.localPosition = new Vector3(position.x, position.y + snapOffset, position.z);
                             // Bounce on stop: 0.15 s down by 150 units, 0.1 s back up, after which
                             // the tween component removes itself so repeated spins don't stack
                             // tweens.
@@ -216,7 +216,7 @@ public class ReelRenderer : MonoBehaviour {
                 }
                 // Advances to the next column's bit; this stays in step with i because it runs for
                 // stopped columns too.
-                flag *= 2;
+                columnBit *= 2;
             }
         }
     }
@@ -345,10 +345,10 @@ public class ReelRenderer : MonoBehaviour {
         }
         // Columns start REEL_DELAY apart from left to right. Because each needs the same number of
         // turns, the last column is the last to stop, so waiting on it is enough.
-        for (int i = 0, flag = 1; i < REEL_COLUMNS; i++) {
+        for (int i = 0, columnBit = 1; i < REEL_COLUMNS; i++) {
             yield return new WaitForSeconds(REEL_DELAY);
-            this.spinning |= flag;
-            flag *= 2;
+            this.spinning |= columnBit;
+            columnBit *= 2;
         }
 
         while (this.turns[REEL_COLUMNS - 1] != ReelRenderer.REEL_TURNS) {

@@ -76,9 +76,9 @@ public class SlotsGame {
     /// </summary>
     public SpinResult Spin(int freeSpins) {
 
-        int Rnd = new RandomGenerator().GetInt() % Settings.SLOTS_WALL_PROB;
+        int wallRoll = new RandomGenerator().GetInt() % Settings.SLOTS_WALL_PROB;
         List<List<Symbol>> reel = new List<List<Symbol>>();
-        if (Rnd == 0) {
+        if (wallRoll == 0) {
             reel = this.virtualReel.GetWall();
         } else {
             reel = this.virtualReel.GetReel(freeSpins);

@@ -275,9 +275,9 @@ public class SlotsGameController : GameBase {
 			if(result > 0){
 				// Only the extra amount over the original win counts as bonus points, never the
 				// full result.
-				int diif = result-win;
-				Gracz.Instance.Balance += diif;
-				Gracz.Instance.AddPointsFromBonus(diif);
+				int extraWin = result-win;
+				Gracz.Instance.Balance += extraWin;
+				Gracz.Instance.AddPointsFromBonus(extraWin);
 			}else{
 				Gracz.Instance.Balance -= win;
 			}
@@ -523,11 +523,11 @@ public class SlotsGameController : GameBase {
 			pauseAutoSpin = true;
 			// A fresh bonus instance is created and parented under Ekran for every triggered
 			// round.
-			GameObject colect = Instantiate(bonusGameContainer);
-			colect.transform.SetParent(Ekran.transform);
-			colect.transform.localScale = Vector3.one;
-			colect.transform.localPosition = Vector3.zero;
-			colect.GetComponent<BonusGameController>().AddCallback(bonus, (result) => {
+			GameObject bonusGame = Instantiate(bonusGameContainer);
+			bonusGame.transform.SetParent(Ekran.transform);
+			bonusGame.transform.localScale = Vector3.one;
+			bonusGame.transform.localPosition = Vector3.zero;
+			bonusGame.GetComponent<BonusGameController>().AddCallback(bonus, (result) => {
 				Gracz.Instance.Balance += result;
 				Gracz.Instance.AddPointsFromBonus(result);
 				Gracz.Instance.CommitToCloud(true);
@@ -643,16 +643,16 @@ public class SlotsGameController : GameBase {
 	{
 		// The widget size is saved and put back, so changing the sprite names cannot resize the
 		// button.
-		UIWidget w = button.GetComponent<UIWidget>();
-		int h = w.height;
-		int wi = w.width;
+		UIWidget widget = button.GetComponent<UIWidget>();
+		int height = widget.height;
+		int width = widget.width;
 		
 		button.normalSprite = spriteName;
 		button.hoverSprite = spriteName;
 		button.pressedSprite = spriteName;
 		
-		w.height = h;
-		w.width = wi;
+		widget.height = height;
+		widget.width = width;
 	}
 	
 	private IEnumerator waitForSecondsOrPress(float seconds)
