@@ -90,22 +90,22 @@ public class BonusGameController : MonoBehaviour {
             }
             // Example: level 10 and a roll of 73.4 give 734. Above level 20 the roll range
             // doubles, so level 25 and a roll of 150.5 give 3762 after flooring.
-            float chestWin = reward * (float)level;
+            float chestWin = reward * level;
             // Rolls are at least 50, so this floor only matters when level is below 1.
             if(chestWin < 50f) {
                 chestWin = 50f;
             }
             chestWin = Mathf.Floor(chestWin);
-            rewards[i] = (float)chestWin;
+            rewards[i] = chestWin;
         }
 
         for(int i = 0; i < maxChests; i++) {
-            chests[i] = (GameObject)GameObject.Instantiate(ChestPrefab);
+            chests[i] = GameObject.Instantiate(ChestPrefab);
             chests[i].transform.parent = ChestsGrid.transform;
             chests[i].transform.localScale = new Vector3(1, 1, 1);
             chests[i].transform.localPosition = new Vector3(0, 0, 0);
 
-            var chestLabel = (UILabel)chests[i].transform.FindChild("ChestLabel").GetComponent<UILabel>();
+            var chestLabel = chests[i].transform.FindChild("ChestLabel").GetComponent<UILabel>();
             chestLabel.enabled = false;
 
             // Copied into a per-iteration local so each click handler keeps its own chest's reward

@@ -38,7 +38,7 @@ public class DoubleUpGameCards : MonoBehaviour {
         float height = grid.cellHeight;
         // Width follows the prefab's aspect ratio at the grid cell height. For example, a cell
         // height of 120 and a ratio of 0.7 give a width of 84.
-        float width = cardWidget.aspectRatio * (float)height;
+        float width = cardWidget.aspectRatio * height;
 
         cardWidget.height = (int)height;
         cardWidget.width = (int)width;
