@@ -388,9 +388,7 @@ public class ReelRenderer : MonoBehaviour {
             }
             if (result.ScatterPosition != null) {
 
-                List<ReelPosition> scatterGroup = result.ScatterPosition;
-
-                foreach (ReelPosition pos in scatterGroup) {
+                foreach (ReelPosition pos in result.ScatterPosition) {
                     // Row r is the (3 - r)th item from the queue head: row 2 is the head (bottom),
                     // row 0 is the third item (top).
                     Queue<UISprite>.Enumerator it = symbols[pos.Column].GetEnumerator();

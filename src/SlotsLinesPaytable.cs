@@ -26,8 +26,7 @@ public class SlotsLinesPaytable : MonoBehaviour {
 			line.transform.localScale = Vector3.one;
 			line.transform.localPosition = Vector3.zero;
 			line.name = "Line_"+i;
-			PayLinesFill fill = line.GetComponent<PayLinesFill>();
-			fill.Setup(i);
+			line.GetComponent<PayLinesFill>().Setup(i);
 		}
 		PayTableLinesGrid.Reposition();
 		isInit = true;
