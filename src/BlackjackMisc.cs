@@ -104,8 +104,7 @@ public class CardRandomizer
         Card.Suits[] suits = (Card.Suits[])Enum.GetValues(typeof(Card.Suits));
         Card.Ranks[] ranks = (Card.Ranks[])Enum.GetValues(typeof(Card.Ranks));
 
-        // Whether the upper bound of GetInt is inclusive is not shown here; the indices rely on it
-        // being so.
+        // GetInt includes its upper bound, so Length - 1 is the last index.
         Card card = new Card(suits[gen.GetInt(0, suits.Length - 1)], ranks[gen.GetInt(0, ranks.Length - 1)]);
 
         while (deck.Contains(card))

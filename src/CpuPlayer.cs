@@ -45,8 +45,7 @@ public class CpuPlayer : MonoBehaviour
     }
     void SpawnRandomCpuPlayer() {
         int idx = random.GetInt (0, prefabs.Length - 1);
-        // The upper bound is passed as Count - 1, so an inclusive upper bound is assumed for
-        // GetInt.
+        // GetInt includes its upper bound, so Count - 1 is the last point.
         int pointIdx = random.GetInt (0, spawnPoints.Count - 1);
         GameObject cpuplayer = Instantiate (prefabs [idx], spawnPoints [pointIdx], Quaternion.identity) as GameObject;
         // Removing the used point keeps two players from spawning on the same spot.

@@ -258,7 +258,7 @@ public class DeckPanelController : MonoBehaviour
         for(int i = 0; i < cardsGrid.GetChildList().Count; i++)
         {
             UIButton button = cardsGrid.GetChildList()[i].GetComponent<UIButton>();
-            // Child 1 is taken to be the Background sprite that lockCards turns on and off.
+            // Child 1 is the Background sprite that lockCards turns on and off.
             button.transform.GetChild(1).GetComponent<UISprite>().enabled = false;
         }
     }

@@ -86,7 +86,7 @@ public class PokerGameController : GameBase
 
         yield return StartCoroutine(deckPanel.PrepareDeal(this.deck));
 
-        inGC.RefreshButtons(); // krupierka
+        inGC.RefreshButtons();
     }
 
     public IEnumerator Deal()
