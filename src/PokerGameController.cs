@@ -196,7 +196,7 @@ public class RanksChecker
                     break;
                 tempRank--;
             }
-            if (i == sortedDeck.Count) { win = "ROYAL FLUSH"; return 250; }
+            if (i == sortedDeck.Count) { win = "ROYAL FLUSH"; return ROYAL_FLUSH; }
 
             tempRank = sortedDeck[0].Rank;
             i = 0;
@@ -206,24 +206,24 @@ public class RanksChecker
                 if (sortedDeck[i + 1].Rank < sortedDeck[i].Rank - 1 || sortedDeck[i + 1].Rank == sortedDeck[i].Rank)
                     break;
             }
-            if (i == sortedDeck.Count - 1) { win = "STRAIGHT FLUSH"; return 50; }
+            if (i == sortedDeck.Count - 1) { win = "STRAIGHT FLUSH"; return STRAIGHT_FLUSH; }
         }
 
         if (sortedDeck.GroupBy(c => c.Rank).Where(g => g.ToList().Count == 4).ToList().Count == 1)
         {
             win = "FOUR OF A KIND";
-            return 25;
+            return FOUR_OF_A_KIND;
         }
         // Two distinct ranks without four of a kind can only be 3+2.
         if (sortedDeck.GroupBy(c => c.Rank).ToList().Count == 2)
         {
             win = "FULL HOUSE";
-            return 9;
+            return FULL_HOUSE;
         }
         if (sortedDeck.GroupBy(c => c.Suit).ToList().Count == 1)
         {
             win = "FLUSH";
-            return 6;
+            return FLUSH;
         }
 
         tempRank = sortedDeck[0].Rank;
@@ -236,24 +236,24 @@ public class RanksChecker
         if (i == sortedDeck.Count - 1)
         {
             win = "STRAIGHT";
-            return 4;
+            return STRAIGHT;
         }
 
         if (sortedDeck.GroupBy(c => c.Rank).Where(g => g.ToList().Count == 3).ToList().Count == 1)
         {
             win = "THREE OF A KIND";
-            return 3;
+            return THREE_OF_A_KIND;
         }
         // Three distinct ranks once trips are ruled out means 2+2+1.
         if (sortedDeck.GroupBy(c => c.Rank).ToList().Count == 3)
         {
             win = "TWO PAIRS";
-            return 2;
+            return TWO_PAIRS;
         }
         // Pays only for a pair of jacks, queens, kings or aces.
         if (sortedDeck.Where(c => c.Rank == Card.Ranks.ACE || c.Rank == Card.Ranks.KING || c.Rank == Card.Ranks.QUEEN || c.Rank == Card.Ranks.JACK).GroupBy(c => c.Rank).Where(g => g.ToList().Count == 2).ToList().Count == 1){
             win = "JACKS OR BETTER";
-            return 1;
+            return JACKS_OR_BETTER;
         }
 
         return 0;
