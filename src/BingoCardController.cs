@@ -50,13 +50,13 @@ public class BingoCardController : MonoBehaviour {
 						// Only non-centre buttons get this handler, so the label always holds a
 						// number here.
 						bool isNumberReached = bingoController.CheckNumber(int.Parse (label.text));
-						bool isToggled = bingoController.ToggleNumber(int.Parse (label.text));
+						bool wasMarked = bingoController.ToggleNumber(int.Parse (label.text));
 						if (isNumberReached){
 							button.isEnabled = false;
 							button.normalSprite = "aa2";
 
 						}
-						else if (isToggled){
+						else if (wasMarked){
 							button.normalSprite = "aa1";
 
 						}

@@ -229,10 +229,10 @@ public class BingoGameController : GameBase
 	/// </summary>
 	private int[,] generateCardNumbers(RandomGenerator gen) {
 		int[,] cardNumbers = new int[5, 5];
-		for (int ints = 0; ints < cardNumbers.GetLength (0); ints++) {
-			var values = gen.GetListWithNoRepetition(5, ints * 15 + 1, ints * 15 + 15);
+		for (int row = 0; row < cardNumbers.GetLength (0); row++) {
+			var values = gen.GetListWithNoRepetition(5, row * 15 + 1, row * 15 + 15);
 			for (int currentColumn = 0; currentColumn < cardNumbers.GetLength (1); currentColumn++) {
-				cardNumbers [ints, currentColumn] = values[currentColumn];
+				cardNumbers [row, currentColumn] = values[currentColumn];
 			}
 		}
 		// 0 marks the free cell; checkPaths skips values that are not above 0.
@@ -351,7 +351,7 @@ public class NumbersBarController: MonoBehaviour {
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localScale = Vector3.one;
 		// Bar width is used to place the new tile at the bar's left edge.
-		var startx = GetComponent <UIWidget>().width;
+		var barWidth = GetComponent <UIWidget>().width;
 		var height = GetComponent <UIWidget>().height;
 		go.GetComponent<UIWidget>().height = height;
 		go.GetComponent<UIWidget>().width = height;
@@ -384,8 +384,8 @@ public class NumbersBarController: MonoBehaviour {
 
 		// Tween from just outside the left edge to the first slot, e.g. a 500 wide bar with 50
 		// tiles moves from -275 to -225.
-		tw.from = new Vector3 (-startx / 2f - widget.width / 2f, 0);
-		tw.to = new Vector3 (-startx / 2f + widget.width / 2f, 0);
+		tw.from = new Vector3 (-barWidth / 2f - widget.width / 2f, 0);
+		tw.to = new Vector3 (-barWidth / 2f + widget.width / 2f, 0);
 		tw.PlayForward ();
 	}
 
