@@ -223,14 +223,14 @@ public class BlackjackGameController : GameBase
                         totalInsurance += insurance;
                         finishedCounter--;
 
-                        foreach (BlackjackPlayerDeckController maybe in playerDecks)
+                        foreach (BlackjackPlayerDeckController otherDeck in playerDecks)
                         {
                             // Uses the balance minus insurance already taken, since insurance is
                             // only charged later, when the dealer turns out not to have 21. Only a
                             // prompt still open is closed and counted.
-                            if (maybe.InPlay() && !maybe.CanInsure(Singleton<Gracz>.Instance.Balance - totalInsurance) && maybe.DeckIndex != index && !maybe.Insured && maybe.insuranceContainer.activeSelf)
+                            if (otherDeck.InPlay() && !otherDeck.CanInsure(Singleton<Gracz>.Instance.Balance - totalInsurance) && otherDeck.DeckIndex != index && !otherDeck.Insured && otherDeck.insuranceContainer.activeSelf)
                             {
-                                maybe.HideInsuranceWindow();
+                                otherDeck.HideInsuranceWindow();
                                 finishedCounter--;
                             }
                         }
@@ -622,8 +622,8 @@ public class BlackjackGameController : GameBase
         int index = playerDecks.IndexOf(currentDeck);
         // Position in the full slot array, so the slot right after it is this spot's reserved
         // split target.
-        int index2 = playerDeckInitial.ToList().IndexOf(currentDeck);
-        BlackjackPlayerDeckController newDeck = playerDeckInitial[index2 + 1];
+        int slotIndex = playerDeckInitial.ToList().IndexOf(currentDeck);
+        BlackjackPlayerDeckController newDeck = playerDeckInitial[slotIndex + 1];
 
         // The split hand costs one more stake of the same size.
         Singleton<Gracz>.Instance.Balance -= currentDeck.Bet;

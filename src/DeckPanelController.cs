@@ -108,11 +108,11 @@ public class DeckPanelController : MonoBehaviour
         {
             UIButton button = cardsGrid.GetChildList()[i].GetComponent<UIButton>();
             TweenRotation[] tweens = button.GetComponents<TweenRotation>();
-            int ii = i;
+            int index = i;
             // Tween index 1 is the reveal flip; its callback puts on the face sprite and counts
             // the finished flips.
             tweens[1].onFinished.Add(new EventDelegate(() => { 
-                setSprite(button, names[ii]);
+                setSprite(button, names[index]);
                 animFinished++;
             }));
             // Cards start 0.2 s apart, so five cards take about 1 s to start flipping.
