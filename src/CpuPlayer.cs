@@ -44,10 +44,10 @@ public class CpuPlayer : MonoBehaviour
         }
     }
     void SpawnRandomCpuPlayer() {
-        int idx = random.GetInt (0, prefabs.Length - 1);
+        int prefabIdx = random.GetInt (0, prefabs.Length - 1);
         // GetInt includes its upper bound, so Count - 1 is the last point.
         int pointIdx = random.GetInt (0, spawnPoints.Count - 1);
-        GameObject cpuplayer = Instantiate (prefabs [idx], spawnPoints [pointIdx], Quaternion.identity) as GameObject;
+        GameObject cpuplayer = Instantiate (prefabs [prefabIdx], spawnPoints [pointIdx], Quaternion.identity) as GameObject;
         // Removing the used point keeps two players from spawning on the same spot.
         spawnPoints.RemoveAt (pointIdx);
         // The prefab must carry a CharacterCustomize component, or this line throws.

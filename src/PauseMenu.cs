@@ -179,11 +179,11 @@ public class PauseMenu : MonoBehaviour
         Background.color = new Color(Background.color.r, Background.color.g, Background.color.b, 0.2f);
     }
 
-    public void LookSensitivityChange(float multipler)
+    public void LookSensitivityChange(float sensitivity)
     {
-        LookSensitivityLabel.text = string.Format("{0:0.00}", multipler);
+        LookSensitivityLabel.text = string.Format("{0:0.00}", sensitivity);
         // Stored with the 0.6 offset, e.g. slider 0.50 saves 1.1.
-        Singleton<Gracz>.Instance.LookSensitivity = multipler + 0.6f;
+        Singleton<Gracz>.Instance.LookSensitivity = sensitivity + 0.6f;
 
     }
 
