@@ -312,8 +312,7 @@ public class BlackjackGameController : GameBase
             {
                 if (!deck.InPlay()) continue;
 
-                float insurance = deck.Insurance;
-                Singleton<Gracz>.Instance.Balance -= insurance;
+                Singleton<Gracz>.Instance.Balance -= deck.Insurance;
                 deck.ClearInsurance();
                 deck.SetActive("szare");
             }

@@ -246,12 +246,10 @@ public class BlackjackPlayerDeckController : BlackjackDeckController
         }
         if (OnInsuranceChange != null)
         {
-            float insurance = 0; 
             if (Insured)
             {
                 // Insurance is half the bet. Bet 100 gives 50.
-                insurance = Bet / 2f;
-                Insurance = insurance;
+                Insurance = Bet / 2f;
             }
 
             OnInsuranceChange(Insurance, DeckIndex);

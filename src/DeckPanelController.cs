@@ -37,8 +37,7 @@ public class DeckPanelController : MonoBehaviour
             float height = GetComponent<UIPanel>().height;
             // The grid cell height overrides the panel height read on the line above.
             height = cardsGrid.cellHeight;
-            float aspectRatio = sprite.aspectRatio;
-            float width = aspectRatio * height;
+            float width = sprite.aspectRatio * height;
             sprite.height = (int)height;
             sprite.width = (int)width;
             card.transform.localPosition = new Vector3(0, 0, 0);

@@ -19,8 +19,7 @@ public class HomeButton : MonoBehaviour
 
     System.Collections.IEnumerator LoadHome()
     {
-        AsyncOperation loadHome = SceneManager.LoadSceneAsync(Settings.MENU_SCENE);
         //Wait until the level is loaded
-        yield return loadHome;
+        yield return SceneManager.LoadSceneAsync(Settings.MENU_SCENE);
     }
 }
