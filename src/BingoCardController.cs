@@ -20,11 +20,8 @@ public class BingoCardController : MonoBehaviour {
 
 				// Integer division truncates, so a 503-pixel-wide card gives 100-pixel cells and
 				// the 3 leftover pixels stay unused.
-				int newWidth = width/5;
-				int newHeight = height/5;
-
-				ballButton.GetComponent<UIWidget>().width = newWidth;
-				ballButton.GetComponent<UIWidget>().height = newHeight;
+				ballButton.GetComponent<UIWidget>().width = width/5;
+				ballButton.GetComponent<UIWidget>().height = height/5;
 
 				UIButton button = ballButton.GetComponent<UIButton>();
 				UILabel label = button.transform.FindChild("Label").GetComponent<UILabel>();

@@ -419,10 +419,8 @@ public class NumbersMapController: MonoBehaviour {
 				var go = NGUITools.AddChild(table.gameObject, this.numberPrefab);
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;
-				var w = width / 5; 
-				var h = height / 15;
-				go.GetComponent<UIWidget>().width = w;
-				go.GetComponent<UIWidget>().height = h;
+				go.GetComponent<UIWidget>().width = width / 5;
+				go.GetComponent<UIWidget>().height = height / 15;
 				var label = go.transform.FindChild ("Number").GetComponent<UILabel>();
 				label.text = (j * 15 + i).ToString ();
 			}
