@@ -19,7 +19,6 @@ public class Gracz : Singleton<Gracz>
 	// Szybkość FPS kamery
 	private float lookSensitivity = 1.0f;
 	
-	// >>> C #{*}# public System.EventHandler
 	public System.EventHandler OnPointsChange;
 	public System.EventHandler OnLevelChange;
 	public System.EventHandler OnBonusFortuneChange;
@@ -394,7 +393,6 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	// Daily task || Kazda wygrana diamond+lucky 
-	// >>> C #{1*} # float Diamond Money
 	public float Diamond
 	{
 		get { return diamond; }
@@ -520,7 +518,6 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	/*--------*/
-	// >>> C #{2*}# Current level
 	private void OnLevelWasLoaded(int level)
 	{
 		// Runs only for the menu scene. X and Y get the same value, as the LookSensitivity setter
@@ -570,7 +567,7 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	/*---------*/
-	// >>> C #{4*}# Points
+	// Points
 	public int Points
 	{
 		get { return points; }
@@ -596,7 +593,7 @@ public class Gracz : Singleton<Gracz>
 		}
 	}
 
-	// >>> C #{5*}# Point gamification Cap
+	// Point gamification Cap
 	public int PointCap
 	{
 		get { return pointCap; }
@@ -660,7 +657,7 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	/*------------*/
-	// >>> C #{6*}# Checks if music is mute
+	// Checks if music is mute
 	public bool isMusicOn
 	{
 		get
@@ -740,7 +737,7 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	/*-----*/
-	// >>> C #{7*}# CurrentBet
+	// CurrentBet
 
 	public int CurrentBet
 	{
@@ -807,7 +804,7 @@ public class Gracz : Singleton<Gracz>
 		}
 		
 		// Najpierw Unlocked metoda 
-		// >>> C #{8*}# Metoda czy unlocked za free, jak nie to sprawdza za ile 
+		// Metoda czy unlocked za free, jak nie to sprawdza za ile 
 		if (unlocked_slots.Contains(slotsname))
 		{
 			return true;
@@ -822,7 +819,7 @@ public class Gracz : Singleton<Gracz>
 		return false;
 	}
 
-	// >>> C #{9*}# Add new unlocked slots
+	// Add new unlocked slots
 	public void AddUnlockedSlots(string slotsname)
 	{
 		// Names are kept as one comma-joined string. Duplicates are not checked.
