@@ -24,9 +24,9 @@ public abstract class Auth {
         getServerTime((DateTime time) => {
             DateTime bonusTime;
             if (DateTime.Compare(time, DateTime.MinValue) == 0)
-                bonusTime = DateTime.UtcNow.AddMinutes(15);
+                bonusTime = DateTime.UtcNow.AddMinutes(Settings.BONUS1_DELAY);
             else
-                bonusTime = time.AddMinutes(15);
+                bonusTime = time.AddMinutes(Settings.BONUS1_DELAY);
 
             Singleton<Gracz>.Instance.dateFortuneBonus = bonusTime;
             CommitPlayer(true);
@@ -39,9 +39,9 @@ public abstract class Auth {
         getServerTime((DateTime time) => {
             DateTime bonusTime;
             if (DateTime.Compare(time, DateTime.MinValue) == 0)
-                bonusTime = DateTime.UtcNow.AddMinutes(30);
+                bonusTime = DateTime.UtcNow.AddMinutes(Settings.BONUS2_DELAY);
             else
-                bonusTime = time.AddMinutes(30);
+                bonusTime = time.AddMinutes(Settings.BONUS2_DELAY);
 
             Singleton<Gracz>.Instance.dateSafeBonus = bonusTime;
             CommitPlayer(true);
@@ -54,9 +54,9 @@ public abstract class Auth {
         getServerTime((DateTime time) => {
             DateTime bonusTime;
             if (DateTime.Compare(time, DateTime.MinValue) == 0)
-                bonusTime = DateTime.UtcNow.AddMinutes(60);
+                bonusTime = DateTime.UtcNow.AddMinutes(Settings.BONUS3_DELAY);
             else
-                bonusTime = time.AddMinutes(60);
+                bonusTime = time.AddMinutes(Settings.BONUS3_DELAY);
 
             Singleton<Gracz>.Instance.dateChestBonus = bonusTime;
             CommitPlayer(true);

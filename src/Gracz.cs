@@ -338,7 +338,7 @@ public class Gracz : Singleton<Gracz>
 	public void CommitWheelOfFortuneBonus()
 	{
 		// 15 min
-		dateFortuneBonus = System.DateTime.UtcNow.AddMinutes(15.0f);
+		dateFortuneBonus = System.DateTime.UtcNow.AddMinutes(Settings.BONUS1_DELAY);
 
 		CommitToCloud(true);
 
@@ -354,7 +354,7 @@ public class Gracz : Singleton<Gracz>
 	public void CommitSafeBonus()
 	{
 		// 30 min
-		dateSafeBonus = System.DateTime.UtcNow.AddMinutes(30.0f);
+		dateSafeBonus = System.DateTime.UtcNow.AddMinutes(Settings.BONUS2_DELAY);
 
 		CommitToCloud(true);
 
@@ -370,7 +370,7 @@ public class Gracz : Singleton<Gracz>
 	public void CommitChestBonus()
 	{
 		// 60 min
-		dateChestBonus = System.DateTime.UtcNow.AddMinutes(60.0f);
+		dateChestBonus = System.DateTime.UtcNow.AddMinutes(Settings.BONUS3_DELAY);
 
 		CommitToCloud(true);
 
@@ -466,11 +466,11 @@ public class Gracz : Singleton<Gracz>
 			{
 				if (luckyCount == 0)
 				{
-					dtLucky = DateTime.UtcNow.AddHours(0.25f);
+					dtLucky = DateTime.UtcNow.AddHours(Settings.LUCKY_ELAPSE_TIME_HOUR);
 				}
 				else if (luckyCount != 0)
 				{
-					dtLucky = DateTime.UtcNow.AddHours(0.25f);
+					dtLucky = DateTime.UtcNow.AddHours(Settings.LUCKY_ELAPSE_TIME_HOUR);
 				}
 
 			}

@@ -21,7 +21,7 @@ public class Login : MonoBehaviour
     public void FacebookClick()
     {
         // The login choice is stored before the scene changes: 1 means Facebook and 2 means guest.
-        PlayerPrefs.SetInt (Settings.LOGIN_TYPE_PREF_KEY, 1);
+        PlayerPrefs.SetInt (Settings.LOGIN_TYPE_PREF_KEY, Settings.LOGIN_TYPE_FB);
         ConnectionManager.Instance.Mode = ConnectionManager.Modes.Facebook;
         Application.LoadLevel("Loading");
 
@@ -29,7 +29,7 @@ public class Login : MonoBehaviour
 
     public void GuestClick()
     {
-        PlayerPrefs.SetInt (Settings.LOGIN_TYPE_PREF_KEY, 2);
+        PlayerPrefs.SetInt (Settings.LOGIN_TYPE_PREF_KEY, Settings.LOGIN_TYPE_GUEST);
         ConnectionManager.Instance.Mode = ConnectionManager.Modes.Guest;
         Application.LoadLevel("Loading");
     }
