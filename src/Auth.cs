@@ -107,15 +107,13 @@ public abstract class Auth {
                 messageQueue.Enqueue(() => {
                     Debug.Log("NoConnection in GetServerTime");
                     noConnectionCallback();
-                    DateTime noTime = DateTime.MinValue;
-                    clb(noTime);
+                    clb(DateTime.MinValue);
                 });
                 return;
             }
             messageQueue.Enqueue(() => {
                 Debug.Log("Got server time");
-                DateTime serverTime = t.Result;
-                clb(serverTime);
+                clb(t.Result);
             });
         });
     }

@@ -110,11 +110,7 @@ public class LocalPlayer
         }
         else
         {
-            long tempdate = System.Convert.ToInt64(str);
-
-            DateTime dateconvert;
-            dateconvert = DateTime.FromBinary(tempdate);
-            return dateconvert;
+            return DateTime.FromBinary(System.Convert.ToInt64(str));
         }
     }
 }
