@@ -42,7 +42,7 @@ public static class Settings {
 		if (payback > bet) {
 			for (float i = 50; i > 1; i-= BONUS2_PLAYER_MOD) {
 				if (payback >= bet * i) {
-					betExp = (int)((float)betExp * i);
+					betExp = (int)(betExp * i);
 					break;
 				}
 			}
