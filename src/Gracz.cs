@@ -165,14 +165,14 @@ public class Gracz : Singleton<Gracz>
 	{
 		if (pauseStatus)
 		{
-			bool ifShopIsPanel = false;
+			bool isShopPanelShown = false;
 
 			if (Shop.Instance != null)
 			{
-				ifShopIsPanel = Shop.Instance.ShopPanel.activeInHierarchy;
+				isShopPanelShown = Shop.Instance.ShopPanel.activeInHierarchy;
 			}
 
-			if (pauseMenu == null && ifShopIsPanel == false)
+			if (pauseMenu == null && isShopPanelShown == false)
 			{
 				pauseMenu = Instantiate(Resources.Load("PauseCanvas")) as GameObject;
 			}
@@ -854,8 +854,8 @@ public class Gracz : Singleton<Gracz>
 		float luckPercent = luckyCount / 100;
 
 		// Z szansy luckCount
-		int ifLuckyAdded = Mathf.CeilToInt(exp * luckPercent);
-		Points += (exp + ifLuckyAdded);
+		int luckyAdded = Mathf.CeilToInt(exp * luckPercent);
+		Points += (exp + luckyAdded);
 	}
 
 	// Test for AddPoints

@@ -89,15 +89,15 @@ public class SoundManager : MonoBehaviour
 		PlaySfx (ClickSfx);
 	}
 
-	public void PlayWinSound(int _index)
+	public void PlayWinSound(int index)
 	{
 		// An index past the end falls back to the first win clip.
-		if(_index>=WinSfx.Length)
+		if(index>=WinSfx.Length)
 		{
-			_index = 0;
+			index = 0;
 		}
 
-		PlaySfx (WinSfx[_index]);
+		PlaySfx (WinSfx[index]);
 	}
 
 	public void PlaySpinButtonSound()
