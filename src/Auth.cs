@@ -76,8 +76,8 @@ public abstract class Auth {
         ParseUser.CurrentUser["bonus3"] = Singleton<Gracz>.Instance.dateChestBonus;
         ParseUser.CurrentUser["unlocked_slots"] = Singleton<Gracz>.Instance.unlocked_slots;
 
-        ParseUser.CurrentUser.SaveAsync().ContinueWith((Task t2) => {
-            if (t2.IsFaulted || t2.IsCanceled)
+        ParseUser.CurrentUser.SaveAsync().ContinueWith((Task t) => {
+            if (t.IsFaulted || t.IsCanceled)
             {
                 messageQueue.Enqueue(() => {
                     Debug.Log("Network error saving local");
@@ -118,10 +118,10 @@ public abstract class Auth {
         });
     }
 
-    public void SendFeedback(string val)
+    public void SendFeedback(string text)
     {
         ParseObject feedback = new ParseObject("FeedbackObj");
-        feedback["text"] = val;
+        feedback["text"] = text;
         feedback.SaveAsync().ContinueWith((Task t) => {
             if (t.IsFaulted || t.IsCanceled)
                 Debug.Log("send feedback failed");

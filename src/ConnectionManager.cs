@@ -46,16 +46,16 @@ public class ConnectionManager : MonoBehaviour {
 		}
 	}
 
-	public void sendFeedback(string val) {
-		auth.SendFeedback(val);
+	public void sendFeedback(string text) {
+		auth.SendFeedback(text);
 	}
 
 	public void CommitBonus1(Action clb) {
 		auth.CommitBonus1(clb);
 	}
 
-	public void CommitPlayer(bool val) {
-		auth.CommitPlayer(val);
+	public void CommitPlayer(bool immediately) {
+		auth.CommitPlayer(immediately);
 	}
 
 	public void CommitBonus2(Action clb) {
@@ -102,9 +102,9 @@ public class ConnectionManager : MonoBehaviour {
 	}
 
 
-	public void getServerTime(Action<DateTime> serverTime)
+	public void getServerTime(Action<DateTime> clb)
 	{
-		auth.getServerTime(serverTime);
+		auth.getServerTime(clb);
 	}
 
 	private static string getHtmlFromUri(string resource)
@@ -124,10 +124,10 @@ public class ConnectionManager : MonoBehaviour {
 					{
 						//We are limiting the array to 80 so we don't have
 						//to parse the entire html document
-						char[] cs = new char[80];
+						char[] buffer = new char[80];
 						// ReadBlock fills the array however the response is split.
-						reader.ReadBlock(cs, 0, cs.Length);
-						foreach(char ch in cs)
+						reader.ReadBlock(buffer, 0, buffer.Length);
+						foreach(char ch in buffer)
 						{
 							html +=ch;
 						}
