@@ -127,10 +127,7 @@ public class Gracz : Singleton<Gracz>
 		// at now, so the next timer tick clears LuckyCount.
 		if (data.LuckyElapsedTime > 0)
 		{
-			System.DateTime d = System.DateTime.UtcNow;
-			d = d.AddSeconds(data.LuckyElapsedTime);
-
-			dtLucky = d;
+			dtLucky = System.DateTime.UtcNow.AddSeconds(data.LuckyElapsedTime);
 		}
 
 		level = data.Level;
