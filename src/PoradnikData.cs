@@ -14,7 +14,7 @@ public class PoradnikData
     }
 
     /// <summary>
-    /// Lookups match on value, so the order of entries here does not matter.
+    /// Saved by integer value with the player data, so new members go at the end.
     /// </summary>
     public enum PoradnikType {
         LookAndMove,

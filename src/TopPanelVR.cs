@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// VR variant of the top bar, fed from Player instead of Gracz. The bar is set without tweening and
+/// VR variant of the top bar, fed from Gracz. The bar is set without tweening and
 /// there are no bonus timers.
 /// </summary>
 public class TopPanelVR : MonoBehaviour
