@@ -45,9 +45,9 @@ public class TopPanelVR : MonoBehaviour
             balanceLabel.text = value;
 
             Transform p = balanceLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            imageTween.enabled = true;
+            imageTween.ResetToBeginning();
         }
     }
 
@@ -58,10 +58,10 @@ public class TopPanelVR : MonoBehaviour
             diamondLabel.text = value;
 
             Transform p = diamondLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
-            smo.enabled = true;
-            smo.ResetToBeginning();
-            smo.Play();
+            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            imageTween.enabled = true;
+            imageTween.ResetToBeginning();
+            imageTween.Play();
         }
     }
 
@@ -74,9 +74,9 @@ public class TopPanelVR : MonoBehaviour
             // Unlike the other setters, Image is looked up under the lucky label itself, not under
             // its parent.
             Transform p = luckyLabel.gameObject.transform;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>();
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>();
+            imageTween.enabled = true;
+            imageTween.ResetToBeginning();
         }
     }
 
@@ -87,9 +87,9 @@ public class TopPanelVR : MonoBehaviour
             levelLabel.text = value;
 
             Transform p = levelLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            imageTween.enabled = true;
+            imageTween.ResetToBeginning();
         }
     }
 
