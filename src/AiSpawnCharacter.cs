@@ -34,7 +34,7 @@ public class AiSpawnCharacter : MonoBehaviour
                 sp = rand.GetInt(0, spawnPoints.Length - 1);
             }
 
-            GameObject g = Instantiate(AiPrefab[rand.GetInt(0,AiPrefab.Length-1)], spawnPoints[sp], Quaternion.identity) as GameObject;
+            Instantiate(AiPrefab[rand.GetInt(0,AiPrefab.Length-1)], spawnPoints[sp], Quaternion.identity);
         }
     }
 

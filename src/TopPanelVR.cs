@@ -44,8 +44,7 @@ public class TopPanelVR : MonoBehaviour
         {
             balanceLabel.text = value;
 
-            Transform p = balanceLabel.transform.parent;
-            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = balanceLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
         }
@@ -57,8 +56,7 @@ public class TopPanelVR : MonoBehaviour
         {
             diamondLabel.text = value;
 
-            Transform p = diamondLabel.transform.parent;
-            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = diamondLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
             imageTween.Play();
@@ -73,8 +71,7 @@ public class TopPanelVR : MonoBehaviour
 
             // Unlike the other setters, Image is looked up under the lucky label itself, not under
             // its parent.
-            Transform p = luckyLabel.gameObject.transform;
-            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>();
+            TweenScale imageTween = luckyLabel.gameObject.transform.FindChild("Image").GetComponent<TweenScale>();
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
         }
@@ -86,8 +83,7 @@ public class TopPanelVR : MonoBehaviour
         {
             levelLabel.text = value;
 
-            Transform p = levelLabel.transform.parent;
-            TweenScale imageTween = p.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = levelLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
         }
@@ -98,8 +94,7 @@ public class TopPanelVR : MonoBehaviour
         set
         {
             // Clamped and applied at once, with no tween, so 1.3 shows as full.
-            float from = Mathf.Clamp(value, 0.0f, 1.0f);
-            progressBar.value = from;
+            progressBar.value = Mathf.Clamp(value, 0.0f, 1.0f);
         }
     }
     #endregion
