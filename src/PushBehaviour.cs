@@ -10,6 +10,6 @@ public class PushBehaviour : MonoBehaviour {
       using (AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity")) {
         parsePushClass.CallStatic("handleParsePushNotificationReceived", activity, args.Payload);
       }
-    ;};
+    };
   }
 }

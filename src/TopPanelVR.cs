@@ -44,7 +44,7 @@ public class TopPanelVR : MonoBehaviour
         {
             balanceLabel.text = value;
 
-            TweenScale imageTween = balanceLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = balanceLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>();
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
         }
@@ -56,7 +56,7 @@ public class TopPanelVR : MonoBehaviour
         {
             diamondLabel.text = value;
 
-            TweenScale imageTween = diamondLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = diamondLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>();
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
             imageTween.Play();
@@ -83,7 +83,7 @@ public class TopPanelVR : MonoBehaviour
         {
             levelLabel.text = value;
 
-            TweenScale imageTween = levelLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale imageTween = levelLabel.transform.parent.FindChild("Image").GetComponent<TweenScale>();
             imageTween.enabled = true;
             imageTween.ResetToBeginning();
         }
@@ -110,7 +110,7 @@ public class TopPanelVR : MonoBehaviour
         Level = Gracz.Instance.Level.ToString();
         // A zero PointCap gives infinity, which shows as full, or NaN when there are zero points.
         Progress = Gracz.Instance.Points * 1.0f / Gracz.Instance.PointCap;
-        Lucky = formatLuckyCount(Gracz.Instance.LuckyCount); ;
+        Lucky = formatLuckyCount(Gracz.Instance.LuckyCount);
 
         Gracz.Instance.OnBalanceChange += playerBalanceChange;
         Gracz.Instance.OnDiamondChange += playerDiamondChange;
