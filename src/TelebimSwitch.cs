@@ -10,14 +10,14 @@ public class TelebimSwitch : MonoBehaviour {
     /// </summary>
     private MeshRenderer mRenderer;
     private Material[] materials;
-    private Vector2 o1, o2, o3, o4;
+    private Vector2 topLeft, topRight, bottomRight, bottomLeft;
 
     // Use this for initialization
     void Awake () {
-        o1 = new Vector2(1f, 0.5f);
-        o2 = new Vector2(1.5f, 0.5f);
-        o3 = new Vector2(1.5f, 0f);
-        o4 = new Vector2(1f, 0f);
+        topLeft = new Vector2(1f, 0.5f);
+        topRight = new Vector2(1.5f, 0.5f);
+        bottomRight = new Vector2(1.5f, 0f);
+        bottomLeft = new Vector2(1f, 0f);
 
         mRenderer = GetComponent<MeshRenderer>();
         materials = mRenderer.materials;
@@ -39,7 +39,7 @@ public class TelebimSwitch : MonoBehaviour {
     /// </summary>
     IEnumerator animate()
     {
-        Vector2 tempOff = o1;
+        Vector2 offset = topLeft;
         float moveOffset = 0.01f;
         float waitTimeBetween = 3f;
         while (true)
@@ -51,12 +51,12 @@ public class TelebimSwitch : MonoBehaviour {
 
             // Float steps of 0.01 may overshoot the corner slightly; the next side starts from
             // wherever this one stopped.
-            while (tempOff.x < o2.x)
+            while (offset.x < topRight.x)
             {
-                tempOff.x += moveOffset;
+                offset.x += moveOffset;
                 foreach (var mat in materials)
                 {
-                    mat.SetTextureOffset("_MainTex", tempOff);
+                    mat.SetTextureOffset("_MainTex", offset);
                 }
 
                 yield return new WaitForSeconds(waitTime);
@@ -64,12 +64,12 @@ public class TelebimSwitch : MonoBehaviour {
 
             yield return new WaitForSeconds(waitTimeBetween);
 
-            while (tempOff.y > o3.y)
+            while (offset.y > bottomRight.y)
             {
-                tempOff.y -= moveOffset;
+                offset.y -= moveOffset;
                 foreach (var mat in materials)
                 {
-                    mat.SetTextureOffset("_MainTex", tempOff);
+                    mat.SetTextureOffset("_MainTex", offset);
                 }
 
                 yield return new WaitForSeconds(waitTime);
@@ -77,12 +77,12 @@ public class TelebimSwitch : MonoBehaviour {
 
             yield return new WaitForSeconds(waitTimeBetween);
 
-            while (tempOff.x > o4.x)
+            while (offset.x > bottomLeft.x)
             {
-                tempOff.x -= moveOffset;
+                offset.x -= moveOffset;
                 foreach (var mat in materials)
                 {
-                    mat.SetTextureOffset("_MainTex", tempOff);
+                    mat.SetTextureOffset("_MainTex", offset);
                 }
 
                 yield return new WaitForSeconds(waitTime);
@@ -91,12 +91,12 @@ public class TelebimSwitch : MonoBehaviour {
 
             yield return new WaitForSeconds(waitTimeBetween);
 
-            while (tempOff.y < o1.y)
+            while (offset.y < topLeft.y)
             {
-                tempOff.y += moveOffset;
+                offset.y += moveOffset;
                 foreach (var mat in materials)
                 {
-                    mat.SetTextureOffset("_MainTex", tempOff);
+                    mat.SetTextureOffset("_MainTex", offset);
                 }
 
                 yield return new WaitForSeconds(waitTime);
