@@ -149,9 +149,9 @@ public class Poradnik : MonoBehaviour {
     /// not complete.
     /// </summary>
     public bool isTutorialComplete(PoradnikData.PoradnikType typToCheck) {
-        foreach (PoradnikData v in Gracz.Instance._PoradnikData) {
-            if (v.mType == typToCheck) {
-                if (v.isCompleted) {
+        foreach (PoradnikData entry in Gracz.Instance._PoradnikData) {
+            if (entry.mType == typToCheck) {
+                if (entry.isCompleted) {
                     return true;
                 }
                 else {
@@ -167,9 +167,9 @@ public class Poradnik : MonoBehaviour {
     /// trigger.
     /// </summary>
     public void CompleteTutorial(PoradnikData.PoradnikType typToCheck) {
-        foreach (PoradnikData v in Gracz.Instance._PoradnikData) {
-            if (v.mType == typToCheck) {
-                v.isCompleted = true;
+        foreach (PoradnikData entry in Gracz.Instance._PoradnikData) {
+            if (entry.mType == typToCheck) {
+                entry.isCompleted = true;
             }
         }
         StartCoroutine(Wyjebywanie());
