@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Daily bonus timed by Player.bonus3.
+/// Daily bonus timed by Gracz.dateChestBonus.
 /// </summary>
 public class MenuBonusDaily : MenuBonus{
 		UILabel title;
@@ -34,7 +34,7 @@ public class MenuBonusDaily : MenuBonus{
 				Gracz.Instance.Balance += win;
 				MenuPublicObjects.Instance.SetBonusWinLabel (win);
 
-				// Waits for the server commit so bonus3 holds the next due time before the
+				// Waits for the server commit so dateChestBonus holds the next due time before the
 				// countdown restarts.
 				bool waitforcommit = true;
 				ConnectionManager.Instance.CommitBonus3 (() => {

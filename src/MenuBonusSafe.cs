@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Safe bonus timed by Player.bonus2, paid after the open animation.
+/// Safe bonus timed by Gracz.dateSafeBonus, paid after the open animation.
 /// </summary>
 public class MenuBonusSafe : MenuBonus {
 		
@@ -72,7 +72,7 @@ public class MenuBonusSafe : MenuBonus {
 				
 
 				
-				// Waits for the commit so bonus2 holds the next due time before restarting the
+				// Waits for the commit so dateSafeBonus holds the next due time before restarting the
 				// countdown.
 				bool waitingForCommit = true;
 				ConnectionManager.Instance.CommitBonus2 (() => {

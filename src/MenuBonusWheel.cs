@@ -4,7 +4,7 @@ using System;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Wheel bonus timed by Player.bonus1; the Animator's WheelSpeed drives the spin.
+/// Wheel bonus timed by Gracz.dateFortuneBonus; the Animator's WheelSpeed drives the spin.
 /// </summary>
 public class MenuBonusWheel : MenuBonus {
 
@@ -81,7 +81,7 @@ public class MenuBonusWheel : MenuBonus {
 		Gracz.Instance.Balance += wheelReward [wheelRewardIdx];
 		MenuPublicObjects.Instance.SetBonusWinLabel (wheelReward [wheelRewardIdx]);
 		
-		// Waits for the commit so bonus1 holds the next due time before restarting the countdown.
+		// Waits for the commit so dateFortuneBonus holds the next due time before restarting the countdown.
 		bool waitForComit = true;
 		ConnectionManager.Instance.CommitBonus1 (() => {
 			waitForComit = false;
