@@ -25,7 +25,7 @@ public class MenuBonusDaily : MenuBonus{
 				// Pays 250 coins per level, e.g. level 4 gives 1000; the 100 floor applies only at
 				// level 0.
 				float win = 250f;
-				float modifier = Gracz.Instance.Level * 1f;
+				float modifier = Gracz.Instance.Level * Settings.BONUS3_PLAYER_MOD;
 				win *= modifier;
 				if (win < 100) {
 						win = 100;

@@ -60,7 +60,7 @@ public class MenuBonusSafe : MenuBonus {
 				// 500 to 1000 scaled by a tenth of the level, e.g. 800 at level 3 gives 240; under
 				// 100 is raised to 100.
 				float win = new RandomGenerator().GetInt(500,1000);
-				float modifier = Gracz.Instance.Level * 0.1f;
+				float modifier = Gracz.Instance.Level * Settings.BONUS2_PLAYER_MOD;
 				win *= modifier;
 				if (win < 100) {
 						win = 100;

@@ -67,7 +67,7 @@ public class MenuInteractiveItem_Sejf : MenuInteractiveItem
 
         // Same payout rule as the chest: random 500 to 1000 times Level * 0.1, at least 100.
         float win = new RandomGenerator().GetInt(500,1000);
-        float modifier = Singleton<Gracz>.Instance.Level * 0.1f;
+        float modifier = Singleton<Gracz>.Instance.Level * Settings.BONUS2_PLAYER_MOD;
         win *= modifier;
 
         if (win < 100)
