@@ -16,18 +16,18 @@ public static class RewardManager
 		for( int i=0; i<10; i++)
 		{
 			// cal diamond reward
-			int rType = new RandomGenerator().GetInt() % 2;
+			int amount = new RandomGenerator().GetInt() % 2;
 			// Remainders of zero or below are raised to 1, so diamond amounts are never below 1.
-			if( rType <= 0)
-				rType = 1;
-			rewardMap.Add( new Reward( RewardType.Diamond, rType ));
+			if( amount <= 0)
+				amount = 1;
+			rewardMap.Add( new Reward( RewardType.Diamond, amount ));
 
 			// cal lucky tap reward
-			rType = new RandomGenerator().GetInt() % 5;
+			amount = new RandomGenerator().GetInt() % 5;
 			// The same floor applies here, keeping lucky taps between 1 and 4.
-			if( rType <= 0)
-				rType = 1;
-			rewardMap.Add( new Reward( RewardType.Lucky, rType ));
+			if( amount <= 0)
+				amount = 1;
+			rewardMap.Add( new Reward( RewardType.Lucky, amount ));
 		}
 		// cal coin rewards
 		List<int> coins = new RandomGenerator().GetListWithNoRepetition (80, 50, 200);
