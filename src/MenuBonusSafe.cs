@@ -21,13 +21,13 @@ public class MenuBonusSafe : MenuBonus {
 				StartCoroutine (startCountdown (title, countdown, "Safe Bonus Ready"));
 				
 				// Collects every safe instance so all lock together while one pays out.
-				myScript = GameObject.FindObjectsOfType<MenuBonusSafe> ();
+				allInstances = GameObject.FindObjectsOfType<MenuBonusSafe> ();
 				
 		}
 
 		
 
-		private MenuBonusSafe[] myScript;
+		private MenuBonusSafe[] allInstances;
 		
 		public override IEnumerator nextStep ()
 		{
@@ -38,7 +38,7 @@ public class MenuBonusSafe : MenuBonus {
 						yield break;
 				}
 				
-				foreach (MenuBonusSafe mbs in myScript) {
+				foreach (MenuBonusSafe mbs in allInstances) {
 						mbs.bonusAvaible = false;
 						mbs.BonusInProgress = true;
 				}
@@ -86,7 +86,7 @@ public class MenuBonusSafe : MenuBonus {
 				yield return new WaitForSeconds (1);
 				// Every instance was locked above, so each restarts its countdown to become
 				// available again.
-				foreach (MenuBonusSafe mbs in myScript) {
+				foreach (MenuBonusSafe mbs in allInstances) {
 						mbs.mDate = Gracz.Instance.dateSafeBonus;
 						mbs.StartCoroutine (mbs.startCountdown (mbs.title, mbs.countdown, "Safe Bonus Ready"));
 				}
@@ -101,7 +101,7 @@ public class MenuBonusSafe : MenuBonus {
 				}
 				
 				anim.Play ();
-				foreach (MenuBonusSafe mbs in myScript) {
+				foreach (MenuBonusSafe mbs in allInstances) {
 						mbs.BonusInProgress = false;
 				}
 		}

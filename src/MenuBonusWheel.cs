@@ -30,17 +30,17 @@ public class MenuBonusWheel : MenuBonus {
 		animator.SetFloat ("WheelSpeed", 0);
 		StartCoroutine (startCountdown (title, countdown, "Wheel Of Fortune Bonus Ready"));
 
-		myScript = GameObject.FindObjectsOfType<MenuBonusWheel> ();
+		allInstances = GameObject.FindObjectsOfType<MenuBonusWheel> ();
 	}
 
 	public int wheelRewardIdx { get; set; }
 
-	private MenuBonusWheel[] myScript;
+	private MenuBonusWheel[] allInstances;
 
 	public override IEnumerator nextStep ()
 	{
 		// Locks every wheel instance so none starts a second spin.
-		foreach (MenuBonusWheel mbs in myScript) {
+		foreach (MenuBonusWheel mbs in allInstances) {
 			mbs.bonusAvaible = false;
 			mbs.BonusInProgress = true;
 		}
@@ -94,7 +94,7 @@ public class MenuBonusWheel : MenuBonus {
 		yield return new WaitForSeconds (1);
 		
 		// Every instance was locked above, so each restarts its countdown to become available again.
-		foreach (MenuBonusWheel mbs in myScript) {
+		foreach (MenuBonusWheel mbs in allInstances) {
 			mbs.mDate = Gracz.Instance.dateFortuneBonus;
 			mbs.StartCoroutine (mbs.startCountdown (mbs.title, mbs.countdown, "Wheel Of Fortune Bonus Ready"));
 			mbs.BonusInProgress = false;
