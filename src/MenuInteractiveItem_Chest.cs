@@ -74,11 +74,11 @@ public class MenuInteractiveItem_Chest : MenuInteractiveItem
         if (win < 100)
             win = 100;
 
-        // tempWin adds LuckyCount percent on top; 240 with LuckyCount 15 shows 276. Balance is given
+        // winWithLuck adds LuckyCount percent on top; 240 with LuckyCount 15 shows 276. Balance is given
         // win and its setter adds the same share, so 276 is credited.
-        float tempWin = win * (Singleton<Gracz>.Instance.LuckyCount / 100);
-        tempWin += win;
-        MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(tempWin);
+        float winWithLuck = win * (Singleton<Gracz>.Instance.LuckyCount / 100);
+        winWithLuck += win;
+        MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(winWithLuck);
 
         yield return new WaitForSeconds(1.0f);
 

@@ -74,9 +74,9 @@ public class MenuInteractiveItem_Sejf : MenuInteractiveItem
             win = 100;
 
         // The dialog shows the luck-boosted amount; the Balance setter adds the same share to win.
-        float tempWin = win * (Singleton<Gracz>.Instance.LuckyCount / 100);
-        tempWin += win;
-        MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(tempWin);
+        float winWithLuck = win * (Singleton<Gracz>.Instance.LuckyCount / 100);
+        winWithLuck += win;
+        MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(winWithLuck);
 
         // Waits two seconds here, one second longer than the chest.
         yield return new WaitForSeconds(2.0f);

@@ -167,13 +167,13 @@ public class MenuInteractiveItem_WheelOfFortune : MenuInteractiveItem
         {
             // The dialog shows the luck-boosted amount; the Balance setter adds the same share to the
             // table amount.
-            float tempWin = amont * (Singleton<Gracz>.Instance.LuckyCount / 100);
-            tempWin +=  amont;
+            float winWithLuck = amont * (Singleton<Gracz>.Instance.LuckyCount / 100);
+            winWithLuck +=  amont;
 
             Singleton<Gracz>.Instance.Balance += amont;
             Singleton<Gracz>.Instance.AddPointsFromBonus(amont);
 
-            MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(tempWin);
+            MenuLoadingBar.Instance.ShowMoneyWinInfoDialog(winWithLuck);
         }
 
         // The wheel timer is committed even on a bankrupt result.
