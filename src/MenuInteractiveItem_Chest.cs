@@ -104,8 +104,8 @@ public class MenuInteractiveItem_Chest : MenuInteractiveItem
         isRunning = false;
     }
 
-    private string formatWinString(float balance)
+    private string formatWinString(float amount)
     {
-        return string.Format("{0:#,###0}", balance);
+        return string.Format("{0:#,###0}", amount);
     }
 }

@@ -102,8 +102,8 @@ public class MenuInteractiveItem_Sejf : MenuInteractiveItem
         isRunning = false;
     }
 
-    private string formatWinString(float balance)
+    private string formatWinString(float amount)
     {
-        return string.Format("{0:#,###0}", balance);
+        return string.Format("{0:#,###0}", amount);
     }
 }

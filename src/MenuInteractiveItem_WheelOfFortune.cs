@@ -190,9 +190,9 @@ public class MenuInteractiveItem_WheelOfFortune : MenuInteractiveItem
 
     }
 
-    private string formatWinString(float balance)
+    private string formatWinString(float amount)
     {
-        return string.Format("{0:#,###0}", balance);
+        return string.Format("{0:#,###0}", amount);
     }
 
 }
