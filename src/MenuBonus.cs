@@ -130,9 +130,9 @@ public class MenuBonus : MonoBehaviour, IPointerUpHandler, IPointerDownHandler, 
 						Vector3 pos = Vector3.zero;
 						// Converts the screen press position to NGUI local pixels under the UI
 						// Root.
-						Vector2 temp = NGUIMath.ScreenToParentPixels (new Vector2 (pressPos.x, pressPos.y), mUIRoot.transform);
-						pos.x = temp.x;
-						pos.y = temp.y;
+						Vector2 pixelPos = NGUIMath.ScreenToParentPixels (new Vector2 (pressPos.x, pressPos.y), mUIRoot.transform);
+						pos.x = pixelPos.x;
+						pos.y = pixelPos.y;
 						MenuPublicObjects.Instance.progressBar3D.transform.localPosition = pos;
 				}
 		

@@ -33,7 +33,7 @@ public class MenuController : MonoBehaviour
                     NGUITools.SetActive(loadingBarVR, false);
 		}
 
-		public void PreloadGame (string gameName, Vector3 viewPort, MenuEvents.EventName myEventName)
+		public void PreloadGame (string gameName, Vector3 screenPos, MenuEvents.EventName myEventName)
 		{
                 
                 UIRoot mUIRoot = GameObject.Find("UI Root").GetComponent<UIRoot>();
@@ -41,9 +41,9 @@ public class MenuController : MonoBehaviour
 
 				Vector3 pos = Vector3.zero ;
 				// Converts the press position to NGUI local pixels for the bar.
-				Vector2 temp = NGUIMath.ScreenToParentPixels (new Vector2 (viewPort.x, viewPort.y), mUIRoot.transform);
-				pos.x = temp.x;
-				pos.y = temp.y;
+				Vector2 pixelPos = NGUIMath.ScreenToParentPixels (new Vector2 (screenPos.x, screenPos.y), mUIRoot.transform);
+				pos.x = pixelPos.x;
+				pos.y = pixelPos.y;
 				loadingBar.transform.localPosition = pos;
 				NGUITools.SetActive (loadingBar, true);
 				// Started by name so CancelPreload can stop it.
