@@ -24,8 +24,7 @@ public class MenuBonusDrink : MenuBonus {
 				TopPanel.Instance.ShowNoFoundsDialog ();
 				
 			} else {
-				string txxt = string.Format ("No founds");
-				MenuPublicObjects.Instance.SetBonusWinLabel (txxt);
+				MenuPublicObjects.Instance.SetBonusWinLabel (string.Format ("No founds"));
 			}
 			yield break;
 		}
@@ -44,8 +43,7 @@ public class MenuBonusDrink : MenuBonus {
 		
 		Gracz.Instance.LuckyCount += winPercent;
 		
-		string txt = string.Format ("You get {0}% lucky bonus", winPercent);
-		MenuPublicObjects.Instance.SetBonusWinLabel (txt);
+		MenuPublicObjects.Instance.SetBonusWinLabel (string.Format ("You get {0}% lucky bonus", winPercent));
 		
 		Gracz.Instance.CommitToCloud (false);
 	}
