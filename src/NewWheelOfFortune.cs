@@ -66,8 +66,8 @@ public class NewWheelOfFortune : MonoBehaviour
 
     void animfinish()
     {
-        Vector3 a = KoloKurwa.transform.localRotation.eulerAngles;
-        Debug.Log("Angle " + a);
+        Vector3 angle = KoloKurwa.transform.localRotation.eulerAngles;
+        Debug.Log("Angle " + angle);
         finished = true;
 
         int i = 0;
@@ -78,7 +78,7 @@ public class NewWheelOfFortune : MonoBehaviour
             float start = j - 7.5f;
             float end = start + 15f;
 
-            if (a.z >= start && a.z < end)
+            if (angle.z >= start && angle.z < end)
             {
                 break;
             }
