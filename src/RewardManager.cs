@@ -39,8 +39,7 @@ public static class RewardManager
 
 	public static void GetRandomReward( int pLvl, out RewardType type, out float amount )
 	{
-		int rMax = rewardMap.Count;
-		int rVal = new RandomGenerator().GetInt() % rMax;
+		int rVal = new RandomGenerator().GetInt() % rewardMap.Count;
 		Reward reward = rewardMap [ rVal ];
 		type = reward.Type;
 		if (type == RewardType.Coins)
