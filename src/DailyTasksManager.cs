@@ -20,7 +20,7 @@ public class DailyTasksManager : MonoBehaviour
 	/// </summary>
 	int[] rewards = new int[] {  2000, 1000, 200, 500, 500, 500, 100, 100, 100 };
 
-	bool achivInstanceIsNull;
+	bool achievementsReady;
 	bool isButtonBlinking;
 
 	GameObject dailyTasksCircle;
@@ -83,7 +83,7 @@ public class DailyTasksManager : MonoBehaviour
 	{
 		// Returns false for every task until SetupFromAchievementManager has run and set this
 		// flag.
-		if(!achivInstanceIsNull)
+		if(!achievementsReady)
 		{
 			return false;
 		}
@@ -164,7 +164,7 @@ public class DailyTasksManager : MonoBehaviour
 
 	public void SetupFromAchievementManager()
 	{
-		achivInstanceIsNull = true;
+		achievementsReady = true;
 		AchievementsManager.Instance.OnGameVariablesChange += OnGameVariablesChange;
 	}
 
@@ -296,7 +296,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Play Casino for 10 minutes";
 
-		int minutes = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.GameTimeCurrentDay:0;
+		int minutes = achievementsReady?AchievementsManager.Instance.GameVariables.GameTimeCurrentDay:0;
 
 		// Progress is capped at the goal, so 14 counted minutes shows as 10/10.
 		if(minutes>=10)
@@ -317,7 +317,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Win 2000";
 		
-		float winned = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.WinnedBalanceCurrentDay:0;
+		float winned = achievementsReady?AchievementsManager.Instance.GameVariables.WinnedBalanceCurrentDay:0;
 		
 		if(winned >= 2000)
 		{
@@ -337,7 +337,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Spin 20 times in any slots";
 		
-		int spins = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.SpinsCurrentDay:0;
+		int spins = achievementsReady?AchievementsManager.Instance.GameVariables.SpinsCurrentDay:0;
 		
 		if(spins >= 20)
 		{
@@ -357,7 +357,7 @@ public class DailyTasksManager : MonoBehaviour
 
 		tasksUI.items [idx].Title.text = "Play Black Jack 10 times";
 		
-		int blackjacks = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.BlackJackGamesCurrentDay:0;
+		int blackjacks = achievementsReady?AchievementsManager.Instance.GameVariables.BlackJackGamesCurrentDay:0;
 		
 		if(blackjacks >= 10)
 		{
@@ -377,7 +377,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Play 5 Poker games";
 		
-		int pokers = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.PokerGamesCurrentDay:0;
+		int pokers = achievementsReady?AchievementsManager.Instance.GameVariables.PokerGamesCurrentDay:0;
 		
 		if(pokers >= 5)
 		{
@@ -397,7 +397,7 @@ public class DailyTasksManager : MonoBehaviour
 		
 		tasksUI.items [idx].Title.text = "Open free Treasure Chest";
 
-		int chests = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.TreasureChestCurrentDayUse:0;
+		int chests = achievementsReady?AchievementsManager.Instance.GameVariables.TreasureChestCurrentDayUse:0;
 
 		if(chests >= 1)
 		{
@@ -418,7 +418,7 @@ public class DailyTasksManager : MonoBehaviour
 		tasksUI.items [idx].Title.text = "Open free Safe bonus";
 
 
-		int safes = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.SafeCurrentDayUse:0;
+		int safes = achievementsReady?AchievementsManager.Instance.GameVariables.SafeCurrentDayUse:0;
 
 		if(safes >= 1)
 		{
@@ -439,7 +439,7 @@ public class DailyTasksManager : MonoBehaviour
 		tasksUI.items [idx].Title.text = "Spin the Wheel of Fortune";
 
 
-		int shances = achivInstanceIsNull?AchievementsManager.Instance.GameVariables.WheelOfFortuneCurrentDayUse:0;
+		int shances = achievementsReady?AchievementsManager.Instance.GameVariables.WheelOfFortuneCurrentDayUse:0;
 
 		if(shances >= 1)
 		{
