@@ -147,10 +147,10 @@ public class TopPanel : MonoBehaviour
         {
             balance = value;
             balanceLabel.text = value;
-            Transform p = balanceLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            Transform parent = balanceLabel.transform.parent;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            pulse.enabled = true;
+            pulse.ResetToBeginning();
         }
     }
 
@@ -161,10 +161,10 @@ public class TopPanel : MonoBehaviour
         {
             luckyLabel.text = value;
             lucky = value;
-            Transform p = luckyLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>();
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            Transform parent = luckyLabel.transform.parent;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();
+            pulse.enabled = true;
+            pulse.ResetToBeginning();
         }
     }
 
@@ -175,12 +175,12 @@ public class TopPanel : MonoBehaviour
         {
             diamond = value;
             diamondLabel.text = value;
-            Transform p = diamondLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>(); ;
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            Transform parent = diamondLabel.transform.parent;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            pulse.enabled = true;
+            pulse.ResetToBeginning();
             // Only the diamond pulse also calls Play after resetting.
-            smo.Play();
+            pulse.Play();
         }
     }
 
@@ -234,7 +234,7 @@ public class TopPanel : MonoBehaviour
         this.nofounds = NGUITools.AddChild(root, NoFoundsDialogPrefab);
     }
 
-    public void ShowUnlockSlotsDialog(string name)
+    public void ShowUnlockSlotsDialog(string sceneName)
     {
         if (this.unlockSlotsDialog != null)
         {
@@ -243,8 +243,8 @@ public class TopPanel : MonoBehaviour
         GameObject root = GameObject.Find("UI Root");
         this.unlockSlotsDialog = NGUITools.AddChild(root, unlockSlotsDialogPrefab);
         // The prefab must carry UnlockSlotsDialog, or the next line throws.
-        UnlockSlotsDialog d = this.unlockSlotsDialog.GetComponent<UnlockSlotsDialog>();
-        d.setValues(name);
+        UnlockSlotsDialog dialog = this.unlockSlotsDialog.GetComponent<UnlockSlotsDialog>();
+        dialog.setValues(sceneName);
     }
 
     /// <summary>
@@ -267,10 +267,10 @@ public class TopPanel : MonoBehaviour
         {
             levelLabel.text = string.Empty + value;
 
-            Transform p = levelLabel.transform.parent;
-            TweenScale smo = p.FindChild("Image").GetComponent<TweenScale>();;
-            smo.enabled = true;
-            smo.ResetToBeginning();
+            Transform parent = levelLabel.transform.parent;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();;
+            pulse.enabled = true;
+            pulse.ResetToBeginning();
         }
     }
 
@@ -336,37 +336,37 @@ public class TopPanel : MonoBehaviour
     /// </summary>
     void ValueChangeAnimation(UILabel label, ValueEventArgs e)
     {
-        GameObject i = Instantiate(label.gameObject) as GameObject;
-        UILabel l = i.GetComponent<UILabel>();
+        GameObject copy = Instantiate(label.gameObject) as GameObject;
+        UILabel copyLabel = copy.GetComponent<UILabel>();
         // SetParent keeps the world position, so the local transform is reset explicitly below.
-        i.transform.SetParent(label.gameObject.transform);
-        i.transform.localScale = Vector3.one;
-        i.transform.localRotation = Quaternion.identity;
+        copy.transform.SetParent(label.gameObject.transform);
+        copy.transform.localScale = Vector3.one;
+        copy.transform.localRotation = Quaternion.identity;
         // The offset uses the height before shrinking: a height of 40 starts the copy 32 units
         // below and then shrinks it to 36.
-        i.transform.localPosition = new Vector3(0.0f, l.height * -0.8f, 0.0f);
-        l.height = (int)(l.height * 0.9f);
+        copy.transform.localPosition = new Vector3(0.0f, copyLabel.height * -0.8f, 0.0f);
+        copyLabel.height = (int)(copyLabel.height * 0.9f);
         // A zero difference leaves the copy with the label's own text and color. Negative values
         // get their minus sign from the format.
-        float nba = e.AddValue - e.PreviousValue;
-        if (nba > 0)
+        float difference = e.AddValue - e.PreviousValue;
+        if (difference > 0)
         {
-            l.color = Color.green;
-            l.text = "+" + formatBalance(nba);
+            copyLabel.color = Color.green;
+            copyLabel.text = "+" + formatBalance(difference);
         }
-        else if(nba < 0)
+        else if(difference < 0)
         {
-            l.color = Color.red;
-            l.text = formatBalance(nba);
+            copyLabel.color = Color.red;
+            copyLabel.text = formatBalance(difference);
         }
-        TweenPosition tr = i.AddComponent<TweenPosition>();
-        tr.from = i.transform.localPosition;
-        tr.to = Vector3.zero;
-        tr.duration = mAnimTime;
-        tr.ResetToBeginning();
-        tr.method = UITweener.Method.EaseIn;
-        tr.PlayForward();
-        Destroy(i, mAnimTime);
+        TweenPosition tween = copy.AddComponent<TweenPosition>();
+        tween.from = copy.transform.localPosition;
+        tween.to = Vector3.zero;
+        tween.duration = mAnimTime;
+        tween.ResetToBeginning();
+        tween.method = UITweener.Method.EaseIn;
+        tween.PlayForward();
+        Destroy(copy, mAnimTime);
     }
 
     string formatLuckyCount(float percent)
