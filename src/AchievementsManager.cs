@@ -227,7 +227,7 @@ public class AchievementsManager : MonoBehaviour
     /// </summary>
     void CheckGameTimeAchievements()
     {
-        GameTimeAchiv gta = null;
+        GameTimeAchiv timeAchievement = null;
         for (int i = 0; i < AchievementsList.Count; i++)
         {
             if (AchievementsList[i].isCompleted)
@@ -236,23 +236,23 @@ public class AchievementsManager : MonoBehaviour
             if (AchievementsList[i].mAchievementType == Achievement.AchievementTypes.GameTime)
             {
                 // The cast relies on GameTime being set only by GameTimeAchiv.
-                gta = (GameTimeAchiv)AchievementsList[i];
-                switch (gta.GameType)
+                timeAchievement = (GameTimeAchiv)AchievementsList[i];
+                switch (timeAchievement.GameType)
                 {
                     case Achievement.SceneType.MainCasino:
-                        gta.CheckAchivement(GameVariables.GameTimeTotal);
+                        timeAchievement.CheckAchivement(GameVariables.GameTimeTotal);
                         break;
                     case Achievement.SceneType.Slots:
-                        gta.CheckAchivement(GameVariables.SlotsTimeTotal);
+                        timeAchievement.CheckAchivement(GameVariables.SlotsTimeTotal);
                         break;
                     case Achievement.SceneType.BJ:
-                        gta.CheckAchivement(GameVariables.BlackJackTimeTotal);
+                        timeAchievement.CheckAchivement(GameVariables.BlackJackTimeTotal);
                         break;
                     case Achievement.SceneType.Poker:
-                        gta.CheckAchivement(GameVariables.PokerTimeTotal);
+                        timeAchievement.CheckAchivement(GameVariables.PokerTimeTotal);
                         break;
                     case Achievement.SceneType.Bingo:
-                        gta.CheckAchivement(GameVariables.BingoTimeTotal);
+                        timeAchievement.CheckAchivement(GameVariables.BingoTimeTotal);
                         break;
                 }
             }
@@ -304,13 +304,13 @@ public class AchievementsManager : MonoBehaviour
     /// An unknown ID finds nothing and returns quietly. An ID that belongs to another achievement
     /// type makes the cast throw.
     /// </summary>
-    public void ReportOneShootAchievement(string _GPGSIds)
+    public void ReportOneShootAchievement(string achievementID)
     {
-        OneShootAchiv oa = (OneShootAchiv)AchievementsList.Find(x => x.AchievementID.Equals(_GPGSIds));
+        OneShootAchiv achievement = (OneShootAchiv)AchievementsList.Find(x => x.AchievementID.Equals(achievementID));
 
-        if (oa != null && !oa.isCompleted)
+        if (achievement != null && !achievement.isCompleted)
         {
-            oa.CheckAchivement();
+            achievement.CheckAchivement();
         }
 
     }
