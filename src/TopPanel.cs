@@ -243,8 +243,7 @@ public class TopPanel : MonoBehaviour
         GameObject root = GameObject.Find("UI Root");
         this.unlockSlotsDialog = NGUITools.AddChild(root, unlockSlotsDialogPrefab);
         // The prefab must carry UnlockSlotsDialog, or the next line throws.
-        UnlockSlotsDialog dialog = this.unlockSlotsDialog.GetComponent<UnlockSlotsDialog>();
-        dialog.setValues(sceneName);
+        this.unlockSlotsDialog.GetComponent<UnlockSlotsDialog>().setValues(sceneName);
     }
 
     /// <summary>

@@ -35,7 +35,6 @@ public class UnlockSlotsDialog : MonoBehaviour {
 	}
 
 	private string formatTitle(int val) {
-		string temp = string.Format("You Need level: {0}", val);
-		return temp;
+		return string.Format("You Need level: {0}", val);
 	}
 }
