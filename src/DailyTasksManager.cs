@@ -173,7 +173,7 @@ public class DailyTasksManager : MonoBehaviour
 		// Needs a scene object named "UI Root" to parent the panel to.
 		GameObject uiRootGO = GameObject.Find ("UI Root");
 
-		dailyTasksUiGO = Instantiate (DailyTasksUiPrefab) as GameObject;
+		dailyTasksUiGO = Instantiate (DailyTasksUiPrefab);
 		dailyTasksUiGO.transform.parent = uiRootGO.transform;
 		dailyTasksUiGO.transform.localPosition = Vector3.zero;
 		dailyTasksUiGO.transform.localScale = Vector3.one;

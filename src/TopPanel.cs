@@ -335,7 +335,7 @@ public class TopPanel : MonoBehaviour
     /// </summary>
     void ValueChangeAnimation(UILabel label, ValueEventArgs e)
     {
-        GameObject copy = Instantiate(label.gameObject) as GameObject;
+        GameObject copy = Instantiate(label.gameObject);
         UILabel copyLabel = copy.GetComponent<UILabel>();
         // SetParent keeps the world position, so the local transform is reset explicitly below.
         copy.transform.SetParent(label.gameObject.transform);
