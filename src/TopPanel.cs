@@ -148,7 +148,7 @@ public class TopPanel : MonoBehaviour
             balance = value;
             balanceLabel.text = value;
             Transform parent = balanceLabel.transform.parent;
-            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();
             pulse.enabled = true;
             pulse.ResetToBeginning();
         }
@@ -176,7 +176,7 @@ public class TopPanel : MonoBehaviour
             diamond = value;
             diamondLabel.text = value;
             Transform parent = diamondLabel.transform.parent;
-            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>(); ;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();
             pulse.enabled = true;
             pulse.ResetToBeginning();
             // Only the diamond pulse also calls Play after resetting.
@@ -267,7 +267,7 @@ public class TopPanel : MonoBehaviour
             levelLabel.text = string.Empty + value;
 
             Transform parent = levelLabel.transform.parent;
-            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();;
+            TweenScale pulse = parent.FindChild("Image").GetComponent<TweenScale>();
             pulse.enabled = true;
             pulse.ResetToBeginning();
         }
