@@ -654,7 +654,7 @@ public class Gracz : Singleton<Gracz>
 	}
 
 	/*------------*/
-	// Checks if music is mute
+	// Checks if music is on
 	public bool isMusicOn
 	{
 		get
@@ -671,7 +671,7 @@ public class Gracz : Singleton<Gracz>
 		}
 	}
 
-	// Checks if FX is mute
+	// Checks if FX is on
 	public bool isSfxOn
 	{
 		get
